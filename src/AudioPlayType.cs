@@ -1,0 +1,4 @@
+public enum AudioPlayType
+{
+	eAPT_ButtonClick
+}

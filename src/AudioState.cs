@@ -1,0 +1,7 @@
+public enum AudioState
+{
+	eAS_Playing,
+	eAS_Paused,
+	eAS_Stopped,
+	eAS_Unknown
+}
