@@ -117,7 +117,11 @@ public static class Program
         foreach (GUIItem i in GUI.LastFrame) Console.WriteLine("  gui " + i);
         foreach (GameObject g in Engine.Live().Where(x => x.activeInHierarchy))
         {
-            foreach (TextMesh t in g.GetComponents<TextMesh>()) Console.WriteLine("  text " + g.name + ": " + t.text);
+            foreach (TextMesh t in g.GetComponents<TextMesh>())
+            {
+                Vector3 p = cam == null ? Vector3.zero : cam.WorldToScreenPoint(g.transform.position);
+                Console.WriteLine("  text " + g.name + " @(" + (int)p.x + "," + (int)(Screen.height - p.y) + "): " + t.text.Replace("\n", " | "));
+            }
             foreach (GUIText t in g.GetComponents<GUIText>()) Console.WriteLine("  guitext " + g.name + ": " + t.text);
         }
     }

@@ -45,7 +45,7 @@ public class MenuBGMusicHandler : MonoBehaviour
                 }
             }
         }
-        if( PlayerPrefs.GetInt( "music" ) == 1 )
+        if( PlayerPrefs.GetInt( "music", 1 ) == 1 )
         {
             // Restarting whenever playback has stopped makes the track loop, with a 0.1-second
             // gap.

@@ -720,7 +720,7 @@ public class mainMenuNew : MonoBehaviour
                     {
                         iTween.ScaleTo(optionContainer, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "easetype", iTween.EaseType.easeInExpo, "time", 1f));
                         iTween.ScaleTo(GameObject.Find("ControlScreen"), iTween.Hash("scale", new Vector3(0f, 0f, 0f), "easetype", iTween.EaseType.easeInExpo, "time", 1f));
-                        iTween.MoveTo(GameObject.Find("TotalCoinsIcon"), new Vector3(-32.43f, 8.02f, -115.94f), 1f);
+                        iTween.MoveTo(GameObject.Find("TotalCoinsIcon"), new Vector3(-14.82935f, 8.87138f, 0f), 1f);
                         iTween.MoveTo(GameObject.Find("Back_Controls"), new Vector3(-120.97f, -7.33f, 25.027f), 1f);
                         iTween.ScaleTo(optionContainer, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "easetype", iTween.EaseType.easeInExpo, "time", 1f));
 
