@@ -94,24 +94,6 @@ public static partial class Scenes
         menu.backButtonsRender = new[] { backControls.renderer, backCredits.renderer, Make.Obj("backButtonArt", Vector3.zero, back.transform).AddComponent<MeshRenderer>(), backSettings.renderer, achieveBack.renderer };
         menu.backObject = back;
 
-        GameObject map = Make.Obj("mapMover", Vector3.zero);
-        mover.mapObject = map.transform;
-        mover.xLimit = new[] { -8.39f, 8.39f };
-        mover.yLimit = new[] { 0f, 18.4f };
-        mover.movementSpeed = 1f;
-        menu.level1 = Make.Obj("level1", new Vector3(10000f, 10001f, 10100f), map.transform);
-        menu.level2 = Make.Obj("level2", new Vector3(10000f, 10001f, 10100f), map.transform);
-        menu.level1Buttons = Make.Obj("level1Buttons", new Vector3(10000f, 10001f, 10100f), map.transform);
-        menu.level2Buttons = Make.Obj("level2Buttons", new Vector3(10000f, 10001f, 10100f), map.transform);
-        menu.level1Buttons.SetActive(false);
-        menu.level2Buttons.SetActive(false);
-        menu.level1Render = new Renderer[0];
-        menu.level2Render = new Renderer[0];
-        menu.level1normal = Make.Texs("level1normal", 6);
-        menu.level1active = Make.Texs("level1active", 6);
-        menu.level2normal = Make.Texs("level2normal", 5);
-        menu.level2active = Make.Texs("level2active", 5);
-        menu.LevelStatDetails = new List<GameObject>();
-        menu.lockObjects = new GameObject[0];
+        Map(menu, mover);
     }
 }

@@ -119,6 +119,7 @@ public static class Program
         {
             foreach (TextMesh t in g.GetComponents<TextMesh>())
             {
+                if (g.renderer != null && !g.renderer.enabled) continue;
                 Vector3 p = cam == null ? Vector3.zero : cam.WorldToScreenPoint(g.transform.position);
                 Console.WriteLine("  text " + g.name + " @(" + (int)p.x + "," + (int)(Screen.height - p.y) + "): " + t.text.Replace("\n", " | "));
             }
