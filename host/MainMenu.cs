@@ -12,6 +12,7 @@ public static partial class Scenes
         mainMenuNew menu = Make.Add<mainMenuNew>(cam.gameObject);
         mapMover mover = Make.Add<mapMover>(cam.gameObject);
         menu.targetCamera = cam;
+        menu.LeaderBoardScreenPrefab = Engine.Prefab(LeaderBoardScreen);
 
         GameObject buttons = Make.Obj("buttonContainer", new Vector3(-1.02f, 0, 0));
         GameObject options = Make.Obj("OptionsContainer", new Vector3(-70, 3.59f, -24.41279f));

@@ -300,6 +300,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
             else if( ButtonPressed == "Continue" )
             {
                 showPlayerLoggedInMessage = false;
+                ButtonPressed = "None";
             }
         }
         else
@@ -469,7 +470,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
                 // The rank label starts near 0.71 and eases toward 2. Once it passes 1.9, the
                 // slide-out is treated as done: the menu objects are tweened back into place and
                 // this leaderboard object is destroyed.
-                if( playerStatsRankRightXPos < 1.9f )
+                if( playerStatsRankRightXPos > 1.9f )
                 {
                     coinsObj.SetActive( true );
                     Camera.main.transform.position = new Vector3( 0f, 0f, -100f );
