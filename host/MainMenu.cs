@@ -96,5 +96,6 @@ public static partial class Scenes
         menu.backObject = back;
 
         Map(menu, mover);
+        CoinShop(cam, new Vector3(20000f, 20000f, 20100f));
     }
 }

@@ -93,14 +93,18 @@ public static class Program
 
     static void Tap(string name)
     {
-        GameObject g = Engine.Live().FirstOrDefault(x => x.name == name && x.activeInHierarchy);
-        if (g == null) { Console.WriteLine("host: no active object named " + name); return; }
+        GameObject[] named = Engine.Live().Where(x => x.name == name && x.activeInHierarchy).ToArray();
+        if (named.Length == 0) { Console.WriteLine("host: no active object named " + name); return; }
+        // Of several objects with the name, the one in view of the main camera.
+        GameObject g = named.FirstOrDefault(x => x.GetComponent<GUITexture>() != null || (Camera.main != null && x.GetComponent<Collider>() != null && InView(Camera.main.WorldToScreenPoint(x.GetComponent<Collider>().bounds.center)))) ?? named[0];
         GUITexture t = g.GetComponent<GUITexture>();
         if (t != null) { Rect r = t.GetScreenRect(); Click(new Vector3(r.center.x, r.center.y, 0)); return; }
         Collider c = g.GetComponent<Collider>();
         if (c == null || Camera.main == null) { Console.WriteLine("host: " + name + " has no collider or GUITexture to tap"); return; }
         Click(Camera.main.WorldToScreenPoint(c.bounds.center));
     }
+
+    static bool InView(Vector3 p) { return p.z > 0 && p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height; }
 
     static void Button(string text)
     {
@@ -119,7 +123,7 @@ public static class Program
         {
             foreach (TextMesh t in g.GetComponents<TextMesh>())
             {
-                if (g.renderer != null && !g.renderer.enabled) continue;
+                if (g.renderer != null && (!g.renderer.enabled || g.renderer.sharedMaterial.color.a <= 0f)) continue;
                 Vector3 p = cam == null ? Vector3.zero : cam.WorldToScreenPoint(g.transform.position);
                 Console.WriteLine("  text " + g.name + " @(" + (int)p.x + "," + (int)(Screen.height - p.y) + "): " + t.text.Replace("\n", " | "));
             }

@@ -17,6 +17,8 @@ public static partial class Scenes
     {
         Engine.RegisterScene("MainMenu", MainMenu);
         Engine.RegisterScene("loading", Loading);
+        Engine.RegisterScene("store", Store);
+        Engine.RegisterScene("inAppScene", InAppScene);
         foreach (string level in Levels) Engine.RegisterScene(level, () => Level(level));
         Resources.Register("downloadBarContainer", () => Engine.Prefab(DownloadBar));
         Resources.Register("Audio/eAPT_ButtonClick", () => new AudioClip());

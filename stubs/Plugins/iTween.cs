@@ -127,7 +127,7 @@ public class iTween : MonoBehaviour
             case "move": SetPos(from + (to - from) * e); break;
             case "scale": transform.localScale = from + (to - from) * e; break;
             case "rotate":
-                Vector3 r = new Vector3(from.x + Delta(from.x, to.x) * e, from.y + Delta(from.y, to.y) * e, from.z + Delta(from.z, to.z) * e);
+                Vector3 r = p >= 1f ? to : new Vector3(from.x + Delta(from.x, to.x) * e, from.y + Delta(from.y, to.y) * e, from.z + Delta(from.z, to.z) * e);
                 if (local) transform.localEulerAngles = r; else transform.eulerAngles = r;
                 break;
             case "fade": SetAlpha(gameObject, fromAlpha + (toAlpha - fromAlpha) * e); break;

@@ -106,11 +106,11 @@ namespace UnityEngine
             open = new TouchScreenKeyboard { text = text ?? "", active = true };
             return open;
         }
-        /// <summary>The host's typed text goes to the open keyboard, which then closes as done.</summary>
+        /// <summary>The host's typed text becomes the open keyboard's text, which then closes as done.</summary>
         internal static bool Type(string t)
         {
             if (open == null || !open.active) return false;
-            open.text += t; open.done = true; open.active = false;
+            open.text = t; open.done = true; open.active = false;
             return true;
         }
     }
