@@ -35,7 +35,7 @@ public static class Program
         string[] n = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         switch (w[0])
         {
-            case "load": Application.LoadLevel(arg); Engine.Frame(); break;
+            case "load": Engine.LoadLevelNow(arg); break;
             case "frames": Frames(int.Parse(arg)); break;
             case "wait": Frames((int)Math.Ceiling(F(arg) / Time.FrameSeconds)); break;
             case "tap": Tap(arg); break;

@@ -19,6 +19,8 @@ public static partial class Scenes
         Engine.RegisterScene("loading", Loading);
         Engine.RegisterScene("store", Store);
         Engine.RegisterScene("inAppScene", InAppScene);
+        Engine.RegisterScene("GSlogin", GSlogin);
+        RegisterSignInArt();
         foreach (string level in Levels) Engine.RegisterScene(level, () => Level(level));
         Resources.Register("downloadBarContainer", () => Engine.Prefab(DownloadBar));
         Resources.Register("Audio/eAPT_ButtonClick", () => new AudioClip());

@@ -124,6 +124,7 @@ public class GCLeaderBoard : ScriptableObject
 		if (GCInfo.leaderTab==GCInfo.PageToShow.Leader)
 		{
 			GCManager.MakeCall(GCManager.APICall.LeaderAllTime);
+			_leaderType = LeaderType.AllTime;
 			currentTab = State.leaderBoard;
 		}
 		else
@@ -208,6 +209,7 @@ public class GCLeaderBoard : ScriptableObject
 			monthlyList = new List<LBItem>();
 			weeklyList = new List<LBItem>();
 			cList = new List<LBItem>();
+			itemList = new List<LBItem>();
 			// New content starts scrolled to the top.
 			scrollPosition.y = 0;
 			// posList provides row positions and so sets the scroll content height. Each call
@@ -305,7 +307,7 @@ public class GCLeaderBoard : ScriptableObject
 			{
 				// A period list is fetched only when it is empty and not already selected.
 				// Otherwise the cached list is shown at once.
-				if (GCGUIExt.ButtonSmall(todayTabRect, "TODAY", empty))
+				if (GCGUIExt.ButtonSmall(todayTabRect, "MONTHLY", empty))
 				{
 					if (_leaderType != LeaderType.Monthly && monthlyList.Count == 0)
 					{
@@ -348,7 +350,7 @@ public class GCLeaderBoard : ScriptableObject
 				// mark it.
 				if (_leaderType == LeaderType.Monthly)
 				{
-					GCGUIExt.ButtonSmall(todayTabRect, "TODAY", redStyle);
+					GCGUIExt.ButtonSmall(todayTabRect, "MONTHLY", redStyle);
 				}
 				else if (_leaderType == LeaderType.Week)
 				{

@@ -62,3 +62,33 @@ public class LeaderboardTests
         Assert.Contains("coinText @(185,77): 400", after);
     }
 }
+
+public class SignedInLeaderboardTests
+{
+    [Fact]
+    public void LogInOnThePromptOpensTheSignInScene()
+    {
+        using (GameServer s = GameServer.Start(0))
+        {
+            string output = HostRun.Run("frames 5;tap LEADERBOARDS;wait 3;button LogIn;frames 3;show", "127.0.0.1:" + s.Port);
+            Assert.Contains("scene: GSlogin", HostRun.After(output, "show"));
+        }
+    }
+
+    [Fact]
+    public void ASignedInPlayerSeesTheBoardWithoutThePromptAndTheirRank()
+    {
+        using (GameServer s = GameServer.Start(0))
+        {
+            s.Users.Add(new GameServer.User { Email = "bob@example.com", Name = "Bob", Password = "secret", Token = "tok1" });
+            s.Scores.Add(System.Tuple.Create("tok1", 500, System.DateTime.Now));
+            s.Scores.Add(System.Tuple.Create("other", 900, System.DateTime.Now));
+            string output = HostRun.Run("load GSlogin;frames 3;click 640 392;frames 3;click 747 415;type bob@example.com;click 747 485;type secret;click 769 635;frames 5;"
+                + "click 640 694;frames 5;wait 1;tap LEADERBOARDS;wait 1;click 128 240;wait 1;show", "127.0.0.1:" + s.Port);
+            string show = HostRun.After(output, "show");
+            Assert.DoesNotContain("LogIn To Get", show);
+            Assert.Matches("gui Label \\(x:84\\d[^\\n]*\"2\"\\s+gui Label [^\\n]*\"Bob\"\\s+gui Label [^\\n]*\"500\"", show);
+            Assert.Matches("\"1\"\\s+gui Label [^\\n]*\"other\"[\\s\\S]*\"2\"\\s+gui Label [^\\n]*\"Bob\"", show);
+        }
+    }
+}
