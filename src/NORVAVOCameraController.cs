@@ -161,9 +161,9 @@ public class NORVAVOCameraController : MonoBehaviour {
 		{
 			AimCamera(CameraType.IntroRunCam);
 		}
-		// Idle with no cover point also uses the intro view; this check is separate from the state
+		// NoState with no cover point also uses the intro view; this check is separate from the state
 		// chain above.
-		if (controller.GetState () == NORVAVOController.CharacterState.Idle && controller.GetCurrCoverPt () == null) {
+		if (controller.GetState () == NORVAVOController.CharacterState.NoState && controller.GetCurrCoverPt () == null) {
 			AimCamera(CameraType.IntroRunCam);
 		}
 		Ray ray = Camera.main.ViewportPointToRay(new Vector3(0.5F, 0.5F, 0));

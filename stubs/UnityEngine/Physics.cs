@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4, CollidedSides = 1, CollidedAbove = 2, CollidedBelow = 4 }
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
     public struct RaycastHit

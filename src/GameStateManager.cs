@@ -1,0 +1,45 @@
+/// <summary>
+/// Whether the level is paused. The scripts check IsGamePaused and skip their work while it is; PauseGame may be
+/// called every frame by whatever holds the pause, and ResumeGame lifts it.
+/// </summary>
+public class GameStateManager
+{
+	private static GameStateManager m_Instance;
+
+	private bool m_Paused;
+	private int m_PausedBy;
+
+	private GameStateManager()
+	{
+	}
+
+	public static GameStateManager GetInstance()
+	{
+		if (m_Instance == null)
+		{
+			m_Instance = new GameStateManager();
+		}
+
+		return m_Instance;
+	}
+
+	public bool IsGamePaused()
+	{
+		return m_Paused;
+	}
+
+	/// <summary>
+	/// Pauses for the given holder; pausing again while paused changes nothing.
+	/// </summary>
+	public void PauseGame(int pausedBy)
+	{
+		m_Paused = true;
+		m_PausedBy = pausedBy;
+	}
+
+	public void ResumeGame()
+	{
+		m_Paused = false;
+		m_PausedBy = 0;
+	}
+}

@@ -1,0 +1,6 @@
+public enum TraversalPointType
+{
+	TPT_None,
+	TPT_LeftOnly,
+	TPT_RightOnly
+}
