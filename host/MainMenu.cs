@@ -95,6 +95,9 @@ public static partial class Scenes
         menu.backButtonsRender = new[] { backControls.renderer, backCredits.renderer, Make.Obj("backButtonArt", Vector3.zero, back.transform).AddComponent<MeshRenderer>(), backSettings.renderer, achieveBack.renderer };
         menu.backObject = back;
 
+        GameObject music = Make.Obj("MenuMusic", Vector3.zero);
+        music.AddComponent<AudioSource>().clip = new AudioClip { name = "menuMusic" };
+        music.AddComponent<MenuBGMusicHandler>();
         Map(menu, mover);
         CoinShop(cam, new Vector3(20000f, 20000f, 20100f));
     }

@@ -128,6 +128,12 @@ public static class Program
                 Console.WriteLine("  text " + g.name + " @(" + (int)p.x + "," + (int)(Screen.height - p.y) + "): " + t.text.Replace("\n", " | "));
             }
             foreach (GUIText t in g.GetComponents<GUIText>()) Console.WriteLine("  guitext " + g.name + ": " + t.text);
+            foreach (GUITexture t in g.GetComponents<GUITexture>())
+                if (t.enabled && t.texture != null && t.color.a > 0f)
+                {
+                    Rect r = t.GetScreenRect();
+                    Console.WriteLine("  guitexture " + g.name + " " + new Rect(r.x, Screen.height - r.yMax, r.width, r.height) + ": " + t.texture.name);
+                }
         }
     }
 }

@@ -6,12 +6,6 @@ public static partial class Scenes
     public static readonly string[] Levels = { "Tutorial_Level", "CourtRoom_Lvl01", "CourtRoom_Lvl02", "CourtRoom_Lvl03", "CourtRoom_Lvl04", "CourtRoom_Lvl05",
         "PalaceGrounds_Lvl01", "PalaceGrounds_Lvl02", "PalaceGrounds_Lvl03", "PalaceGrounds_Lvl04", "PalaceGrounds_Lvl05" };
 
-    /// <summary>A level: for now the ground and the camera.</summary>
-    static void Level(string name)
-    {
-        Make.Camera("Main Camera", new Vector3(0, 2f, -10f), false, 60f);
-        Make.Obj("Ground", Vector3.zero).AddComponent<BoxCollider>().size = new Vector3(200f, 0.1f, 200f);
-    }
 
     public static void RegisterAll()
     {
@@ -23,6 +17,8 @@ public static partial class Scenes
         RegisterSignInArt();
         foreach (string level in Levels) Engine.RegisterScene(level, () => Level(level));
         Resources.Register("downloadBarContainer", () => Engine.Prefab(DownloadBar));
+        Resources.Register("Bow_SupportCall", () => new AudioClip());
+        Resources.Register("EconomyVisual", () => Engine.Prefab(() => { TextMesh t = Make.Text("EconomyVisual", Vector3.zero, ""); t.gameObject.AddComponent<EconomyVisual>(); return t.gameObject; }));
         Resources.Register("Audio/eAPT_ButtonClick", () => new AudioClip());
     }
 }

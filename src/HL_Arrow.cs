@@ -127,16 +127,20 @@ public class HL_Arrow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// An arrow passes through itself, other weapons, and its shooter's side.
+	/// An arrow passes through itself, its own side's weapons and bodies, and the cover points' triggers.
 	/// </summary>
 	private bool Ignores(Collider other)
 	{
-		if (other.transform.IsChildOf(transform) || other.CompareTag("Weapon"))
+		if (other.transform.IsChildOf(transform) || other.GetComponent<CoverTrigger1>() != null)
 		{
 			return true;
 		}
-		bool playerSide = other.transform.root.CompareTag("Player");
-		return m_State == ArrowState.FlyFromPlayer ? playerSide : !playerSide && other.transform.root.CompareTag("AIUnit");
+		Transform root = other.transform.root;
+		if (m_State == ArrowState.FlyFromPlayer)
+		{
+			return root.CompareTag("Player") || other.CompareTag("Weapon");
+		}
+		return root.CompareTag("AIUnit") || other.CompareTag("AIWeapon");
 	}
 
 	private void Stop()

@@ -103,6 +103,7 @@ public class HUD : MonoBehaviour
         // used there.
         m_DamageGUI = new GUITexture[6];
         InitializeDamageGUI();
+        InitializeButtonGUI();
 		m_ElapsedSinceDamage = 0.0f;
         m_SecondAxeDamageActive = false;
 		// The zoom overlay is cloned from _guiTexture with no texture, so it stays invisible until
@@ -149,6 +150,7 @@ public class HUD : MonoBehaviour
 		}
 
         UpdateDamageHUD();
+        _CBntGUI.texture = _player.GetComponent<NORVAVOController>().GetState() == NORVAVOController.CharacterState.Crouch ? GetUp_btnTexture : Crouch_btnTexture;
 
         // This must run after the split-arrow check above, or the switch away from split arrows is
         // never seen.
@@ -163,6 +165,10 @@ public class HUD : MonoBehaviour
             {
                 Vector3 touchPosition = new Vector3( Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0 );
                 bool consumeInput = CheckInput( touchPosition );
+                if (!consumeInput)
+                {
+                    _player.SendMessage("SetSwipeInputNum", i);
+                }
             }
         }
     }
@@ -274,8 +280,7 @@ public class HUD : MonoBehaviour
     {
         bool consumeInput = false;
 
-        // The swap test uses a fixed point near the screen origin rather than the touch position.
-        if (_swapBntGUI.HitTest(new Vector3(0.001f, 0.001f, 0)))
+        if (_swapBntGUI.HitTest(touchPosition))
         {
             int cnt =0 ;
             // Rapid wraps back to Regular, which implies Rapid is the last type in the enum order.
@@ -343,8 +348,8 @@ public class HUD : MonoBehaviour
 
         if(_CBntGUI.HitTest(new Vector3(touchPosition.x, touchPosition.y, touchPosition.z)))
         {
-            // The button's current texture decides between crouch and get-up, so whoever swaps
-            // that texture controls the toggle.
+            // The button's current texture, which Update keeps in line with the hero's state, decides
+            // between crouch and get-up.
             if( _CBntGUI.texture == Crouch_btnTexture )
             {
                 _player.SendMessage("ChangePlayerState", NORVAVOController.CharacterState.Crouch);
@@ -530,6 +535,31 @@ public class HUD : MonoBehaviour
 	/// the full-screen pixelInset. Slots 0-4 are indexed by damage type and slot 5 is the second
 	/// axe image, so the array must hold six entries.
 	/// </summary>
+	/// <summary>
+	/// The touch buttons, made from _guiTexture as the damage overlays are, each at its own place on the screen
+	/// (pixel rects, origin bottom left).
+	/// </summary>
+	private void InitializeButtonGUI() {
+		_arrowBntGUI = ButtonGUI("FireButton", SingleArrowTexture, 0.82f, 0.05f, 0.14f, 0.22f);
+		_swapBntGUI = ButtonGUI("SwapButton", SwapTexture, 0.86f, 0.32f, 0.1f, 0.15f);
+		_LBntGUI = ButtonGUI("LeftButton", L_btnTexture, 0.02f, 0.45f, 0.08f, 0.15f);
+		_RBntGUI = ButtonGUI("RightButton", R_btnTexture, 0.9f, 0.55f, 0.08f, 0.15f);
+		_CBntGUI = ButtonGUI("CrouchButton", Crouch_btnTexture, 0.68f, 0.05f, 0.1f, 0.15f);
+		_ZBntGUI = ButtonGUI("ZoomButton", zoom_btnTexture, 0.68f, 0.25f, 0.1f, 0.15f);
+		_CatapultBntGUI = ButtonGUI("CatapultButton", catapult_Texture, 0.02f, 0.05f, 0.1f, 0.15f);
+		_ROABntGUI = ButtonGUI("RainOfArrowsButton", ROA_Texture, 0.14f, 0.05f, 0.1f, 0.15f);
+	}
+
+	private GUITexture ButtonGUI(string name, Texture texture, float x, float y, float width, float height) {
+		GUITexture button = (GUITexture)Instantiate(_guiTexture, Vector3.zero, _guiTexture.transform.rotation);
+		button.name = name;
+		button.transform.localScale = Vector3.zero;
+		button.texture = texture;
+		button.pixelInset = new Rect(x * Screen.width, y * Screen.height, width * Screen.width, height * Screen.height);
+		button.enabled = true;
+		return button;
+	}
+
 	private void InitializeDamageGUI() {
 		m_ArrowDamageGUI = (GUITexture)Instantiate(_guiTexture, Vector3.zero, _guiTexture.transform.rotation);
 		m_ArrowDamageGUI.transform.localScale = Vector3.zero;

@@ -16,6 +16,7 @@ public class ingamestatusDisplay : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
+		staticObj = statusObject;
 		showMessage("WORKING");
 		if(Time.timeSinceLevelLoad < 2.0f)
 		{

@@ -41,7 +41,6 @@ namespace UnityEngine
         public float floatParameter;
         public int intParameter;
         public Object objectReferenceParameter;
-        internal object Parameter { get { return stringParameter ?? (objectReferenceParameter != null ? (object)objectReferenceParameter : null); } }
     }
     public class AnimationClip : Object
     {
@@ -156,8 +155,7 @@ namespace UnityEngine
                         ? PassedLooping(before, s.time, e.time, s.length)
                         : (e.time > before || (before == 0f && e.time == 0f)) && e.time <= s.time;
                     if (!passed || destroyed || !gameObject.activeInHierarchy) continue;
-                    object p = e.Parameter;
-                    Engine.Send(new[] { gameObject }, e.functionName, p, SendMessageOptions.RequireReceiver, p != null);
+                    Engine.SendEvent(gameObject, e);
                 }
                 if (destroyed) return;
                 if (loops && s.length > 0 && s.time >= s.length) s.time %= s.length;

@@ -111,7 +111,8 @@ namespace UnityEngine
         public CollisionFlags collisionFlags { get; private set; }
         internal override Vector3 LocalCenter { get { return center; } }
         internal override Vector3 LocalSize { get { return new Vector3(radius * 2f, Math.Max(height, radius * 2f), radius * 2f); } }
-        /// <summary>Moves by the motion unless a solid collider of another object is in the way, one axis at a time.</summary>
+        /// <summary>Moves by the motion one axis at a time; a step that would newly overlap a solid collider of another
+        /// object is not taken, and the side it met is reported.</summary>
         public CollisionFlags Move(Vector3 motion)
         {
             CollisionFlags flags = CollisionFlags.None;
@@ -119,9 +120,11 @@ namespace UnityEngine
             for (int axis = 0; axis < 3; axis++)
             {
                 if (motion[axis] == 0f) continue;
+                List<Collider> others = Physics.Solids().Where(c => c != this && !c.transform.IsChildOf(transform)).ToList();
+                Dictionary<Collider, float> before = others.ToDictionary(c => c, c => Depth(c.bounds, bounds, axis));
                 Vector3 step = Vector3.zero; step[axis] = motion[axis];
                 transform.position += step;
-                Collider blocker = Physics.Solids().FirstOrDefault(c => c != this && !c.transform.IsChildOf(transform) && c.bounds.Intersects(bounds));
+                Collider blocker = others.FirstOrDefault(c => c.bounds.Intersects(bounds) && Depth(c.bounds, bounds, axis) > Math.Max(before[c], 0f) + 1e-5f);
                 if (blocker == null) continue;
                 transform.position -= step;
                 flags |= axis == 1 ? (motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above) : CollisionFlags.Sides;
@@ -132,6 +135,7 @@ namespace UnityEngine
             collisionFlags = flags;
             return flags;
         }
+        static float Depth(Bounds a, Bounds b, int axis) { return Math.Min(a.max[axis], b.max[axis]) - Math.Max(a.min[axis], b.min[axis]); }
         public bool SimpleMove(Vector3 speed) { Move((speed + Physics.gravity) * Time.deltaTime); return isGrounded; }
     }
 
@@ -185,9 +189,9 @@ namespace UnityEngine
         public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
-            foreach (Collider c in All().Where(c => !(c is CharacterController) || true))
+            foreach (Collider c in All())
             {
-                if (!InMask(c, layerMask)) continue;
+                if (!InMask(c, layerMask) || c.bounds.Contains(ray.origin)) continue;
                 float d = c.bounds.IntersectRay(ray);
                 if (d >= 0 && d <= distance) hits.Add(MakeHit(c, ray, d));
             }

@@ -1,0 +1,239 @@
+// The level scenes: one builder for every level, with what differs between levels as data. The hero fights from
+// six cover points in a row along x (facing +z); the HUD, the UI camera and the prefabs the scripts spawn.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    /// <summary>A clip of the art: its name, length, wrap mode and its events (time, function, int parameter).</summary>
+    static AnimationClip Clip(string name, float length, WrapMode wrap, params object[] events)
+    {
+        AnimationClip c = new AnimationClip { name = name, length = length, wrapMode = wrap };
+        for (int i = 0; i + 2 < events.Length + 1; i += 3)
+            c.AddEvent(new AnimationEvent { time = (float)events[i], functionName = (string)events[i + 1], intParameter = (int)events[i + 2] });
+        return c;
+    }
+
+    static Animation Clips(GameObject g, params AnimationClip[] clips)
+    {
+        Animation a = g.AddComponent<Animation>();
+        foreach (AnimationClip c in clips) a.AddClip(c, c.name);
+        return a;
+    }
+
+    static GameObject Level(string name)
+    {
+        Camera cam = Make.Camera("Main Camera", new Vector3(0, 2f, -10f), false, 55f);
+        GameObject ground = Make.Obj("Ground", Vector3.zero);
+        BoxCollider g = ground.AddComponent<BoxCollider>();
+        g.size = new Vector3(300f, 1f, 300f);
+        g.center = new Vector3(0, -0.5f, 0);
+
+        // Cover points, chained left to right.
+        CoverTrigger1[] covers = new CoverTrigger1[6];
+        for (int i = 0; i < covers.Length; i++)
+        {
+            GameObject c = Make.Obj("Cover" + (i + 1), new Vector3(-10f + 5f * i, 0.1f, 0));
+            BoxCollider t = c.AddComponent<BoxCollider>();
+            t.isTrigger = true;
+            t.size = new Vector3(1f, 3f, 1f);
+            t.center = new Vector3(0, 1.5f, 0);
+            covers[i] = c.AddComponent<CoverTrigger1>();
+            covers[i].coverPointNum = i + 1;
+            covers[i]._minAngle = -60;
+            covers[i]._maxAngle = 60;
+            covers[i]._coverAnimation = (CoverTrigger1.CPtsCoverAnims)(i % 3);
+            covers[i]._unCoverAnimation = (CoverTrigger1.CPtsUnCoverAnims)(i % 3);
+            covers[i]._AnimToPrevCPoint = CoverTrigger1.CPtsTraversalAnims.SprintRun;
+            covers[i]._AnimToNextCPoint = CoverTrigger1.CPtsTraversalAnims.RajiniDiveRoll;
+            covers[i]._camOffsetSide = i % 2 == 0 ? CoverTrigger1.CameraOffsetSide.Right : CoverTrigger1.CameraOffsetSide.Left;
+        }
+        for (int i = 0; i < covers.Length; i++)
+        {
+            if (i > 0) covers[i]._prevCoverPoint = covers[i - 1].transform;
+            if (i < covers.Length - 1) covers[i]._nextCoverPoint = covers[i + 1].transform;
+        }
+
+        GameObject hud = Make.Obj("HUD", Vector3.zero);
+        hud.tag = "HUD";
+        GameObject uiCam = UICamera();
+        GameObject hero = Hero(covers);
+        Hud(hud, hero);
+        Enemies(name);
+
+        GameObject status = Make.Obj("ingamestatusDisplay", new Vector3(0, 8f, 10f));
+        status.AddComponent<ingamestatusDisplay>().statusObject = Engine.Prefab(() => Make.Text("statusMessage", new Vector3(0, 8f, 10f), "").gameObject);
+        Make.Obj("Vulture", new Vector3(0, 25f, 40f)).AddComponent<Vulture>();
+        Make.Obj("windmill", new Vector3(-30f, 5f, 60f)).AddComponent<rotateSimple>();
+        Make.Obj("backWall", new Vector3(0, 5f, 60f)).AddComponent<BoxCollider>().size = new Vector3(200f, 10f, 1f);
+        return hero;
+    }
+
+    static GameObject Hero(CoverTrigger1[] covers)
+    {
+        GameObject hero = Make.Obj("Player", Vector3.zero);
+        hero.tag = "Player";
+        CharacterController cc = hero.AddComponent<CharacterController>();
+        cc.center = new Vector3(0, 1f, 0);
+        cc.height = 2f;
+        cc.radius = 0.4f;
+        hero.AddComponent<AudioSource>();
+        Transform spline = Make.Obj("Spline_02_J", new Vector3(0, 1.2f, 0), Make.Obj("Spline_01_J", new Vector3(0, 1f, 0), Make.Obj("Root_J", new Vector3(0, 1f, 0), hero.transform).transform).transform).transform;
+        GameObject geometry = Make.Obj("Geometry", Vector3.zero, hero.transform);
+        foreach (string part in new[] { "Lt_hand_Armour1", "Rt_hand_Armour1", "Lt_leg_Armour", "Rt_leg_Armour", "Lt_hand_Armour2", "Rt_hand_Armour2", "Armour1" })
+            Make.Obj(part, Vector3.zero, geometry.transform).AddComponent<SkinnedMeshRenderer>().enabled = false;
+        GameObject body = Make.Obj("NORVAVO_Collision", new Vector3(0, 1f, 0), hero.transform);
+        body.AddComponent<BoxCollider>().size = new Vector3(0.8f, 2f, 0.8f);
+        body.GetComponent<BoxCollider>().isTrigger = true;
+        body.AddComponent<NORVAVO_Collision>();
+
+        const WrapMode once = WrapMode.Once, loop = WrapMode.Loop, hold = WrapMode.ClampForever;
+        const int aim = (int)NORVAVOController.CharacterState.Aim;
+        Clips(hero,
+            Clip("AimIdle", 1f, loop), Clip("IntroRunDive", 1f, loop),
+            Clip("RajiniShoot", 0.6f, once, 0.25f, "ChangeArrowState", 0, 0.55f, "ChangePlayerState", aim),
+            Clip("RajiniSplitShoot", 0.6f, once, 0.25f, "ChangeArrowState", 3, 0.55f, "ChangePlayerState", aim),
+            Clip("RajiniRShoot", 0.4f, loop, 0f, "WaitingForApproval", 0, 0.1f, "ChangeArrowState", 0, 0.1f, "PlayRapidFireAudio", 0, 0.3f, "SpawnNewArrow", 0),
+            Clip("RapidShootBlend", 0.5f, once, 0.45f, "ChangePlayerState", aim),
+            Clip("RajiniCrouch", 0.5f, once, 0.5f, "CoverIdleAnims", 1), Clip("RajiniLCover", 0.5f, once, 0.5f, "CoverIdleAnims", 2),
+            Clip("RajiniRCover", 0.5f, once, 0.5f, "CoverIdleAnims", 3),
+            Clip("CrouchBreath", 2f, loop), Clip("LCoverIdle", 2f, loop), Clip("RCoverIdle", 2f, loop),
+            Clip("RajiniGetUp", 0.5f, once, 0.5f, "ChangePlayerState", aim), Clip("RajiniLGetout", 0.5f, once, 0.5f, "ChangePlayerState", aim),
+            Clip("RajiniRGetout", 0.5f, once, 0.5f, "ChangePlayerState", aim),
+            Clip("SprintRun", 1f, loop), Clip("RajiniDiveRoll", 1f, loop), Clip("RajiniRoll", 1f, loop), Clip("RajiniSwatTrunL", 1f, loop),
+            Clip("RajiniSwatTrunR", 1f, loop), Clip("Rajinirun", 1f, loop), Clip("Cartwheel", 1f, loop),
+            Clip("NORVAVO_GetHit_Shortened", 0.6f, hold));
+
+        NORVAVOController c = hero.AddComponent<NORVAVOController>();
+        hero.AddComponent<NORVAVOCameraController>();
+        PlayerGratification grat = hero.AddComponent<PlayerGratification>();
+        grat.m_GUISkin = new GUISkin();
+        grat.m_BloodSmearRef = Make.Tex("bloodSmear");
+        LookAtCrossHair look = hero.AddComponent<LookAtCrossHair>();
+        look._nodeToRotate = spline;
+        look._target = spline;
+
+        c.Cover1 = covers[0].transform; c.Cover2 = covers[1].transform; c.Cover3 = covers[2].transform;
+        c.Cover4 = covers[3].transform; c.Cover5 = covers[4].transform; c.Cover6 = covers[5].transform;
+        c.BowAttachPt = Make.Obj("BowAttachPt", new Vector3(-0.3f, 1.4f, 0.3f), hero.transform).transform;
+        c.ArrowAttachPt = Make.Obj("ArrowAttachPt", new Vector3(0.2f, 1.5f, 0.2f), hero.transform).transform;
+        GameObject bow = Make.Obj("Bow", c.BowAttachPt.position, c.BowAttachPt);
+        Make.Obj("Bow1", bow.transform.position, bow.transform);
+        Make.Obj("Bow2", bow.transform.position, bow.transform);
+        Clips(bow, Clip("Bownormal", 0.5f, once), Clip("BowShoot", 0.5f, once), Clip("Strech", 0.5f, once), Clip("Bow_ROA_C", 1f, once),
+            Clip("Bow_ROA_R", 1f, once), Clip("RapidFire", 0.4f, loop));
+        bow.AddComponent<LL_Bow>();
+        c.BowSpawned = bow.transform;
+        c.Arrow = Engine.Prefab(ArrowPrefab).transform;
+        c._catapultPrefab = Engine.Prefab(PlayerCatapult).transform;
+        c._areaMarkerModel = Engine.Prefab(() => Make.Obj("AreaMarker", Vector3.zero)).transform;
+        c.m_DamageFromArrows = 5f; c.m_DamageFromAxes = 10f; c.m_DamageFromSpears = 8f; c.m_DamageFromBombs = 15f; c.m_DamageFromCatapults = 20f;
+        return hero;
+    }
+
+    /// <summary>The arrow: tagged Weapon, a trigger box with a kinematic rigidbody, its mesh and its front node.</summary>
+    static GameObject ArrowPrefab()
+    {
+        GameObject a = Make.Obj("Arrow", Vector3.zero);
+        a.tag = "Weapon";
+        BoxCollider box = a.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(0.05f, 0.05f, 0.8f);
+        a.AddComponent<Rigidbody>().isKinematic = true;
+        Make.Obj("Arrow", Vector3.zero, a.transform).AddComponent<SkinnedMeshRenderer>();
+        Make.Obj("mh_Frntnode", new Vector3(0, 0, 0.4f), Make.Obj("Arrow_J", Vector3.zero, a.transform).transform);
+        HL_Arrow arrow = a.AddComponent<HL_Arrow>();
+        arrow.TargetGuider = Make.Obj("TargetGuider", Vector3.zero, a.transform).transform;
+        arrow.TargetGuider.parent = null;
+        arrow._explosonPFX = Engine.Prefab(Explosion);
+        return a;
+    }
+
+    /// <summary>An explosive arrow's blast: a weapon-tagged sphere that hurts what it touches, gone after 3 s.</summary>
+    static GameObject Explosion()
+    {
+        GameObject e = Make.Obj("Explosion", Vector3.zero);
+        e.tag = "Weapon";
+        SphereCollider s = e.AddComponent<SphereCollider>();
+        s.isTrigger = true;
+        s.radius = 3f;
+        e.AddComponent<Rigidbody>().isKinematic = true;
+        e.AddComponent<ParticleSystem>();
+        e.AddComponent<HL_Arrow>();
+        e.AddComponent<ExplosionPFX>();
+        e.AddComponent<PFX_Script>();
+        return e;
+    }
+
+    static GameObject PlayerCatapult()
+    {
+        GameObject c = Make.Obj("PlayerCatapult", Vector3.zero);
+        Catapult cat = c.AddComponent<Catapult>();
+        cat._boulder = Engine.Prefab(BoulderPrefab).transform;
+        return c;
+    }
+
+    static GameObject BoulderPrefab()
+    {
+        GameObject b = Make.Obj("Boulder", Vector3.zero);
+        b.AddComponent<MeshRenderer>();
+        b.AddComponent<ParticleSystem>();
+        b.AddComponent<SphereCollider>().radius = 0.5f;
+        Rigidbody r = b.AddComponent<Rigidbody>();
+        r.isKinematic = true;
+        r.useGravity = false;
+        b.AddComponent<Boulder>().m_BoudlerDebris = Engine.Prefab(() => { GameObject d = Make.Obj("BoulderDebris", Vector3.zero); d.AddComponent<PFX_Script>(); return d; });
+        return b;
+    }
+
+    /// <summary>The HUD object: HUD with its crosshair GUITexture and button art, StatTracker and ScorecardScreen.</summary>
+    static void Hud(GameObject hud, GameObject hero)
+    {
+        HUD h = hud.AddComponent<HUD>();
+        hud.AddComponent<StatTracker>();
+        hud.AddComponent<ScorecardScreen>();
+        h._player = hero;
+        GameObject cross = Make.Obj("Crosshair", new Vector3(0.5f, 0.5f, 0));
+        cross.transform.localScale = Vector3.zero;
+        h._guiTexture = cross.AddComponent<GUITexture>();
+        h._guiTexture.texture = Make.Tex("crosshair");
+        h._guiText = Make.Obj("HUDText", new Vector3(0.5f, 0.9f, 0)).AddComponent<GUIText>();
+        foreach (var f in typeof(HUD).GetFields().Where(f => f.FieldType == typeof(Texture)))
+            f.SetValue(h, Make.Tex(f.Name));
+        h.BgmusicHandler = Engine.Prefab(() =>
+        {
+            GameObject m = Make.Obj("BgMusic", Vector3.zero);
+            m.AddComponent<AudioSource>().clip = new AudioClip { name = "music" };
+            m.AddComponent<MenuBGMusicHandler>();
+            return m;
+        });
+    }
+
+    /// <summary>The UI camera with the 3D HUD: the in-game UI (health bar, traversal and catapult buttons) and the defeated screen.</summary>
+    static GameObject UICamera()
+    {
+        GameObject ui = Make.Obj("UICamera", new Vector3(0, -1000f, 0));
+        ui.tag = "UIHealthCam";
+        ui.AddComponent<Camera>().orthographic = true;
+        GameObject inGame = Make.Obj("ingameUI", ui.transform.position + new Vector3(0, 0, 10f), ui.transform);
+        three3dHud t = ui.AddComponent<three3dHud>();
+        t.inGameUI = inGame;
+        t.leftButton = Make.Obj("leftButton", inGame.transform.position, inGame.transform);
+        t.rightButton = Make.Obj("rightButton", inGame.transform.position, inGame.transform);
+        t.catapultButton = Make.Obj("catapultButton", inGame.transform.position, inGame.transform);
+        t.DeafeatedScreen = Make.Obj("DefeatedScreen", ui.transform.position + new Vector3(0, 0, 5f), ui.transform);
+        healthControl hc = ui.AddComponent<healthControl>();
+        hc.redBar = Make.Obj("redBar", inGame.transform.position, inGame.transform).transform;
+        hc.yellbar = Make.Obj("yellowBar", inGame.transform.position, inGame.transform).transform;
+        hc.whitebar = Make.Obj("whiteBar", inGame.transform.position, inGame.transform).transform;
+        hc.scarObj = Make.Obj("scar", inGame.transform.position, inGame.transform).transform;
+        hc.armbase = Make.Obj("armBase", inGame.transform.position, inGame.transform).transform;
+        hc.armbaseRender = hc.armbase.gameObject.AddComponent<MeshRenderer>();
+        hc.scarRender = hc.scarObj.gameObject.AddComponent<MeshRenderer>();
+        hc.anyObj = inGame;
+        hc.redHealthMat = new Material { mainTexture = Make.Tex("redHealth") };
+        hc.yelloHealthMat = new Material { mainTexture = Make.Tex("yellowHealth") };
+        return ui;
+    }
+}
