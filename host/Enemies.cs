@@ -25,11 +25,11 @@ public static partial class Scenes
     static AISpawnSystem Enemies(string level)
     {
         // Where each type may take cover: a z band (start is the far end), as AITraversal reads it.
-        Distance("ArcherDistance", 40f, 20f);
-        Distance("AxemenDistance", 20f, 8f);
-        Distance("BomberDistance", 30f, 12f);
-        Distance("SpearmenDistance", 30f, 12f);
-        foreach (float z in new[] { 10f, 15f, 24f, 32f })
+        Distance("ArcherDistance", 26f, 16f);
+        Distance("AxemenDistance", 16f, 8f);
+        Distance("BomberDistance", 22f, 12f);
+        Distance("SpearmenDistance", 22f, 12f);
+        foreach (float z in new[] { 10f, 14f, 18f, 24f })
             for (float x = -12f; x <= 12f; x += 6f)
             {
                 GameObject p = Make.Obj("TraversePoint", new Vector3(x + (z % 20f == 10f ? 3f : 0f), 0, z));

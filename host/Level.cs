@@ -60,7 +60,14 @@ public static partial class Scenes
         GameObject uiCam = UICamera();
         GameObject hero = Hero(covers);
         Hud(hud, hero);
-        Enemies(name);
+        AISpawnSystem spawner = Enemies(name);
+        SupportPowers(hero.GetComponent<NORVAVOController>(), name.StartsWith("PalaceGrounds"));
+        if (name == "PalaceGrounds_Lvl04") spawner.CatapultRefLvl4 = EnemyCatapult("EnemyCatapult4", new Vector3(-8f, 0, 30f));
+        if (name == "PalaceGrounds_Lvl05")
+        {
+            spawner.CatapultRefLvl5 = EnemyCatapult("EnemyCatapult5", new Vector3(-8f, 0, 30f));
+            spawner.CatapultRefLvl6 = EnemyCatapult("EnemyCatapult6", new Vector3(8f, 0, 30f));
+        }
 
         GameObject status = Make.Obj("ingamestatusDisplay", new Vector3(0, 8f, 10f));
         status.AddComponent<ingamestatusDisplay>().statusObject = Engine.Prefab(() => Make.Text("statusMessage", new Vector3(0, 8f, 10f), "").gameObject);
@@ -103,7 +110,9 @@ public static partial class Scenes
             Clip("RajiniRGetout", 0.5f, once, 0.5f, "ChangePlayerState", aim),
             Clip("SprintRun", 1f, loop), Clip("RajiniDiveRoll", 1f, loop), Clip("RajiniRoll", 1f, loop), Clip("RajiniSwatTrunL", 1f, loop),
             Clip("RajiniSwatTrunR", 1f, loop), Clip("Rajinirun", 1f, loop), Clip("Cartwheel", 1f, loop),
-            Clip("NORVAVO_GetHit_Shortened", 0.6f, hold));
+            Clip("NORVAVO_GetHit_Shortened", 0.6f, hold),
+            RainOfArrowsClip("ROA_C"), RainOfArrowsClip("ROA_L"), RainOfArrowsClip("ROA_R"),
+            Clip("Victory_A", 3f, hold, 2.5f, "VictoryAnimationCompleted", 0), Clip("Defeated", 3f, hold, 2.5f, "DefeatedAnimationCompleted", 0));
 
         NORVAVOController c = hero.AddComponent<NORVAVOController>();
         hero.AddComponent<NORVAVOCameraController>();
@@ -128,8 +137,74 @@ public static partial class Scenes
         c.Arrow = Engine.Prefab(ArrowPrefab).transform;
         c._catapultPrefab = Engine.Prefab(PlayerCatapult).transform;
         c._areaMarkerModel = Engine.Prefab(() => Make.Obj("AreaMarker", Vector3.zero)).transform;
+        c._victoryCamAnimObjectRef = Engine.Prefab(() => CameraMove("VictoryCamera")).transform;
+        c._defeatedCamAnimObjectRef = Engine.Prefab(() => CameraMove("DefeatedCamera")).transform;
         c.m_DamageFromArrows = 5f; c.m_DamageFromAxes = 10f; c.m_DamageFromSpears = 8f; c.m_DamageFromBombs = 15f; c.m_DamageFromCatapults = 20f;
         return hero;
+    }
+
+    /// <summary>The hero's rain-of-arrows clip: the bow and arrow turn up, the camera follows the arrow, and the
+    /// rain begins before the hero settles back in cover.</summary>
+    static AnimationClip RainOfArrowsClip(string name)
+    {
+        return Clip(name, 2f, WrapMode.Once, 0.3f, "SetBowRotation", 0, 0.5f, "SetArrowRotation", 0, 0.8f, "SetCamFollowROA", 0,
+            1.5f, "ROAAnimComplete", 0, 1.9f, "ROAAinmCompletedEvent", 0);
+    }
+
+    /// <summary>The rain of arrows: falling arrows as prefabs (court-room levels) or as the tagged particle systems
+    /// (palace levels), and the launch effects on the hero's arrow.</summary>
+    static void SupportPowers(NORVAVOController c, bool particles)
+    {
+        c.m_ParticleMethod = particles;
+        c.m_NumberOfArrows = 20;
+        c.m_TimeForRainOfArrows = 2f;
+        c.m_DelayAfterROAAnimation = 0.5f;
+        c.m_RainOfArrowsPrefab = Engine.Prefab(() => { GameObject a = Make.Obj("RainArrow", Vector3.zero); a.tag = "Weapon"; a.AddComponent<RainOfArrows_Arrow>(); return a; });
+        c.m_RainOfArrowsLaunchParticlePrefab = Engine.Prefab(() => { GameObject p = Make.Obj("ROALaunch", Vector3.zero); p.AddComponent<ParticleSystem>(); p.AddComponent<PFX_Script>(); return p; });
+        c.m_RainOfArrowsLaunchTrailParticlePrefab = Engine.Prefab(() => { GameObject p = Make.Obj("ROATrail", Vector3.zero); p.AddComponent<ParticleSystem>(); p.AddComponent<PFX_Script>(); return p; });
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject rain = Make.Obj("RainOfArrows" + i, new Vector3(-10f + 10f * i, 20f, 20f));
+            rain.tag = "ROA_Tag";
+            rain.AddComponent<ParticleSystem>();
+        }
+    }
+
+    /// <summary>A siege catapult of the enemy: Catapult with its model (Catapult_AI, tagged EnemyCatapult, a trigger to
+    /// take arrows, the stone joint, and its Throw and Dismantle clips) and its boulder.</summary>
+    static GameObject EnemyCatapult(string name, Vector3 position)
+    {
+        GameObject g = Make.Obj(name, position);
+        Catapult c = g.AddComponent<Catapult>();
+        c._maxFireInterval = 6;
+        c._boulder = Engine.Prefab(BoulderPrefab).transform;
+        c._catapultModel = Engine.Prefab(() =>
+        {
+            GameObject m = Make.Obj("CatapultModel", Vector3.zero);
+            m.tag = "EnemyCatapult";
+            BoxCollider box = m.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(3f, 3f, 4f);
+            box.center = new Vector3(0, 1.5f, 0);
+            Make.Obj("Catapult_Stone_J", new Vector3(0, 3f, 1.5f), Make.Obj("Root_J", Vector3.zero, m.transform).transform);
+            Clips(m, Clip("Throw", 1f, WrapMode.Once, 0.6f, "ThrowBoulder", 0), Clip("Dismantle", 2f, WrapMode.ClampForever, 1.9f, "DismantleDestroy", 0));
+            Catapult_AI ai = m.AddComponent<Catapult_AI>();
+            ai.m_MaxHealth = 100f;
+            ai.m_DamageFromArrows = 10f;
+            ai.m_DamageFromExplosiveArrows = 50f;
+            ai.m_DamageFromPlayerCatapult = 100f;
+            return m;
+        }).transform;
+        return g;
+    }
+
+    /// <summary>The end-of-level camera move: its "Take 001" clip carries the camera joint round the hero.</summary>
+    static GameObject CameraMove(string name)
+    {
+        GameObject g = Make.Obj(name, Vector3.zero);
+        Make.Obj("Death_Camera_J", new Vector3(0, 2.5f, -4f), Make.Obj("Death_Camera_Root", Vector3.zero, g.transform).transform);
+        Clips(g, Clip("Take 001", 3f, WrapMode.ClampForever));
+        return g;
     }
 
     /// <summary>The arrow: tagged Weapon, a trigger box with a kinematic rigidbody, its mesh and its front node.</summary>
@@ -222,7 +297,14 @@ public static partial class Scenes
         t.leftButton = Make.Obj("leftButton", inGame.transform.position, inGame.transform);
         t.rightButton = Make.Obj("rightButton", inGame.transform.position, inGame.transform);
         t.catapultButton = Make.Obj("catapultButton", inGame.transform.position, inGame.transform);
-        t.DeafeatedScreen = Make.Obj("DefeatedScreen", ui.transform.position + new Vector3(0, 0, 5f), ui.transform);
+        t.DeafeatedScreen = Make.Obj("DefeatedScreen", new Vector3(0.5f, 0.6f, 0), ui.transform);
+        t.DeafeatedScreen.transform.localScale = Vector3.zero;
+        t.DeafeatedScreen.AddComponent<GUIText>().text = "DEFEATED";
+        GameObject menuButton = Make.Obj("MainMenuButton", new Vector3(0.5f, 0.4f, 0), t.DeafeatedScreen.transform);
+        menuButton.transform.localScale = Vector3.zero;
+        GUITexture b = menuButton.AddComponent<GUITexture>();
+        b.texture = Make.Tex("mainMenuButton");
+        b.pixelInset = new Rect(-100f, -40f, 200f, 80f);
         healthControl hc = ui.AddComponent<healthControl>();
         hc.redBar = Make.Obj("redBar", inGame.transform.position, inGame.transform).transform;
         hc.yellbar = Make.Obj("yellowBar", inGame.transform.position, inGame.transform).transform;
@@ -235,5 +317,26 @@ public static partial class Scenes
         hc.redHealthMat = new Material { mainTexture = Make.Tex("redHealth") };
         hc.yelloHealthMat = new Material { mainTexture = Make.Tex("yellowHealth") };
         return ui;
+    }
+}
+
+public static partial class Scenes
+{
+    /// <summary>The siege levels' catapult tutorial: its rects (centres and sizes as screen fractions), art and styles.</summary>
+    static GameObject CatapultTutorial()
+    {
+        GameObject g = Make.Obj("CatapultTutorial", Vector3.zero);
+        cataPultTutorialScreen t = g.AddComponent<cataPultTutorialScreen>();
+        t.BgRect = new Rect(0.5f, 0.5f, 0.8f, 0.8f);
+        t.TitleSmearRect = new Rect(0.5f, 0.25f, 0.6f, 0.12f);
+        t.TitleRect = new Rect(0.5f, 0.25f, 0.6f, 0.1f);
+        t.TextContentRect = new Rect(0.5f, 0.5f, 0.6f, 0.3f);
+        t.ButtonRect = new Rect(0.5f, 0.78f, 0.2f, 0.1f);
+        t.BgTexture = Make.Tex("tutorialBg");
+        t.SmearTexture = Make.Tex("smear");
+        t.TitleStyle = new GUIStyle();
+        t.ContentStyle = new GUIStyle();
+        t.ButtonStyle = new GUIStyle();
+        return g;
     }
 }

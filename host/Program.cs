@@ -37,7 +37,7 @@ public static class Program
         {
             case "load": Engine.LoadLevelNow(arg); break;
             case "frames": Frames(int.Parse(arg)); break;
-            case "wait": Frames((int)Math.Ceiling(F(arg) / Time.FrameSeconds)); break;
+            case "wait": Frames((int)Math.Ceiling(F(arg) / Time.FrameSeconds - 1e-3)); break;
             case "tap": Tap(arg); break;
             case "button": Button(arg); break;
             case "click": Click(new Vector3(F(n[0]), Screen.height - F(n[1]), 0)); break;

@@ -18,6 +18,7 @@ public static partial class Scenes
         foreach (string level in Levels) Engine.RegisterScene(level, () => Level(level));
         Resources.Register("downloadBarContainer", () => Engine.Prefab(DownloadBar));
         Resources.Register("Bow_SupportCall", () => new AudioClip());
+        Resources.Register("CatapultTutorial", () => Engine.Prefab(CatapultTutorial));
         Resources.Register("EconomyVisual", () => Engine.Prefab(() => { TextMesh t = Make.Text("EconomyVisual", Vector3.zero, ""); t.gameObject.AddComponent<EconomyVisual>(); return t.gameObject; }));
         Resources.Register("Audio/eAPT_ButtonClick", () => new AudioClip());
     }

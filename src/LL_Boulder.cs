@@ -84,7 +84,7 @@ public class LL_Boulder : MonoBehaviour {
             float distance = v.sqrMagnitude;
             if (distance < maxdistance)
             {
-                i.SendMessage("ReduceHealth", 10000);
+                i.SendMessage("ReduceHealth", 10000f);
                 killCount++;
             }
         }

@@ -1371,6 +1371,7 @@ public class NORVAVOController : MonoBehaviour {
 
 						_HUD.GetComponent<StatTracker>()
 							.AddCatapultUsed();
+						PlayerPrefs.SetInt("catapultCount", PlayerPrefs.GetInt("catapultCount") - 1);
 						
 						three3dHud.staticInGameUI.SetActive(false);
 						//Let the player see the catapult button now
@@ -1407,6 +1408,7 @@ public class NORVAVOController : MonoBehaviour {
 					if(_characterState == CharacterState.Crouch || _characterState == CharacterState.Aim) {
 						_HUD.GetComponent<StatTracker>()
 							.AddRainOfArrowsUsed();
+						PlayerPrefs.SetInt("reginofFireCount", PlayerPrefs.GetInt("reginofFireCount") - 1);
 						
 						three3dHud.staticInGameUI.SetActive(false);
 						_zoomIn = false;

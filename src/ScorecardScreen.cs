@@ -42,7 +42,7 @@ public class ScorecardScreen : MonoBehaviour
 	{
 		string level = Application.loadedLevelName;
 		PlayerPrefs.SetInt(level + "MedalRating", Mathf.Max(MedalRating(), PlayerPrefs.GetInt(level + "MedalRating")));
-		PlayerPrefs.SetInt(level + "Time", (int)PlayerPrefs.GetFloat(level + "_CompletionTime", Time.timeSinceLevelLoad));
+		PlayerPrefs.SetInt(level + "Time", CompletionSeconds());
 		int index = System.Array.IndexOf(LevelOrder, level);
 		if (index >= 0 && index + 1 < LevelOrder.Length)
 		{
@@ -52,6 +52,14 @@ public class ScorecardScreen : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("UnlockedPalaceGround", 1);
 		}
+	}
+
+	/// <summary>
+	/// The level's time in whole seconds, as the hero's victory kept it.
+	/// </summary>
+	private int CompletionSeconds()
+	{
+		return (int)PlayerPrefs.GetFloat(Application.loadedLevelName + "_CompletionTime", Time.timeSinceLevelLoad);
 	}
 
 	void Update()
@@ -80,7 +88,7 @@ public class ScorecardScreen : MonoBehaviour
 			"Accuracy: " + Mathf.RoundToInt(stats.GetAccuracy()) + "%",
 			"Coins: " + EconomyVisual.collectedCoins,
 			"Medal: " + MedalRating(),
-			"Time: " + (int)Time.timeSinceLevelLoad + " s"
+			"Time: " + CompletionSeconds() + " s"
 		};
 		for (int i = 0; i < lines.Length; i++)
 		{

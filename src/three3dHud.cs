@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The 3D HUD seen by the UI camera (tagged UIHealthCam): the in-game UI with the health bar, the traversal and
-/// catapult buttons, and the defeated screen. Its parts are reachable statically once it has woken.
+/// catapult buttons, and the defeated screen with its button back to the menu. Its parts are reachable statically
+/// once it has woken.
 /// </summary>
 public class three3dHud : MonoBehaviour
 {
@@ -24,6 +25,25 @@ public class three3dHud : MonoBehaviour
 		staticLeftButton = leftButton;
 		staticRightButton = rightButton;
 		DeafeatedScreen.SetActive(false);
+	}
+
+	/// <summary>
+	/// The defeated screen's button leads back to the main menu.
+	/// </summary>
+	void Update()
+	{
+		if (!DeafeatedScreen.activeInHierarchy)
+		{
+			return;
+		}
+		GUITexture menuButton = DeafeatedScreen.GetComponentInChildren<GUITexture>();
+		foreach (Touch touch in Input.touches)
+		{
+			if (touch.phase == TouchPhase.Began && menuButton.HitTest(touch.position))
+			{
+				customApplication.LoadLevel("MainMenu");
+			}
+		}
 	}
 
 	/// <summary>

@@ -1,12 +1,12 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>The Tutorial_Level: the hero reaches Cover3 about 3 s in; the first archer takes cover at (-6, 0, 32)
-/// and stands up to shoot about 9 s in. A drag of 36 px to the left puts the crosshair on its body, 2 px higher on its head.</summary>
+/// <summary>The Tutorial_Level: the hero reaches Cover3 about 3 s in; the first archer takes cover at (-6, 0, 24)
+/// and stands up to shoot about 9 s in. A drag of 47 px to the left puts the crosshair on its body, 2 px higher on its head.</summary>
 public class LevelTests
 {
-    const string AimBody = "load Tutorial_Level;wait 8;drag 640 400 604 400;wait 1;";
-    const string AimHead = "load Tutorial_Level;wait 8;drag 640 400 604 398;wait 1;";
+    const string AimBody = "load Tutorial_Level;wait 8;drag 640 400 593 400;wait 1;";
+    const string AimHead = "load Tutorial_Level;wait 8;drag 640 400 593 398;wait 1;";
     const string BuySpecials = "frames 5;tap STORE;wait 1;tap weaponsButton;wait 1.5;tap explosiveTipButton;wait 0.5;tap explosiveTipButton;wait 0.5;tap splitShotButton;wait 0.5;tap splitShotButton;wait 1;";
 
     static float CameraX(string show) { return float.Parse(Regex.Match(show, @"camera: \(([-0-9.]+),").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture); }
@@ -53,7 +53,7 @@ public class LevelTests
     [Fact]
     public void AnExplosiveArrowKillsWithOneBodyShot()
     {
-        string output = HostRun.Run(BuySpecials + "load Tutorial_Level;wait 3;tap SwapButton;wait 5;drag 640 400 604 400;wait 1;tap FireButton;wait 2;prefs");
+        string output = HostRun.Run(BuySpecials + "load Tutorial_Level;wait 3;tap SwapButton;wait 5;drag 640 400 593 400;wait 1;tap FireButton;wait 2;prefs");
         Assert.Contains("Explosion(Clone) Collided with Archer's Body", output);
         Assert.Matches("TotalCoins = (100|125)", HostRun.After(output, "prefs"));
     }

@@ -234,7 +234,12 @@ namespace UnityEngine
         Quaternion lr = Quaternion.identity;
 
         public Vector3 localPosition { get { return lp; } set { lp = value; } }
-        public Quaternion localRotation { get { return lr; } set { lr = value; } }
+        public Quaternion localRotation { get { return lr; } set { lr = Unit(value); } }
+        static Quaternion Unit(Quaternion q)
+        {
+            float m = (float)Math.Sqrt(Quaternion.Dot(q, q));
+            return m < 1e-8f ? Quaternion.identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
+        }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
         public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
         public Matrix4x4 localToWorldMatrix { get { Matrix4x4 m = Matrix4x4.TRS(lp, lr, ls); return parentT == null ? m : parentT.localToWorldMatrix * m; } }
@@ -246,7 +251,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return parentT == null ? lr : parentT.rotation * lr; }
-            set { lr = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+            set { lr = Unit(parentT == null ? value : Quaternion.Inverse(parentT.rotation) * Unit(value)); }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls); } }
