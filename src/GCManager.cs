@@ -130,30 +130,33 @@ public class GCManager : MonoBehaviour
 		{
 			case PageName.Main_Page:
 				GCMainPage mainPage = ScriptableObject.CreateInstance<GCMainPage>();
-				mainPage.Start();
-				page = mainPage; pageUpdate = mainPage.Update; pageDraw = mainPage.Draw;
+				Use(mainPage, mainPage.Start, mainPage.Update, mainPage.Draw);
 				break;
 			case PageName.Login_Page:
 				GCLoginPage loginPage = ScriptableObject.CreateInstance<GCLoginPage>();
-				loginPage.Start();
-				page = loginPage; pageUpdate = loginPage.Update; pageDraw = loginPage.Draw;
+				Use(loginPage, loginPage.Start, loginPage.Update, loginPage.Draw);
 				break;
 			case PageName.ListOfGames_Page:
 				GCListOfGames gamesPage = ScriptableObject.CreateInstance<GCListOfGames>();
-				gamesPage.Start();
-				page = gamesPage; pageUpdate = gamesPage.Update; pageDraw = gamesPage.Draw;
+				Use(gamesPage, gamesPage.Start, gamesPage.Update, gamesPage.Draw);
 				break;
 			case PageName.GSProfile:
 				GCLeaderBoard profilePage = ScriptableObject.CreateInstance<GCLeaderBoard>();
-				profilePage.Start();
-				page = profilePage; pageUpdate = profilePage.Update; pageDraw = profilePage.Draw;
+				Use(profilePage, profilePage.Start, profilePage.Update, profilePage.Draw);
 				break;
 			case PageName.GSContestTC_Page:
 				GCContestLeaderBoard contestPage = ScriptableObject.CreateInstance<GCContestLeaderBoard>();
-				contestPage.Start();
-				page = contestPage; pageUpdate = contestPage.Update; pageDraw = contestPage.Draw;
+				Use(contestPage, contestPage.Start, contestPage.Update, contestPage.Draw);
 				break;
 		}
+	}
+
+	private void Use(ScriptableObject shown, System.Action start, System.Action update, System.Action draw)
+	{
+		start();
+		page = shown;
+		pageUpdate = update;
+		pageDraw = draw;
 	}
 
 	/// <summary>
