@@ -72,6 +72,9 @@ public static partial class Scenes
         u.AddComponent<NavMeshAgent>();
         u.AddComponent<AITraversal>();
         u.AddComponent<AIHealth>();
+        AIHealthBar bar = u.AddComponent<AIHealthBar>();
+        bar.m_HealthFrame = Make.Tex("healthFrame");
+        bar.m_HealthFill = Make.Tex("healthFill");
         Clips(u, clips);
         Make.Obj(mesh, Vector3.zero, u.transform).AddComponent<SkinnedMeshRenderer>();
         Transform spine = Make.Obj("Spine_03_J", new Vector3(0, 1.4f, 0), Make.Obj("Spine_02_J", new Vector3(0, 1.2f, 0), Make.Obj("Spine_01_J", new Vector3(0, 1f, 0),

@@ -73,6 +73,19 @@ public static partial class Scenes
         status.AddComponent<ingamestatusDisplay>().statusObject = Engine.Prefab(() => Make.Text("statusMessage", new Vector3(0, 8f, 10f), "").gameObject);
         Make.Obj("Vulture", new Vector3(0, 25f, 40f)).AddComponent<Vulture>();
         Make.Obj("windmill", new Vector3(-30f, 5f, 60f)).AddComponent<rotateSimple>();
+        if (name.StartsWith("CourtRoom"))
+        {
+            GameObject dog = Make.Obj("Doberman", new Vector3(12f, 0, 30f));
+            dog.AddComponent<NavMeshAgent>().speed = 6f;
+            Clips(dog, Clip("DB_Run", 0.5f, WrapMode.Loop));
+            dog.AddComponent<Dboerman>();
+        }
+        if (name == "Tutorial_Level")
+        {
+            GameObject target = Make.Obj("PracticeArcher", new Vector3(-15f, 0.1f, 12f));
+            target.AddComponent<CharacterController>().height = 1.8f;
+            target.AddComponent<ArcherTest>();
+        }
         Make.Obj("backWall", new Vector3(0, 5f, 60f)).AddComponent<BoxCollider>().size = new Vector3(200f, 10f, 1f);
         return hero;
     }
