@@ -16,8 +16,6 @@ public class GoogleSkuInfo
 public class GooglePurchase
 {
     public string productId;
-    public string orderId;
-    public string purchaseToken;
 }
 
 public static class GoogleIABManager

@@ -16,9 +16,7 @@ namespace UnityEngine
         public EventType type { get; set; }
         public Vector2 mousePosition { get; set; }
         public int button { get; set; }
-        public KeyCode keyCode { get; set; }
         public Vector2 delta { get; set; }
-        public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag; } }
         public void Use() { type = EventType.Used; }
         internal static EventType frameType;
         internal static Vector2 framePoint;
@@ -66,10 +64,9 @@ namespace UnityEngine
         public int fontSize;
         public FontStyle fontStyle;
         public TextAnchor alignment;
-        public bool wordWrap, richText, stretchWidth, stretchHeight;
+        public bool wordWrap, richText;
         public float fixedWidth, fixedHeight;
         public Vector2 contentOffset;
-        public TextClipping clipping;
         public GUIStyle() { }
         public GUIStyle(GUIStyle o)
         {
@@ -80,12 +77,8 @@ namespace UnityEngine
             contentOffset = o.contentOffset;
         }
         public static GUIStyle none { get { return new GUIStyle(); } }
-        public float lineHeight { get { return Math.Max(fontSize, 12) * 1.2f; } }
-        public Vector2 CalcSize(GUIContent c) { float f = Math.Max(fontSize, 12); return new Vector2(c.text.Length * f * 0.6f + padding.horizontal, f * 1.2f + padding.vertical); }
-        public float CalcHeight(GUIContent c, float width) { Vector2 s = CalcSize(c); return s.y * Math.Max(1, (float)Math.Ceiling(s.x / Math.Max(1f, width))); }
         public static implicit operator GUIStyle(string name) { return GUI.skin.GetStyle(name); }
     }
-    public enum TextClipping { Overflow, Clip }
     public class GUISkin : Object, System.Collections.IEnumerable
     {
         public System.Collections.IEnumerator GetEnumerator() { return new[] { box, label, button, toggle, textField, textArea, window, horizontalScrollbar, verticalScrollbar, horizontalSlider, verticalSlider, scrollView }.Concat(customStyles).GetEnumerator(); }
@@ -108,7 +101,6 @@ namespace UnityEngine
                 default: return label;
             }
         }
-        public GUIStyle FindStyle(string name) { return GetStyle(name); }
     }
 
     /// <summary>One thing OnGUI drew in the last frame, with its rect on the screen (origin top left).</summary>
@@ -140,7 +132,6 @@ namespace UnityEngine
         public static IList<GUIItem> LastFrame { get { return lastFrame; } }
         /// <summary>The host's "type": text for the focused text field.</summary>
         public static void Type(string text) { if (TouchScreenKeyboard.Type(text)) return; typed = (typed ?? "") + text; }
-        public static bool HasFocusedField { get { return focusedField >= 0; } }
 
         internal static void BeginFrame() { frameItems.Clear(); fieldIndex = 0; clickedField = -1; }
         internal static void BeginBehaviour()
@@ -176,7 +167,7 @@ namespace UnityEngine
             e.Use();
             return true;
         }
-        static bool Pressed(Rect screen) { Event e = Event.current; return enabled && Input.GetMouseButton(0) && screen.Contains(Event.framePoint); }
+        static bool Pressed(Rect screen) { return enabled && Input.GetMouseButton(0) && screen.Contains(Event.framePoint); }
         static string Text(GUIContent c) { return c == null ? "" : c.text; }
 
         public static void Label(Rect r, string text) { Record("Label", r, text); }
@@ -239,20 +230,10 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Rect r, Vector2 scroll, Rect view, GUIStyle hs, GUIStyle vs) { return BeginScrollView(r, scroll, view); }
         public static void EndScrollView() { EndGroup(); }
         public static void EndScrollView(bool handle) { EndGroup(); }
-        public static void FocusControl(string name) { }
-        public static void SetNextControlName(string name) { }
-        public static float HorizontalSlider(Rect r, float v, float min, float max) { Record("Slider", r, ""); return v; }
-        public static float VerticalSlider(Rect r, float v, float min, float max) { Record("Slider", r, ""); return v; }
     }
 
     public static class GUIUtility
     {
-        public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot)
-        {
-            GUI.matrix = Matrix4x4.TRS(new Vector3(pivot.x, pivot.y, 0), Quaternion.identity, Vector3.one) * Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scale.x, scale.y, 1)) * Matrix4x4.TRS(new Vector3(-pivot.x, -pivot.y, 0), Quaternion.identity, Vector3.one) * GUI.matrix;
-        }
         public static void RotateAroundPivot(float angle, Vector2 pivot) { }
-        public static int hotControl { get; set; }
-        public static int keyboardControl { get; set; }
     }
 }

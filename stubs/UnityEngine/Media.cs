@@ -15,7 +15,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
         public bool isPlaying { get; private set; }
@@ -25,13 +24,11 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p, float volume = 1f) { }
     }
 
     public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
     public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-    public enum AnimationBlendMode { Blend, Additive }
 
     public class AnimationEvent
     {
@@ -47,7 +44,6 @@ namespace UnityEngine
         internal List<AnimationEvent> eventList = new List<AnimationEvent>();
         public float length { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
-        public float frameRate { get { return 30f; } }
         public void AddEvent(AnimationEvent e) { eventList.Add(e); }
         public AnimationEvent[] events { get { return eventList.ToArray(); } }
     }
@@ -63,10 +59,7 @@ namespace UnityEngine
         public int layer { get; set; }
         public bool enabled { get { return playing; } set { playing = value; } }
         public WrapMode wrapMode { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
         public float length { get { return clip.length; } }
-        public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
-        public float normalizedSpeed { get { return length > 0 ? speed / length : 0; } set { speed = value * length; } }
         internal WrapMode Wrap { get { WrapMode w = wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode != WrapMode.Default ? clip.wrapMode : owner.wrapMode; return w; } }
     }
 
@@ -75,12 +68,9 @@ namespace UnityEngine
         List<AnimationState> states = new List<AnimationState>();
         readonly List<string> queue = new List<string>();
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
-        public bool animatePhysics { get; set; }
         public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
         public bool isPlaying { get { return states.Any(s => s.playing); } }
-        public int GetClipCount() { return states.Count; }
         public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
         public void AddClip(AnimationClip c, string name)
         {
@@ -89,8 +79,6 @@ namespace UnityEngine
             if (clip == null) clip = c;
         }
         public void AddClip(AnimationClip c, string name, int first, int last) { AddClip(c, name); }
-        public void RemoveClip(string name) { states.RemoveAll(s => s.name == name); }
-        public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
         public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.playing; }
 
         public bool Play() { return clip != null && Play(clip.name); }
@@ -124,7 +112,6 @@ namespace UnityEngine
         public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.playing = false; s.time = 0f; } }
         public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
         public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-        public void Sample() { }
 
         internal override void AfterClone(Func<object, object> map)
         {
@@ -197,16 +184,10 @@ namespace UnityEngine
     }
     public class ParticleEmitter : Component
     {
-        public bool emit { get; set; } = true;
         public bool enabled { get; set; } = true;
-        public float minEmission { get; set; }
-        public float maxEmission { get; set; }
         public void Emit() { }
         public void Emit(int count) { }
-        public void ClearParticles() { }
     }
-    public class ParticleAnimator : Component { public bool autodestruct { get; set; } }
-    public class ParticleRenderer : Renderer { }
 
     public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
     public class NavMeshAgent : Behaviour
@@ -214,21 +195,14 @@ namespace UnityEngine
         Vector3 dest;
         bool hasDest, stopped;
         public float speed { get; set; } = 3.5f;
-        public float angularSpeed { get; set; } = 120f;
         public float acceleration { get; set; } = 8f;
         public float stoppingDistance { get; set; }
         public bool updateRotation { get; set; } = true;
-        public bool updatePosition { get; set; } = true;
-        public bool autoBraking { get; set; } = true;
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public bool hasPath { get { return hasDest; } }
-        public bool pathPending { get { return false; } }
-        public bool isStopped { get { return stopped; } set { stopped = value; } }
         public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
         public Vector3 destination { get { return dest; } set { SetDestination(value); } }
         public Vector3 velocity { get; set; }
-        public Vector3 nextPosition { get { return transform.position; } }
         public float remainingDistance { get { return hasDest ? Vector3.Distance(Flat(transform.position), Flat(dest)) : 0f; } }
         static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0, v.z); }
         public bool SetDestination(Vector3 d) { dest = d; hasDest = true; stopped = false; return true; }
@@ -236,7 +210,6 @@ namespace UnityEngine
         public void Stop(bool stopUpdates) { Stop(); }
         public void Resume() { stopped = false; }
         public void ResetPath() { hasDest = false; velocity = Vector3.zero; }
-        public bool Warp(Vector3 p) { transform.position = p; return true; }
         internal static void StepAll()
         {
             foreach (NavMeshAgent a in Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<NavMeshAgent>()).ToList())

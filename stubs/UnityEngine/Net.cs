@@ -14,7 +14,6 @@ namespace UnityEngine
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value ?? "")); }
         public void AddField(string name, int value) { AddField(name, value.ToString()); }
-        public void AddBinaryData(string name, byte[] data, string fileName = null, string mime = null) { AddField(name, Convert.ToBase64String(data)); }
         public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
         public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value)))); } }
     }
@@ -27,7 +26,6 @@ namespace UnityEngine
         public string url { get; private set; }
         public bool isDone { get; private set; }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public float uploadProgress { get { return isDone ? 1f : 0f; } }
         public string error { get; private set; }
         public string text { get { return Encoding.UTF8.GetString(body); } }
         public byte[] bytes { get { return body; } }
@@ -75,14 +73,11 @@ namespace UnityEngine
             if (w.error == null) w.assetBundle = new AssetBundle { name = url.Substring(url.LastIndexOf('/') + 1) };
             return w;
         }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
         public void Dispose() { }
     }
 
     public class AssetBundle : Object
     {
-        public Object mainAsset { get { return null; } }
         public Object Load(string name) { return Resources.Load(name); }
         public void Unload(bool all) { }
     }
@@ -100,7 +95,6 @@ namespace UnityEngine
         public bool active { get; set; }
         public bool done { get; private set; }
         public bool wasCanceled { get { return false; } }
-        public static bool hideInput { get; set; }
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type = TouchScreenKeyboardType.Default, bool autocorrection = true, bool multiline = false, bool secure = false, bool alert = false, string placeholder = "")
         {
             open = new TouchScreenKeyboard { text = text ?? "", active = true };

@@ -8,7 +8,6 @@ using System.Reflection;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum HideFlags { None = 0, HideAndDontSave = 13 }
 
     public class Object
     {
@@ -17,8 +16,6 @@ namespace UnityEngine
         string objName = "";
         internal bool destroyed;
         public virtual string name { get { return objName; } set { objName = value; } }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && destroyed); }
         public override int GetHashCode() { return id; }
@@ -37,7 +34,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -76,7 +72,6 @@ namespace UnityEngine
         public bool activeSelf { get { return selfActive; } }
         public bool activeInHierarchy { get { return selfActive && !destroyed && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public bool isStatic { get; set; }
         public void SetActive(bool value)
         {
             if (selfActive == value) return;
@@ -85,7 +80,6 @@ namespace UnityEngine
             if (!was && activeInHierarchy) Engine.OnActivated(this);
             else if (was && !activeInHierarchy) Engine.OnDeactivated(this);
         }
-        public void SetActiveRecursively(bool value) { foreach (Transform t in tr.SelfAndDescendants()) t.gameObject.selfActive = value; if (value) Engine.OnActivated(this); else Engine.OnDeactivated(this); }
         public bool CompareTag(string t) { return tag == t; }
 
         public Component AddComponent(Type t)
@@ -199,7 +193,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
         public void Invoke(string method, float time) { Engine.AddInvoke(this, method, time, -1f); }
         public void InvokeRepeating(string method, float time, float rate) { Engine.AddInvoke(this, method, time, rate); }
         public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
@@ -213,11 +206,8 @@ namespace UnityEngine
             object r = m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
             return Engine.StartCoroutine(this, (IEnumerator)r, method);
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
         public void StopCoroutine(string method) { foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this && c.method == method)) c.done = true; }
         public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this && c.stack.Contains(routine))) c.done = true; }
-        public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this)) c.done = true; }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object
@@ -274,12 +264,6 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
         public void Rotate(Vector3 e, Space space) { if (space == Space.World) rotation = Quaternion.Euler(e) * rotation; else Rotate(e); }
         public void Rotate(Vector3 axis, float angle) { lr = lr * Quaternion.AngleAxis(angle, axis); }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
         public void LookAt(Vector3 target) { Vector3 d = target - position; if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d); }
         public void LookAt(Vector3 target, Vector3 up) { LookAt(target); }
         public void LookAt(Transform target) { LookAt(target.position); }
@@ -304,7 +288,6 @@ namespace UnityEngine
         }
         public Transform root { get { return parentT == null ? this : parentT.root; } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int i) { return children[i]; }
         public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
         public Transform Find(string path)

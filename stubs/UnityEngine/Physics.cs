@@ -28,21 +28,10 @@ namespace UnityEngine
         public Vector3 relativeVelocity { get; internal set; }
         public ContactPoint[] contacts { get; internal set; }
     }
-    public class ControllerColliderHit
-    {
-        public Collider collider { get; internal set; }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Vector3 point { get; internal set; }
-        public Vector3 moveDirection { get; internal set; }
-    }
-    public class PhysicMaterial : Object { }
-
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public PhysicMaterial material { get; set; }
         public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; } }
         internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
         internal virtual Vector3 LocalSize { get { return Vector3.one; } }
@@ -96,15 +85,12 @@ namespace UnityEngine
         internal override Vector3 LocalCenter { get { return center; } }
         internal override Vector3 LocalSize { get { Vector3 s = Vector3.one * radius * 2f; s[direction] = Math.Max(height, radius * 2f); return s; } }
     }
-    public class MeshCollider : Collider { }
 
     public class CharacterController : Collider
     {
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public float slopeLimit { get; set; } = 45f;
-        public float stepOffset { get; set; } = 0.3f;
         public bool detectCollisions { get; set; } = true;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
@@ -128,7 +114,6 @@ namespace UnityEngine
                 if (blocker == null) continue;
                 transform.position -= step;
                 flags |= axis == 1 ? (motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above) : CollisionFlags.Sides;
-                Engine.SendTo(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = blocker, point = transform.position, moveDirection = motion.normalized });
             }
             velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
             isGrounded = (flags & CollisionFlags.Below) != 0;
@@ -136,7 +121,6 @@ namespace UnityEngine
             return flags;
         }
         static float Depth(Bounds a, Bounds b, int axis) { return Math.Min(a.max[axis], b.max[axis]) - Math.Max(a.min[axis], b.min[axis]); }
-        public bool SimpleMove(Vector3 speed) { Move((speed + Physics.gravity) * Time.deltaTime); return isGrounded; }
     }
 
     public class Rigidbody : Component
@@ -149,7 +133,6 @@ namespace UnityEngine
         public bool detectCollisions { get; set; } = true;
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
-        public float angularDrag { get; set; }
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
         public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
@@ -160,12 +143,8 @@ namespace UnityEngine
             else velocity += f / mass * Time.deltaTime;
         }
         public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-        public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * f, mode); }
         public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { angularVelocity += t; }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion q) { transform.rotation = q; }
         public void Sleep() { velocity = Vector3.zero; }
-        public void WakeUp() { }
     }
 
     public static class Physics
@@ -209,15 +188,6 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, distance, layerMask); }
         public static bool Linecast(Vector3 a, Vector3 b) { return Raycast(a, b - a, (b - a).magnitude); }
         public static bool Linecast(Vector3 a, Vector3 b, out RaycastHit hit) { return Raycast(a, b - a, out hit, (b - a).magnitude); }
-        public static Collider[] OverlapSphere(Vector3 p, float r, int layerMask = -1)
-        {
-            return All().Where(c => InMask(c, layerMask) && (c.ClosestPointOnBounds(p) - p).sqrMagnitude <= r * r).ToArray();
-        }
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true)
-        {
-            if (ignore) { ignored.Add(Tuple.Create(a, b)); ignored.Add(Tuple.Create(b, a)); }
-            else { ignored.Remove(Tuple.Create(a, b)); ignored.Remove(Tuple.Create(b, a)); }
-        }
 
         /// <summary>One physics step a frame: rigidbodies move, then overlaps that began or ended send their messages.</summary>
         internal static void Step()

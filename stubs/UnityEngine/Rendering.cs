@@ -5,7 +5,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum TextureWrapMode { Repeat, Clamp }
-    public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum TextAlignment { Left, Center, Right }
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
@@ -15,19 +14,13 @@ namespace UnityEngine
         public int width { get; set; } = 64;
         public int height { get; set; } = 64;
         public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; }
     }
     public class Texture2D : Texture
     {
         public Texture2D(int w, int h) { width = w; height = h; }
-        public Texture2D(int w, int h, TextureFormat f, bool mipmap) : this(w, h) { }
-        public void SetPixel(int x, int y, Color c) { }
-        public Color GetPixel(int x, int y) { return Color.clear; }
         public void Apply() { }
         public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-        public static Texture2D whiteTexture { get { return new Texture2D(4, 4); } }
     }
-    public enum TextureFormat { ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
     public class Font : Object { }
     public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
 
@@ -41,23 +34,14 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Vector2 mainTextureOffset { get; set; }
         public Vector2 mainTextureScale { get; set; } = Vector2.one;
-        public int renderQueue { get; set; }
-        public void SetColor(string prop, Color c) { if (prop == "_Color" || prop == "_TintColor") color = c; }
-        public Color GetColor(string prop) { return color; }
-        public void SetTexture(string prop, Texture t) { if (prop == "_MainTex") mainTexture = t; }
-        public Texture GetTexture(string prop) { return mainTexture; }
         public void SetFloat(string prop, float v) { }
-        public bool HasProperty(string prop) { return true; }
     }
 
     public class Renderer : Component
     {
         Material shared = new Material();
-        Material[] sharedMany;
         bool own;
         public bool enabled { get; set; } = true;
-        public bool castShadows { get; set; }
-        public bool receiveShadows { get; set; }
         public Material sharedMaterial { get { return shared; } set { shared = value; own = false; } }
         /// <summary>As in Unity, reading it gives this renderer its own copy of the shared material.</summary>
         public Material material
@@ -65,29 +49,20 @@ namespace UnityEngine
             get { if (!own && shared != null) { shared = new Material(shared); own = true; } return shared; }
             set { shared = value; own = true; }
         }
-        public Material[] materials { get { return sharedMany ?? (sharedMany = new[] { material }); } set { sharedMany = value; if (value.Length > 0) material = value[0]; } }
-        public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(Vector3.one, transform.lossyScale)); } }
-        internal override void AfterClone(Func<object, object> map) { if (own) shared = new Material(shared); sharedMany = null; }
+        internal override void AfterClone(Func<object, object> map) { if (own) shared = new Material(shared); }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } }
-    public class LineRenderer : Renderer { public void SetPosition(int i, Vector3 p) { } public void SetVertexCount(int n) { } public void SetWidth(float a, float b) { } }
-    public class Mesh : Object { }
-    public class MeshFilter : Component { public Mesh mesh { get; set; } public Mesh sharedMesh { get; set; } }
+    public class SkinnedMeshRenderer : Renderer { }
 
     public class TextMesh : Component
     {
         public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
         public int fontSize { get; set; }
-        public float characterSize { get; set; } = 1f;
         public TextAnchor anchor { get; set; }
         public TextAlignment alignment { get; set; }
         public Font font { get; set; }
-        public float lineSpacing { get; set; } = 1f;
-        public float offsetZ { get; set; }
     }
 
     public class GUIElement : Behaviour
@@ -119,7 +94,6 @@ namespace UnityEngine
         public int fontSize { get; set; }
         public FontStyle fontStyle { get; set; }
         public Font font { get; set; }
-        public Vector2 pixelOffset { get; set; }
         public TextAnchor anchor { get; set; }
         public TextAlignment alignment { get; set; }
         public bool richText { get; set; }
@@ -131,27 +105,17 @@ namespace UnityEngine
             return Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<GUIElement>()).FirstOrDefault(e => e.enabled && e.HitTest(p));
         }
     }
-    public class Light : Behaviour { public float intensity { get; set; } = 1f; public Color color { get; set; } = Color.white; }
-    public class Projector : Behaviour { public Material material { get; set; } public float orthographicSize { get; set; } }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
         public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; }
-        public CameraClearFlags clearFlags { get; set; }
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
-        public float pixelWidth { get { return Screen.width; } }
-        public float pixelHeight { get { return Screen.height; } }
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
@@ -159,7 +123,6 @@ namespace UnityEngine
             get { return Engine.Live().Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
         }
         public static Camera mainCamera { get { return main; } }
-        public static Camera[] allCameras { get { return Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).ToArray(); } }
 
         float HalfHeight(float depthZ) { return orthographic ? orthographicSize : Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f) * depthZ; }
         public Ray ViewportPointToRay(Vector3 v)
@@ -180,12 +143,5 @@ namespace UnityEngine
             return new Vector3((l.x / (hh * aspect) + 1f) / 2f, (l.y / hh + 1f) / 2f, l.z);
         }
         public Vector3 WorldToScreenPoint(Vector3 w) { return ViewportToScreenPoint(WorldToViewportPoint(w)); }
-        public Vector3 ViewportToWorldPoint(Vector3 v)
-        {
-            float hh = HalfHeight(orthographic ? 1f : v.z);
-            Vector3 l = new Vector3((v.x * 2f - 1f) * hh * aspect, (v.y * 2f - 1f) * hh, v.z);
-            return transform.position + transform.rotation * l;
-        }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
     }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
         static float scale = 1f;
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float unscaledDeltaTime { get { return FrameSeconds; } }
         public static float fixedDeltaTime { get { return deltaTime; } set { } }
         public static float realtimeSinceStartup { get; private set; }
@@ -27,7 +26,6 @@ namespace UnityEngine
             realtimeSinceStartup += FrameSeconds;
         }
         internal static void LevelLoaded() { levelStart = time; }
-        internal static void Reset() { time = 0; deltaTime = 0; frameCount = 0; levelStart = 0; scale = 1f; realtimeSinceStartup = 0; }
     }
 
     public enum KeyCode
@@ -57,7 +55,6 @@ namespace UnityEngine
         static readonly Queue<Touch[]> touchQueue = new Queue<Touch[]>();
         static Vector3 mouse, mouseLast;
         static readonly Queue<Vector3> mouseQueue = new Queue<Vector3>();
-        public static bool multiTouchEnabled { get; set; }
         public static Vector3 acceleration { get { return Vector3.zero; } }
 
         // ---- the host's side ----
@@ -67,7 +64,6 @@ namespace UnityEngine
         public static void QueueTouches(params Touch[] touches) { touchQueue.Enqueue(touches); }
         /// <summary>Queues where the mouse is in the next frame, in Input's screen points (origin bottom left).</summary>
         public static void QueueMouse(Vector3 p) { mouseQueue.Enqueue(p); }
-        public static bool Busy { get { return queued.Count > 0 || touchQueue.Count > 0 || mouseQueue.Count > 0; } }
 
         internal static void BeginFrame()
         {
@@ -86,8 +82,6 @@ namespace UnityEngine
             current = touchQueue.Count > 0 ? touchQueue.Dequeue() : new Touch[0];
             Event.SetFrameEvent(down.Contains(KeyCode.Mouse0), up.Contains(KeyCode.Mouse0), held.Contains(KeyCode.Mouse0) && mouse != mouseLast, GUIPoint(mouse));
         }
-        internal static void EndFrame() { }
-        internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); queued.Clear(); touchQueue.Clear(); mouseQueue.Clear(); current = new Touch[0]; }
         internal static Vector2 GUIPoint(Vector3 p) { return new Vector2(p.x, Screen.height - p.y); }
 
         public static bool GetKey(KeyCode k) { return held.Contains(k); }
@@ -100,8 +94,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int b) { return held.Contains(KeyCode.Mouse0 + b); }
         public static bool GetMouseButtonDown(int b) { return down.Contains(KeyCode.Mouse0 + b); }
         public static bool GetMouseButtonUp(int b) { return up.Contains(KeyCode.Mouse0 + b); }
-        public static bool anyKey { get { return held.Count > 0; } }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
         public static Vector3 mousePosition { get { return mouse; } }
         public static float GetAxis(string axis)
         {
@@ -123,30 +115,15 @@ namespace UnityEngine
         public static int height { get; set; } = 800;
         public static int sleepTimeout { get; set; }
         public static float dpi { get { return 240f; } }
-        public static bool fullScreen { get; set; } = true;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; }
-        public static bool autorotateToLandscapeRight { get; set; }
     }
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
     public static class Application
     {
         public static string loadedLevelName { get { return Engine.loadedLevel; } }
         public static int loadedLevel { get { return Engine.LevelIndex(Engine.loadedLevel); } }
-        public static int levelCount { get { return Engine.Scenes.Count(); } }
-        public static bool isLoadingLevel { get { return false; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static string persistentDataPath { get { return System.IO.Path.GetTempPath(); } }
-        public static int targetFrameRate { get; set; }
-        public static bool runInBackground { get; set; }
         /// <summary>Reachable unless the GAME_SERVER setting is missing: the game's servers are all it talks to.</summary>
         public static NetworkReachability internetReachability { get { return WWW.ServerSetting() == null ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static void LoadLevel(string name) { Engine.RequestLoad(name); }
@@ -165,9 +142,7 @@ namespace UnityEngine
         public static string GetString(string key, string def = "") { object v; return prefs.TryGetValue(key, out v) && v is string ? (string)v : def; }
         public static void SetInt(string key, int v) { prefs[key] = v; }
         public static void SetFloat(string key, float v) { prefs[key] = v; }
-        public static void SetString(string key, string v) { prefs[key] = v; }
         public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { prefs.Remove(key); }
         public static void DeleteAll() { prefs.Clear(); }
         public static void Save() { }
         /// <summary>For the host's "prefs" command.</summary>
@@ -181,10 +156,7 @@ namespace UnityEngine
         public static void LogWarning(object m) { Console.WriteLine("Warning: " + m); }
         public static void LogError(object m) { Console.WriteLine("Error: " + m); }
         public static void LogError(object m, Object context) { LogError(m); }
-        public static void LogException(Exception e) { LogError(e); }
         public static void DrawLine(Vector3 a, Vector3 b, Color c = default(Color), float d = 0f) { }
-        public static void DrawRay(Vector3 a, Vector3 b, Color c = default(Color), float d = 0f) { }
-        public static void Break() { }
     }
 
     public static class Resources
@@ -206,7 +178,6 @@ namespace UnityEngine
         }
         public static Object Load(string path, Type t) { Object o = Load(path); return t.IsInstanceOfType(o) ? o : null; }
         public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-        public static void UnloadUnusedAssets() { }
     }
 
     public class TextAsset : Object
