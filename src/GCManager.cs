@@ -92,8 +92,15 @@ public class GCManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Only the newest GCManager shows pages; one made to carry a call elsewhere keeps only its requests.
+	/// </summary>
 	void Update()
 	{
+		if (instance != this)
+		{
+			return;
+		}
 		angle = (angle + 360f * Time.deltaTime) % 360f;
 		if (currentPage != shownPage)
 		{
@@ -107,7 +114,7 @@ public class GCManager : MonoBehaviour
 
 	void OnGUI()
 	{
-		if (pageDraw != null)
+		if (instance == this && pageDraw != null)
 		{
 			pageDraw();
 		}
