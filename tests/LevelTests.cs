@@ -39,6 +39,14 @@ public class LevelTests
     }
 
     [Fact]
+    public void AnArmouredArchersHelmetTakesTheFirstHeadshotAndTheSecondKillsForAHundred()
+    {
+        string output = HostRun.Run("load CourtRoom_Lvl05;wait 6;drag 640 400 593 398;wait 0.5;tap FireButton;wait 1.2;prefs;tap FireButton;wait 1.2;prefs");
+        Assert.DoesNotContain("TotalCoins", output.Split("> prefs")[1]);
+        Assert.Contains("TotalCoins = 100", HostRun.After(output, "prefs"));
+    }
+
+    [Fact]
     public void SwapCyclesTheArrowsWithStockAndASpecialShotSpendsOne()
     {
         string output = HostRun.Run(BuySpecials + "load Tutorial_Level;wait 4;tap SwapButton;frames 2;show;tap FireButton;wait 1.5;prefs;tap SwapButton;frames 2;show;tap SwapButton;frames 2;show");
