@@ -223,12 +223,9 @@ public static partial class Scenes
     /// <summary>The arrow: tagged Weapon, a trigger box with a kinematic rigidbody, its mesh and its front node.</summary>
     static GameObject ArrowPrefab()
     {
-        GameObject a = Make.Obj("Arrow", Vector3.zero);
+        GameObject a = Weapon("Arrow");
         a.tag = "Weapon";
-        BoxCollider box = a.AddComponent<BoxCollider>();
-        box.isTrigger = true;
-        box.size = new Vector3(0.05f, 0.05f, 0.8f);
-        a.AddComponent<Rigidbody>().isKinematic = true;
+        a.GetComponent<BoxCollider>().size = new Vector3(0.05f, 0.05f, 0.8f);
         Make.Obj("Arrow", Vector3.zero, a.transform).AddComponent<SkinnedMeshRenderer>();
         Make.Obj("mh_Frntnode", new Vector3(0, 0, 0.4f), Make.Obj("Arrow_J", Vector3.zero, a.transform).transform);
         HL_Arrow arrow = a.AddComponent<HL_Arrow>();

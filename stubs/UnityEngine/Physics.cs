@@ -170,8 +170,9 @@ namespace UnityEngine
             List<RaycastHit> hits = new List<RaycastHit>();
             foreach (Collider c in All())
             {
-                if (!InMask(c, layerMask) || c.bounds.Contains(ray.origin)) continue;
-                float d = c.bounds.IntersectRay(ray);
+                Bounds b = c.bounds;
+                if (!InMask(c, layerMask) || b.Contains(ray.origin)) continue;
+                float d = b.IntersectRay(ray);
                 if (d >= 0 && d <= distance) hits.Add(MakeHit(c, ray, d));
             }
             return hits.OrderBy(h => h.distance).ToArray();
@@ -201,16 +202,19 @@ namespace UnityEngine
                 r.transform.position += r.velocity * dt;
                 if (!r.freezeRotation && r.angularVelocity != Vector3.zero) r.transform.rotation = Quaternion.Euler(r.angularVelocity * Mathf.Rad2Deg * dt) * r.transform.rotation;
             }
+            // Each collider's box and rigidbody are found once a step, not once a pair.
             List<Collider> cols = All().ToList();
+            Bounds[] boxes = cols.Select(c => c.bounds).ToArray();
+            Rigidbody[] bodies = cols.Select(c => c.attachedRigidbody).ToArray();
             HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                 {
                     Collider a = cols[i], b = cols[j];
-                    if (a.attachedRigidbody == null && b.attachedRigidbody == null && !(a is CharacterController) && !(b is CharacterController)) continue;
-                    if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
+                    if (bodies[i] == null && bodies[j] == null && !(a is CharacterController) && !(b is CharacterController)) continue;
+                    if (bodies[i] != null && bodies[i] == bodies[j]) continue;
                     if (ignored.Contains(Tuple.Create(a, b))) continue;
-                    if (a.bounds.Intersects(b.bounds)) now.Add(Tuple.Create(a, b));
+                    if (boxes[i].Intersects(boxes[j])) now.Add(Tuple.Create(a, b));
                 }
             foreach (var p in now.Where(p => !touching.Contains(p)).ToList()) Begin(p.Item1, p.Item2);
             foreach (var p in touching.Where(p => !now.Contains(p)).ToList())
