@@ -80,6 +80,8 @@ public static partial class Scenes
                 b.titleText = Make.Text("title", new Vector3(-4f, 0.8f, 0), "", block.transform);
                 b.descriptionText = Make.Text("description", new Vector3(-4f, -0.6f, 0), "", block.transform);
                 b.valueText = Make.Text("value", new Vector3(6f, 0, 0), "", block.transform);
+                // The list starts high enough that its 27-unit scroll brings the last block onto the screen.
+                block.transform.position = new Vector3(0, 5f, 0);
                 return block;
             });
             return creator;

@@ -17,10 +17,8 @@ public static partial class Scenes
         mover.movementSpeed = 1f;
         Make.Button("backButton", MapCentre + new Vector3(-15f, -9f, -50f), new Vector3(3f, 2f, 1f));
 
-        menu.level1 = Make.Obj("level1", MapCentre, map.transform);
-        Make.Button("level1Button", MapCentre + new Vector3(-6f, 0, 0), new Vector3(8f, 8f, 1f), menu.level1.transform);
-        menu.level2 = Make.Obj("level2", MapCentre, map.transform);
-        Make.Button("level2Button", MapCentre + new Vector3(6f, 0, 0), new Vector3(8f, 8f, 1f), menu.level2.transform);
+        menu.level1 = Make.Button("level1Button", MapCentre + new Vector3(-6f, 0, 0), new Vector3(8f, 8f, 1f), map.transform);
+        menu.level2 = Make.Button("level2Button", MapCentre + new Vector3(6f, 0, 0), new Vector3(8f, 8f, 1f), map.transform);
         GameObject level2Lock = Make.Obj("level2Lock", MapCentre + new Vector3(6f, 0, -1f), map.transform);
         level2Lock.AddComponent<MeshRenderer>();
 

@@ -23,6 +23,7 @@ public static class Program
             try { Run(line); }
             catch (Exception e) { Console.WriteLine("host: " + e.Message); }
         }
+        Engine.Quit();
         return 0;
     }
 
@@ -101,7 +102,9 @@ public static class Program
         if (t != null) { Rect r = t.GetScreenRect(); Click(new Vector3(r.center.x, r.center.y, 0)); return; }
         Collider c = g.GetComponent<Collider>();
         if (c == null || Camera.main == null) { Console.WriteLine("host: " + name + " has no collider or GUITexture to tap"); return; }
-        Click(Camera.main.WorldToScreenPoint(c.bounds.center));
+        Vector3 p = Camera.main.WorldToScreenPoint(c.bounds.center);
+        if (!InView(p)) { Console.WriteLine("host: " + name + " is off the screen"); return; }
+        Click(p);
     }
 
     static bool InView(Vector3 p) { return p.z > 0 && p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height; }

@@ -4,9 +4,11 @@ using Xunit;
 public class MainMenuTests
 {
     [Fact]
-    public void FirstStartGives400CoinsAndStartsAnalyticsAndAdMob()
+    public void FirstStartGives400CoinsAndStartsAnalyticsAndAdMobAndQuittingEndsThem()
     {
         string output = HostRun.Run("frames 10;show;prefs");
+        Assert.Contains("[Flurry] onEndSession", HostRun.After(output, "quit"));
+        Assert.Contains("[AdMob] destroyBanner", HostRun.After(output, "quit"));
         Assert.Contains("[Flurry] onStartSession", output);
         Assert.Contains("[AdMob] init", output);
         Assert.DoesNotContain("requestInterstital", output);
@@ -53,13 +55,13 @@ public class MenuScreenTests
     }
 
     [Fact]
-    public void AchievementsListTwelveBlocksScrollAndJUnlocksFirstBlood()
+    public void AchievementsListTwelveBlocksScrollToTheLastAndJUnlocksFirstBlood()
     {
-        string output = HostRun.Run("frames 5;tap ACHIEVMENTS;wait 1;show;drag 640 600 640 200;wait 1;show;key J;prefs");
+        string output = HostRun.Run("frames 5;tap ACHIEVMENTS;wait 1;show;drag 640 790 640 10;wait 10;drag 640 790 640 10;wait 10;show;key J;prefs");
         string before = output.Substring(output.IndexOf("> show"));
         Assert.Equal(12, before.Substring(0, before.IndexOf("> drag")).Split('\n').Count(l => l.Contains("text title @(")));
-        Assert.Contains("title @(494,570): First blood", before);
-        Assert.DoesNotContain("title @(494,570): First blood", HostRun.After(output, "show"));
+        Assert.Contains("title @(494,388): First blood", before);
+        Assert.Contains("title @(494,726): Geared up!", HostRun.After(output, "show"));
         Assert.Contains("Firstblood = 1", HostRun.After(output, "prefs"));
     }
 

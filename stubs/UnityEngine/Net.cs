@@ -1,11 +1,14 @@
-// Stand-in for Unity's WWW, WWWForm, AssetBundle, Caching and TouchScreenKeyboard. WWW makes real HTTP requests; the
+// Stand-in for Unity's WWW, WWWForm, AssetBundle, Caching and TouchScreenKeyboard. WWW makes real HTTP requests in the background; the
 // game's fixed server address is sent instead to the host:port of the GAME_SERVER setting, and without that setting
 // a request fails as an unreachable server does.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -22,10 +25,12 @@ namespace UnityEngine
     {
         public const string FixedServer = "203.0.113.10";
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        internal static int pending;
         byte[] body = new byte[0];
+        long received, length = -1;
         public string url { get; private set; }
         public bool isDone { get; private set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
+        public float progress { get { return isDone ? 1f : length > 0 ? (float)received / length : 0f; } }
         public string error { get; private set; }
         public string text { get { return Encoding.UTF8.GetString(body); } }
         public byte[] bytes { get { return body; } }
@@ -36,23 +41,38 @@ namespace UnityEngine
         public WWW(string url) : this(url, (byte[])null) { }
         public WWW(string url, WWWForm form) : this(url, form.data) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData) { }
-        /// <summary>The request is made at once; the server stand-in is on this machine.</summary>
-        public WWW(string url, byte[] postData)
+        /// <summary>The request runs in the background while frames go on; isDone when it has finished.</summary>
+        public WWW(string url, byte[] postData) : this(url, postData, false) { }
+        WWW(string url, byte[] postData, bool assetBundleWanted)
         {
             this.url = url;
-            try
+            Uri target = Target(url);
+            if (target == null) { error = "Could not resolve host: " + new Uri(url).Host; isDone = true; return; }
+            Interlocked.Increment(ref pending);
+            Task.Run(async () =>
             {
-                Uri target = Target(url);
-                if (target == null) { error = "Could not resolve host: " + new Uri(url).Host; isDone = true; return; }
-                HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, target);
-                if (postData != null) req.Content = new ByteArrayContent(postData) { Headers = { { "Content-Type", "application/x-www-form-urlencoded" } } };
-                HttpResponseMessage res = client.Send(req);
-                body = res.Content.ReadAsByteArrayAsync().Result;
-                foreach (var h in res.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-                if (!res.IsSuccessStatusCode) error = (int)res.StatusCode + " " + res.ReasonPhrase;
-            }
-            catch (Exception e) { error = "Failed to connect: " + (e.InnerException ?? e).Message; }
-            isDone = true;
+                try
+                {
+                    HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, target);
+                    if (postData != null) req.Content = new ByteArrayContent(postData) { Headers = { { "Content-Type", "application/x-www-form-urlencoded" } } };
+                    HttpResponseMessage res = await client.SendAsync(req, HttpCompletionOption.ResponseHeadersRead);
+                    foreach (var h in res.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
+                    length = res.Content.Headers.ContentLength ?? -1;
+                    MemoryStream all = new MemoryStream();
+                    using (Stream s = await res.Content.ReadAsStreamAsync())
+                    {
+                        byte[] chunk = new byte[8192];
+                        int n;
+                        while ((n = await s.ReadAsync(chunk, 0, chunk.Length)) > 0) { all.Write(chunk, 0, n); received += n; }
+                    }
+                    body = all.ToArray();
+                    if (!res.IsSuccessStatusCode) error = (int)res.StatusCode + " " + res.ReasonPhrase;
+                }
+                catch (Exception e) { error = "Failed to connect: " + (e.InnerException ?? e).Message; }
+                if (error == null && assetBundleWanted) assetBundle = new AssetBundle { name = url.Substring(url.LastIndexOf('/') + 1) };
+                isDone = true;
+                Interlocked.Decrement(ref pending);
+            });
         }
         /// <summary>The GAME_SERVER setting (host:port), or null.</summary>
         public static string ServerSetting() { string s = Environment.GetEnvironmentVariable("GAME_SERVER"); return string.IsNullOrWhiteSpace(s) ? null : s.Trim(); }
@@ -69,9 +89,7 @@ namespace UnityEngine
         }
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
-            WWW w = new WWW(url);
-            if (w.error == null) w.assetBundle = new AssetBundle { name = url.Substring(url.LastIndexOf('/') + 1) };
-            return w;
+            return new WWW(url, null, true);
         }
         public void Dispose() { }
     }
