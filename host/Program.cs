@@ -96,18 +96,28 @@ public static class Program
     {
         GameObject[] named = Engine.Live().Where(x => x.name == name && x.activeInHierarchy).ToArray();
         if (named.Length == 0) { Console.WriteLine("host: no active object named " + name); return; }
-        // Of several objects with the name, the one in view of the main camera.
-        GameObject g = named.FirstOrDefault(x => x.GetComponent<GUITexture>() != null || (Camera.main != null && x.GetComponent<Collider>() != null && InView(Camera.main.WorldToScreenPoint(x.GetComponent<Collider>().bounds.center)))) ?? named[0];
+        // Of several objects with the name, the one in view of a camera.
+        GameObject g = named.FirstOrDefault(x => x.GetComponent<GUITexture>() != null || (Camera.main != null && x.GetComponent<Collider>() != null && InView(ScreenPoint(x.GetComponent<Collider>().bounds.center)))) ?? named[0];
         GUITexture t = g.GetComponent<GUITexture>();
         if (t != null) { Rect r = t.GetScreenRect(); Click(new Vector3(r.center.x, r.center.y, 0)); return; }
         Collider c = g.GetComponent<Collider>();
         if (c == null || Camera.main == null) { Console.WriteLine("host: " + name + " has no collider or GUITexture to tap"); return; }
-        Vector3 p = Camera.main.WorldToScreenPoint(c.bounds.center);
+        Vector3 p = ScreenPoint(c.bounds.center);
         if (!InView(p)) { Console.WriteLine("host: " + name + " is off the screen"); return; }
         Click(p);
     }
 
     static bool InView(Vector3 p) { return p.z > 0 && p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height; }
+
+    /// <summary>A world point on the screen: through the main camera, or else through the other camera that has it in view.</summary>
+    static Vector3 ScreenPoint(Vector3 world)
+    {
+        Vector3 p = Camera.main.WorldToScreenPoint(world);
+        if (InView(p)) return p;
+        foreach (Camera c in Engine.Live().Where(x => x.activeInHierarchy).Select(x => x.GetComponent<Camera>()).Where(c => c != null && c.enabled))
+            if (InView(c.WorldToScreenPoint(world))) return c.WorldToScreenPoint(world);
+        return p;
+    }
 
     static void Button(string text)
     {
@@ -127,7 +137,7 @@ public static class Program
             foreach (TextMesh t in g.GetComponents<TextMesh>())
             {
                 if (g.renderer != null && (!g.renderer.enabled || g.renderer.sharedMaterial.color.a <= 0f)) continue;
-                Vector3 p = cam == null ? Vector3.zero : cam.WorldToScreenPoint(g.transform.position);
+                Vector3 p = cam == null ? Vector3.zero : ScreenPoint(g.transform.position);
                 Console.WriteLine("  text " + g.name + " @(" + (int)p.x + "," + (int)(Screen.height - p.y) + "): " + t.text.Replace("\n", " | "));
             }
             foreach (GUIText t in g.GetComponents<GUIText>()) Console.WriteLine("  guitext " + g.name + ": " + t.text);

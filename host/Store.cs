@@ -13,7 +13,13 @@ public static partial class Scenes
     {
         Camera cam = Make.Camera("Main Camera", new Vector3(0, 0, -33f), false, 60f);
         menuControl menu = cam.gameObject.AddComponent<menuControl>();
-        menu.targetCamera = menu.coinsCamera = cam;
+        menu.targetCamera = cam;
+        // The back button and the coins are seen by a camera of their own that does not turn, so they stay on the screen.
+        menu.coinsCamera = Make.Obj("coinsCamera", new Vector3(0, 1000f, 0)).AddComponent<Camera>();
+        menu.coinsCamera.orthographic = true;
+        menu.coinsCamera.orthographicSize = 11f;
+        menu.coinsCamera.depth = 1f;
+        Vector3 overlay = menu.coinsCamera.transform.position + new Vector3(0, 0, 10f);
 
         GameObject characters = Make.Obj("characters", Vector3.zero);
         characterSelection select = characters.AddComponent<characterSelection>();
@@ -25,7 +31,7 @@ public static partial class Scenes
         select.comingSoonTextMesh = Make.Text("comingSoonText", new Vector3(0, 5f, 0), "", characters.transform);
         select.characterButton = Make.Button("characterRana", new Vector3(-5f, -2f, -5f), new Vector3(1.5f, 1.5f, 1f), characters.transform);
         select.characterButton2 = Make.Button("characterRajni", new Vector3(-5f, -2f, -5f), new Vector3(1.5f, 1.5f, 1f), characters.transform);
-        select.characterButton.SetActive(false);
+        select.characterButton2.SetActive(false);
         select.ranaModel = Hero("ranaModel", characters.transform);
         select.rajniModel = Hero("rajniModel", characters.transform);
         select.ranaModel.SetActive(false);
@@ -40,15 +46,15 @@ public static partial class Scenes
 
         Make.Button("weaponsButton", new Vector3(-10f, -8f, 0), new Vector3(6f, 3f, 1f));
         Make.Button("upgradeButton", new Vector3(10f, -8f, 0), new Vector3(6f, 3f, 1f));
-        Make.Button("backToArmour", new Vector3(-24f, -15f, 0), new Vector3(4f, 3f, 1f));
+        Make.Button("backToArmour", overlay + new Vector3(-15.5f, -9f, 0), new Vector3(4f, 3f, 1f));
         menu.weaponsButton = Make.Texs("weapons", 2);
         menu.updradebutton = Make.Texs("upgrade", 2);
         menu.buyButton = Make.Texs("buy", 2);
-        menu.coinsText = Make.Text("coinsText", new Vector3(25f, 15f, 0), "");
-        menu.coinIcon = Make.Button("coinIcon", new Vector3(21f, 15f, 0), new Vector3(0.5f, 0.5f, 0.5f));
+        menu.coinsText = Make.Text("coinsText", overlay + new Vector3(15f, 9f, 0), "");
+        menu.coinIcon = Make.Button("coinIcon", overlay + new Vector3(12.5f, 9f, 0), new Vector3(0.5f, 0.5f, 0.5f));
         menu.coinIcon.transform.localScale = new Vector3(-4f, -4f, 4f);
         gotoInappScene shop = menu.coinIcon.AddComponent<gotoInappScene>();
-        shop.targetCamera = cam;
+        shop.targetCamera = menu.coinsCamera;
         shop.back = Make.Texs("back", 2);
         shop.backMat = new Material();
         GameObject noCoins = Make.Obj("NoCoinsMsg", new Vector3(0, 10f, 0));

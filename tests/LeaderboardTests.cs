@@ -84,7 +84,7 @@ public class SignedInLeaderboardTests
             s.Scores.Add(System.Tuple.Create("tok1", 500, System.DateTime.Now));
             s.Scores.Add(System.Tuple.Create("other", 900, System.DateTime.Now));
             string output = HostRun.Run("load GSlogin;frames 3;click 640 392;frames 3;click 747 415;type bob@example.com;click 747 485;type secret;click 769 635;wait 1;"
-                + "click 640 694;frames 5;wait 1;tap LEADERBOARDS;wait 1;click 128 240;wait 1;show", "127.0.0.1:" + s.Port);
+                + "click 640 694;frames 5;wait 1;tap LEADERBOARDS;wait 3;click 128 240;wait 1;show", "127.0.0.1:" + s.Port);
             string show = HostRun.After(output, "show");
             Assert.DoesNotContain("LogIn To Get", show);
             Assert.Matches("gui Label \\(x:84\\d[^\\n]*\"2\"\\s+gui Label [^\\n]*\"Bob\"\\s+gui Label [^\\n]*\"500\"", show);

@@ -15,6 +15,18 @@ public class StoreTests
         Assert.Contains("TotalCoins = 250", prefs);
         Assert.Contains("explosiveTipCount = 1", prefs);
         Assert.Contains("text explosiveTipCount", output);
+        Assert.Contains("text coinsText @(1185,72): 250", output.Split("> show")[1]);
+        Assert.Contains("scene: MainMenu", HostRun.After(output, "show"));
+    }
+
+    [Fact]
+    public void TheCharacterButtonsSwapAndBackFromUpgradesReturnsToTheMenu()
+    {
+        string output = HostRun.Run("frames 5;tap STORE;wait 1;tap characterRana;wait 1;tap characterRajni;wait 1;tap upgradeButton;wait 1.5;show;tap backToArmour;wait 1.5;tap backToArmour;wait 2;show");
+        Assert.DoesNotContain("host:", HostRun.After(output, "tap characterRana"));
+        Assert.Contains("changed tex", HostRun.After(output, "tap characterRajni"));
+        Assert.Contains("text coinsText @(1185,72): 400", output.Split("> show")[1]);
+        Assert.DoesNotContain("host:", output.Substring(output.IndexOf("> tap backToArmour")));
         Assert.Contains("scene: MainMenu", HostRun.After(output, "show"));
     }
 
