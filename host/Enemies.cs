@@ -89,9 +89,9 @@ public static partial class Scenes
         GameObject headZone = Make.Obj("AI_HeadCollider", new Vector3(0, 1.7f, 0), u.transform);
         CapsuleCollider headCapsule = headZone.AddComponent<CapsuleCollider>();
         headCapsule.isTrigger = true; headCapsule.radius = 0.2f; headCapsule.height = 0.4f;
-        GameObject bodyZone = Make.Obj("AI_BodyCollider", new Vector3(0, 0.9f, 0), u.transform);
+        GameObject bodyZone = Make.Obj("AI_BodyCollider", new Vector3(0, 0.85f, 0), u.transform);
         CapsuleCollider bodyCapsule = bodyZone.AddComponent<CapsuleCollider>();
-        bodyCapsule.isTrigger = true; bodyCapsule.radius = 0.35f; bodyCapsule.height = 1.4f;
+        bodyCapsule.isTrigger = true; bodyCapsule.radius = 0.35f; bodyCapsule.height = 1.3f;
         GameObject blood = Engine.Prefab(() => { GameObject b = Make.Obj("BloodSplatter", Vector3.zero); b.AddComponent<ParticleEmitter>(); b.AddComponent<PFX_Script>(); return b; });
         Component h = headZone.AddComponent(head), bd = body == null ? null : bodyZone.AddComponent(body);
         foreach (Component c in new[] { h, bd }.Where(c => c != null))
@@ -134,6 +134,20 @@ public static partial class Scenes
         return w;
     }
 
+    /// <summary>A unit's rig with its control groups. The hand nodes' poses in the scripts are written in centimetres,
+    /// so the rig gets a scale of 0.01 once its hands are placed.</summary>
+    static Transform Controls(GameObject unit, string rig)
+    {
+        return Make.Obj("Cntrls_Grp", Vector3.zero, Make.Obj("Transform", Vector3.zero, Make.Obj("Main_Ctrl", Vector3.zero, Make.Obj(rig, Vector3.zero, unit.transform).transform).transform).transform).transform;
+    }
+
+    static void Centimetres(Transform controls, params Transform[] hands)
+    {
+        Vector3[] at = hands.Select(h => h.position).ToArray();
+        controls.parent.parent.parent.localScale = new Vector3(0.01f, 0.01f, 0.01f);
+        for (int i = 0; i < hands.Length; i++) hands[i].position = at[i];
+    }
+
     static GameObject ArcherUnit()
     {
         GameObject u = Unit("Archer", "Archer", null, typeof(ArcherHeadCollider), typeof(ArcherBodyCollider), new[]
@@ -145,8 +159,8 @@ public static partial class Scenes
             Clip("Archer_R_Get_Out", 0.6f, Hold, 0.1f, "BeginPosIncrease", 0, 0.4f, "EndPosIncrease", 0, 0.5f, "EnableFirstCover", 0),
             Clip("AR_Shoot", 1f, Hold, 0.5f, "Shoot", 0, 0.8f, "SpawnWeapon", 0), Clip("AR_GetHit", 0.5f, Hold), Death()
         });
-        Transform thumb = Make.Obj("R_Thumb_01_Ctrl_Grp", new Vector3(0.45f, 1.3f, 0.2f), Make.Obj("Cntrls_Grp", Vector3.zero, Make.Obj("Transform", Vector3.zero,
-            Make.Obj("Main_Ctrl", Vector3.zero, Make.Obj("AI_Archer_Rig", Vector3.zero, u.transform).transform).transform).transform).transform).transform;
+        Transform thumb = Make.Obj("R_Thumb_01_Ctrl_Grp", new Vector3(0.45f, 1.3f, 0.2f), Controls(u, "AI_Archer_Rig")).transform;
+        Centimetres(thumb.parent, thumb);
         Make.Obj("ArrowNode", thumb.position, thumb);
         Archer a = u.AddComponent<Archer>();
         GameObject arrow = Engine.Prefab(() => { GameObject w = Weapon("AIArrow"); w.AddComponent<HL_Arrow>(); w.AddComponent<AIArrow>(); return w; });
@@ -161,10 +175,10 @@ public static partial class Scenes
             Clip("AX_Idle", 1f, Loop), Clip("AX_Run", 0.8f, Loop), Clip("AX_RunGetHit", 0.5f, Hold), Clip("AX_GetHit", 0.5f, Hold),
             Clip("AX_Throw", 1.2f, Hold, 0.3f, "ShootL", 0, 0.6f, "ShootR", 0, 0.9f, "SpawnWeaponL", 0, 1f, "SpawnWeaponR", 0), Death()
         });
-        Transform grp = Make.Obj("Cntrls_Grp", Vector3.zero, Make.Obj("Transform", Vector3.zero, Make.Obj("Main_Ctrl", Vector3.zero,
-            Make.Obj("AI_AxeMan_Rig", Vector3.zero, u.transform).transform).transform).transform).transform;
+        Transform grp = Controls(u, "AI_AxeMan_Rig");
         Make.Obj("AxeL_Node", new Vector3(-0.45f, 1.3f, 0.2f), Make.Obj("L_Thumb_01_Ctrl_Grp", new Vector3(-0.45f, 1.3f, 0.2f), grp).transform);
         Make.Obj("AxeR_Node", new Vector3(0.45f, 1.3f, 0.2f), Make.Obj("R_Thumb_01_Ctrl_Grp", new Vector3(0.45f, 1.3f, 0.2f), grp).transform);
+        Centimetres(grp, grp.Find("L_Thumb_01_Ctrl_Grp"), grp.Find("R_Thumb_01_Ctrl_Grp"));
         Axemen a = u.AddComponent<Axemen>();
         GameObject axe = Engine.Prefab(() => { GameObject w = Weapon("Axe"); w.AddComponent<HL_Arrow>().m_Speed = 20f; Clips(w, Clip("Axe_Rotate", 0.5f, Loop)); return w; });
         Arms(a, axe);

@@ -7,6 +7,9 @@ using UnityEngine;
 public static partial class Scenes
 {
     /// <summary>A clip of the art: its name, length, wrap mode and its events (time, function, int parameter).</summary>
+    /// <summary>Unity's Ignore Raycast layer: the hero's parts, its arrows and the cover triggers, which the camera's ray passes.</summary>
+    const int IgnoreRaycast = 2;
+
     static AnimationClip Clip(string name, float length, WrapMode wrap, params object[] events)
     {
         AnimationClip c = new AnimationClip { name = name, length = length, wrapMode = wrap };
@@ -35,6 +38,7 @@ public static partial class Scenes
         for (int i = 0; i < covers.Length; i++)
         {
             GameObject c = Make.Obj("Cover" + (i + 1), new Vector3(-10f + 5f * i, 0.1f, 0));
+            c.layer = IgnoreRaycast;
             BoxCollider t = c.AddComponent<BoxCollider>();
             t.isTrigger = true;
             t.size = new Vector3(1f, 3f, 1f);
@@ -94,6 +98,7 @@ public static partial class Scenes
     {
         GameObject hero = Make.Obj("Player", Vector3.zero);
         hero.tag = "Player";
+        hero.layer = IgnoreRaycast;
         CharacterController cc = hero.AddComponent<CharacterController>();
         cc.center = new Vector3(0, 1f, 0);
         cc.height = 2f;
@@ -107,6 +112,7 @@ public static partial class Scenes
         body.AddComponent<BoxCollider>().size = new Vector3(0.8f, 2f, 0.8f);
         body.GetComponent<BoxCollider>().isTrigger = true;
         body.AddComponent<NORVAVO_Collision>();
+        body.layer = IgnoreRaycast;
 
         const WrapMode once = WrapMode.Once, loop = WrapMode.Loop, hold = WrapMode.ClampForever;
         const int aim = (int)NORVAVOController.CharacterState.Aim;
@@ -225,6 +231,7 @@ public static partial class Scenes
     {
         GameObject a = Weapon("Arrow");
         a.tag = "Weapon";
+        a.layer = IgnoreRaycast;
         a.GetComponent<BoxCollider>().size = new Vector3(0.05f, 0.05f, 0.8f);
         Make.Obj("Arrow", Vector3.zero, a.transform).AddComponent<SkinnedMeshRenderer>();
         Make.Obj("mh_Frntnode", new Vector3(0, 0, 0.4f), Make.Obj("Arrow_J", Vector3.zero, a.transform).transform);

@@ -38,10 +38,10 @@ public class AIHealth : MonoBehaviour
 			GUI.Box(new Rect(screen.x - 40f, Screen.height - screen.y, 80f, 10f), string.Empty);
 			GUI.Label(new Rect(screen.x - 40f, Screen.height - screen.y, 80f * fill, 10f), "health " + Mathf.RoundToInt(fill * 100f) + "%");
 		}
-	}
-
-	void LateUpdate()
-	{
-		m_IsVisible = false;
+		// Cleared once drawn; the camera sets it again each frame the crosshair stays on the enemy.
+		if (Event.current.type == EventType.Repaint)
+		{
+			m_IsVisible = false;
+		}
 	}
 }

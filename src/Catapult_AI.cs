@@ -37,7 +37,6 @@ public class Catapult_AI : MonoBehaviour {
 				if(textObj == null)
 				{
 					int bonus = 500;
-					PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt ("TotalCoins") + bonus);
 					textObj = Instantiate(Resources.Load("EconomyVisual"), transform.position, Quaternion.identity) as GameObject;
 					textObj.GetComponent<EconomyVisual>().text = bonus.ToString();
 					GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddSpecialEvent(SpecialEventType.eSET_CatapultShot);

@@ -108,7 +108,8 @@ public class HL_Arrow : MonoBehaviour
 		}
 
 		float step = m_Speed * Time.deltaTime;
-		foreach (RaycastHit hit in Physics.RaycastAll(transform.position, m_Direction, step))
+		// A flying arrow meets every layer, as a collision does; Ignore Raycast keeps only rays such as the camera's off.
+		foreach (RaycastHit hit in Physics.RaycastAll(transform.position, m_Direction, step, ~0))
 		{
 			if (Ignores(hit.collider))
 			{

@@ -427,8 +427,8 @@ public class HUD : MonoBehaviour
     public void ReduceArrowCnt()
     {
         int cnt = 0;
-        // Only special arrows are counted. Nothing here prevents a count from going below zero,
-        // and the swap loop treats zero or less as empty.
+        // Only special arrows are counted. Spending the last one sends the HUD back to the regular
+        // arrow, which the player takes with the next arrow nocked (the one in hand goes as it is).
         switch ( _currArrowType )
         {
             case HL_Arrow.ArrowType.ExplosiveArrow :
@@ -447,6 +447,11 @@ public class HUD : MonoBehaviour
                 PlayerPrefs.SetInt("rapidFireCount",cnt);
                 break;
         }  
+        if (cnt <= 0 && _currArrowType != HL_Arrow.ArrowType.RegularArrow)
+        {
+            _currArrowType = HL_Arrow.ArrowType.RegularArrow;
+            _player.SendMessage("WaitingForApproval");
+        }
     }
     
     
@@ -531,11 +536,6 @@ public class HUD : MonoBehaviour
 
 
 	/// <summary>
-	/// Each overlay is a clone of the crosshair GUITexture, scaled to zero so it draws only through
-	/// the full-screen pixelInset. Slots 0-4 are indexed by damage type and slot 5 is the second
-	/// axe image, so the array must hold six entries.
-	/// </summary>
-	/// <summary>
 	/// The touch buttons, made from _guiTexture as the damage overlays are, each at its own place on the screen
 	/// (pixel rects, origin bottom left).
 	/// </summary>
@@ -560,6 +560,11 @@ public class HUD : MonoBehaviour
 		return button;
 	}
 
+	/// <summary>
+	/// Each overlay is a clone of the crosshair GUITexture, scaled to zero so it draws only through
+	/// the full-screen pixelInset. Slots 0-4 are indexed by damage type and slot 5 is the second
+	/// axe image, so the array must hold six entries.
+	/// </summary>
 	private void InitializeDamageGUI() {
 		m_ArrowDamageGUI = (GUITexture)Instantiate(_guiTexture, Vector3.zero, _guiTexture.transform.rotation);
 		m_ArrowDamageGUI.transform.localScale = Vector3.zero;

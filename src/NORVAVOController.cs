@@ -1812,6 +1812,8 @@ public class NORVAVOController : MonoBehaviour {
 			// Reapplies the current type to the new arrow, since every spawn comes from the same
 			// prefab.
 			ChangeCurrArrowType(_currArrowType);
+			// A change the HUD asked to wait for (the last special arrow spent) goes to this new arrow.
+			ApproveArrowTypeChange();
 			
 			//Player now has the arrow he can shoot
 			_arrowInHand = true;

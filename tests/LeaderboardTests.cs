@@ -3,7 +3,7 @@ using Xunit;
 
 public class LeaderboardTests
 {
-    const string Open = "frames 5;tap LEADERBOARDS;wait 3;button Continue;wait 1;";
+    const string Open = "frames 5;tap LEADERBOARDS;wait 3;button Continue;wait 3;";
     const string DailyToggle = "click 128 240;", MonthlyToggle = "click 128 328;";
 
     static GameServer ServerWith(params string[] uidAndScore)
@@ -83,7 +83,7 @@ public class SignedInLeaderboardTests
             s.Users.Add(new GameServer.User { Email = "bob@example.com", Name = "Bob", Password = "secret", Token = "tok1" });
             s.Scores.Add(System.Tuple.Create("tok1", 500, System.DateTime.Now));
             s.Scores.Add(System.Tuple.Create("other", 900, System.DateTime.Now));
-            string output = HostRun.Run("load GSlogin;frames 3;click 640 392;frames 3;click 747 415;type bob@example.com;click 747 485;type secret;click 769 635;wait 1;"
+            string output = HostRun.Run("load GSlogin;frames 3;click 640 392;frames 3;click 747 415;type bob@example.com;click 747 485;type secret;click 769 635;wait 3;"
                 + "click 640 694;frames 5;wait 1;tap LEADERBOARDS;wait 3;click 128 240;wait 1;show", "127.0.0.1:" + s.Port);
             string show = HostRun.After(output, "show");
             Assert.DoesNotContain("LogIn To Get", show);

@@ -2,10 +2,10 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>The Tutorial_Level: the hero reaches Cover3 about 3 s in; the first archer takes cover at (-6, 0, 24)
-/// and stands up to shoot about 9 s in. A drag of 47 px to the left puts the crosshair on its body, 2 px higher on its head.</summary>
+/// and stands up to shoot about 9 s in. A drag of 47 px to the left and 2 px down puts the crosshair on its body, 2 px up on its head.</summary>
 public class LevelTests
 {
-    const string AimBody = "load Tutorial_Level;wait 8;drag 640 400 593 400;wait 1;";
+    const string AimBody = "load Tutorial_Level;wait 8;drag 640 400 593 402;wait 1;";
     const string AimHead = "load Tutorial_Level;wait 8;drag 640 400 593 398;wait 1;";
     const string BuySpecials = "frames 5;tap STORE;wait 1;tap weaponsButton;wait 1.5;tap explosiveTipButton;wait 0.5;tap explosiveTipButton;wait 0.5;tap splitShotButton;wait 0.5;tap splitShotButton;wait 1;";
 
@@ -24,9 +24,10 @@ public class LevelTests
     [Fact]
     public void TwoBodyShotsKillAnArcherAndPayFifty()
     {
-        string output = HostRun.Run(AimBody + "tap FireButton;wait 1.5;prefs;tap FireButton;wait 1.2;show;prefs");
+        string output = HostRun.Run(AimBody + "tap FireButton;wait 1.5;prefs;show;tap FireButton;wait 1.2;show;prefs");
         Assert.Contains("Collided with Archer's Body", output);
         Assert.DoesNotContain("TotalCoins", output.Split("> prefs")[1]);
+        Assert.Contains("\"health 50%\"", output.Split("> show")[1]);
         Assert.Contains("text EconomyVisual(Clone)", HostRun.After(output, "show"));
         Assert.Contains("TotalCoins = 50", HostRun.After(output, "prefs"));
     }
@@ -59,11 +60,15 @@ public class LevelTests
     }
 
     [Fact]
-    public void AnExplosiveArrowKillsWithOneBodyShot()
+    public void AnExplosiveArrowKillsWithOneBodyShotAndTheLastOneGoesBackToRegular()
     {
-        string output = HostRun.Run(BuySpecials + "load Tutorial_Level;wait 3;tap SwapButton;wait 5;drag 640 400 593 400;wait 1;tap FireButton;wait 2;prefs");
-        Assert.Contains("Explosion(Clone) Collided with Archer's Body", output);
-        Assert.Matches("TotalCoins = (100|125)", HostRun.After(output, "prefs"));
+        string output = HostRun.Run(BuySpecials + "load Tutorial_Level;wait 3;tap SwapButton;wait 5;drag 640 400 593 400;wait 1;tap FireButton;wait 2;prefs;show;tap FireButton;wait 2;prefs");
+        string first = output.Substring(0, output.LastIndexOf("> tap FireButton"));
+        Assert.Contains("Explosion(Clone) Collided with Archer's Body", first);
+        Assert.Matches("TotalCoins = (100|125)", first);
+        Assert.Contains("): crosshair", HostRun.After(output, "show"));
+        Assert.Contains("explosiveTipCount = 0", HostRun.After(output, "prefs"));
+        Assert.DoesNotContain("Explosion(Clone)", output.Substring(output.LastIndexOf("> tap FireButton")));
     }
 
     [Fact]

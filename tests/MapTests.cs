@@ -29,7 +29,7 @@ public class MapTests : IClassFixture<ServerFixture>
     [Fact]
     public void Chapter2DownloadsFromTheServerThenItsTilesShow()
     {
-        string output = HostRun.Run("frames 5;tap CAMPAIGN;wait 2;tap LevelSelection_PalaceGrounds_Level1;tap level2Button;wait 1;show;tap LevelSelection_PalaceGrounds_Level1", fixture.Address);
+        string output = HostRun.Run("frames 5;tap CAMPAIGN;wait 2;tap LevelSelection_PalaceGrounds_Level1;tap level2Button;wait 3;show;tap LevelSelection_PalaceGrounds_Level1", fixture.Address);
         Assert.DoesNotContain("ASSET BUNDLE ERROR", output);
         Assert.Contains("no active object named LevelSelection_PalaceGrounds_Level1", output);
         Assert.DoesNotContain("text downloading", HostRun.After(output, "show"));

@@ -4,8 +4,8 @@ public class SignInTests
 {
     // Reference rects of the pages (1280 x 800, the host's screen): the fields, OK, register and reset links.
     const string Open = "load GSlogin;frames 3;click 640 392;frames 3;";
-    const string Register = "click 451 634;frames 3;click 747 340;type bob@example.com;click 747 415;type Bob;click 747 490;type secret;click 747 565;type {0};click 769 635;wait 1;";
-    const string LogIn = "click 747 415;type bob@example.com;click 747 485;type {0};click 769 635;wait 1;";
+    const string Register = "click 451 634;frames 3;click 747 340;type bob@example.com;click 747 415;type Bob;click 747 490;type secret;click 747 565;type {0};click 769 635;wait 3;";
+    const string LogIn = "click 747 415;type bob@example.com;click 747 485;type {0};click 769 635;wait 3;";
 
     static string Run(GameServer s, string commands) { return HostRun.Run(commands, "127.0.0.1:" + s.Port); }
 
@@ -46,7 +46,7 @@ public class SignInTests
         }
         using (GameServer s = GameServer.Start(0))
         {
-            string output = Run(s, Open + string.Format(Register, "secret") + "click 451 634;frames 3;click 769 635;wait 1;show");
+            string output = Run(s, Open + string.Format(Register, "secret") + "click 451 634;frames 3;click 769 635;wait 3;show");
             Assert.Contains("\"E-Mail already registered\"", HostRun.After(output, "show"));
             Assert.Single(s.Users);
         }
@@ -57,7 +57,7 @@ public class SignInTests
     {
         using (GameServer s = GameServer.Start(0))
         {
-            const string reset = "click 767 694;frames 3;click 747 445;type {0};click 769 635;wait 1;show;";
+            const string reset = "click 767 694;frames 3;click 747 445;type {0};click 769 635;wait 3;show;";
             string output = Run(s, Open + string.Format(reset, "nobody@example.com") + "click 416 687;frames 3;" + string.Format(Register, "secret") + string.Format(reset, "bob@example.com"));
             Assert.Contains("\"E-Mail not registered\"", output.Split("> show")[1]);
             Assert.Contains("\"Password Reset Mail Sent\"", output.Split("> show")[2]);

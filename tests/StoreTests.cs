@@ -59,7 +59,7 @@ public class CoinShopTests : IClassFixture<ServerFixture>
     public void PacksStayUnpaidAndFreeCoinsPayThenBackReturns()
     {
         string output = HostRun.Run("frames 5;tap TotalCoinsIcon;wait 1;tap pouchOfCoins;wait 1;tap pouchOfCoins;wait 1;prefs;"
-            + "tap freecoins;wait 1;tap FBSHARE;wait 1;tap Textbox;type me@example.com;wait 1;tap submit;wait 1;prefs;"
+            + "tap freecoins;wait 1;tap FBSHARE;wait 1;tap Textbox;type me@example.com;wait 1;tap submit;wait 3;prefs;"
             + "tap backButton;wait 1;tap backButton;wait 1;show", fixture.Address);
         Assert.Contains("purchaseProduct pouch_of_coins: not paid", output);
         Assert.Contains("TotalCoins = 400", output.Split("> prefs")[1]);

@@ -45,7 +45,7 @@ public class SupportTests
         Assert.Contains("camera: (0.0, 1.5, -6.9)", paused);
         Assert.Contains("\"Destroying Catapults\"", paused);
         Assert.Contains("[Flurry] logEvent Total_Victory_Count", output);
-        Assert.Matches("TotalCoins = [1-9][0-9]{3}", HostRun.After(output, "prefs"));
+        Assert.Contains("TotalCoins = 575", HostRun.After(output, "prefs"));
     }
 }
 
