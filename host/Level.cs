@@ -6,10 +6,10 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    /// <summary>A clip of the art: its name, length, wrap mode and its events (time, function, int parameter).</summary>
     /// <summary>Unity's Ignore Raycast layer: the hero's parts, its arrows and the cover triggers, which the camera's ray passes.</summary>
     const int IgnoreRaycast = 2;
 
+    /// <summary>A clip of the art: its name, length, wrap mode and its events (time, function, int parameter).</summary>
     static AnimationClip Clip(string name, float length, WrapMode wrap, params object[] events)
     {
         AnimationClip c = new AnimationClip { name = name, length = length, wrapMode = wrap };

@@ -115,7 +115,10 @@ public static class Program
         Vector3 p = Camera.main.WorldToScreenPoint(world);
         if (InView(p)) return p;
         foreach (Camera c in Engine.Live().Where(x => x.activeInHierarchy).Select(x => x.GetComponent<Camera>()).Where(c => c != null && c.enabled))
-            if (InView(c.WorldToScreenPoint(world))) return c.WorldToScreenPoint(world);
+        {
+            Vector3 q = c.WorldToScreenPoint(world);
+            if (InView(q)) return q;
+        }
         return p;
     }
 
