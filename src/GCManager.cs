@@ -197,7 +197,8 @@ public class GCManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sends the call with its arguments and the user's token; the reply lands in the statics when it comes.
+	/// Sends the call with its arguments and the user's token; the reply lands in the statics when it comes, and a
+	/// register or reset call lowers its done flag until then.
 	/// Without a GCManager in the scene, one is made to carry the request.
 	/// </summary>
 	public static void MakeCall(APICall call, string[] args = null)
@@ -209,6 +210,8 @@ public class GCManager : MonoBehaviour
 			carrier.AddComponent<GCManager>().shownPage = currentPage = PageName.None;
 		}
 		errorMsg = string.Empty;
+		registerAPIDone &= call != APICall.RegisterUser;
+		resetAPIDone &= call != APICall.ResetPassword;
 		instance.StartCoroutine(instance.Call(call, args ?? new string[0]));
 	}
 
@@ -272,6 +275,14 @@ public class GCManager : MonoBehaviour
 			case APICall.RewardList:
 				rewardList = Items(reply);
 				leaderBoardReady = true;
+				break;
+			case APICall.GetContestRank1:
+				if (ok)
+				{
+					GCContestLeaderBoard.Myrank = Text(reply, "RANK");
+					GCContestLeaderBoard.name = Text(reply, "NAME");
+					GCContestLeaderBoard.score = Text(reply, "SCORE");
+				}
 				break;
 		}
 		loading = false;

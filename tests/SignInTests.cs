@@ -53,6 +53,20 @@ public class SignInTests
     }
 
     [Fact]
+    public void RegisteringAgainAfterAFailedTryClosesTheForm()
+    {
+        using (GameServer s = GameServer.Start(0))
+        {
+            string output = Run(s, Open + "click 451 634;frames 3;click 747 340;type bob@example.com;click 747 415;type Bob;click 747 565;type secret;click 769 635;wait 3;show;"
+                + "click 747 490;type secret;click 769 635;wait 3;show");
+            Assert.Contains("\"Enter a Password\"", output.Split("> show")[1]);
+            string show = HostRun.After(output, "show");
+            Assert.Contains("\"Successfully Registered\"", show);
+            Assert.DoesNotContain("terms of service", show);
+        }
+    }
+
+    [Fact]
     public void ResettingAnUnknownEmailFailsAndAKnownOneIsSent()
     {
         using (GameServer s = GameServer.Start(0))
@@ -61,6 +75,7 @@ public class SignInTests
             string output = Run(s, Open + string.Format(reset, "nobody@example.com") + "click 416 687;frames 3;" + string.Format(Register, "secret") + string.Format(reset, "bob@example.com"));
             Assert.Contains("\"E-Mail not registered\"", output.Split("> show")[1]);
             Assert.Contains("\"Password Reset Mail Sent\"", output.Split("> show")[2]);
+            Assert.DoesNotContain("gui TextField (x:447, y:405", output.Split("> show")[2]);
         }
     }
 }

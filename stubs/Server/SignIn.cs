@@ -67,7 +67,7 @@ public partial class GameServer
             case "GetContestRank1":
                 List<KeyValuePair<string, int>> board = Period("ContestLeaderBoard");
                 int rank = me == null ? -1 : board.FindIndex(e => e.Key == me.Token);
-                reply = new { status = "ok", message = "", RANK = rank < 0 ? -1 : rank + 1, SCORE = rank < 0 ? 0 : board[rank].Value };
+                reply = new { status = "ok", message = "", NAME = me == null ? "guest" : me.Name, RANK = rank < 0 ? -1 : rank + 1, SCORE = rank < 0 ? 0 : board[rank].Value };
                 break;
             case "IsContestTimeExpired":
                 reply = new { status = "ok", message = "", expired = false };
