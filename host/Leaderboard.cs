@@ -21,7 +21,7 @@ public static partial class Scenes
         b.statsHeadingRect = new Rect(0.68f, 0.9f, 0.6f, 0.08f);
         b.RankTitleRect = new Rect(0.71f, 0.9f, 0.1f, 0.08f);
         b.NameTitleRect = new Rect(0.89f, 0.9f, 0.2f, 0.08f);
-        b.ScoreTitleRect = new Rect(1.2f, 0.9f, 0.1f, 0.08f);
+        b.ScoreTitleRect = new Rect(1.2f, 0.9f, 0.5f, 0.08f);
         b.PopUpBoxRect = new Rect(0.5f, 0.5f, 0.6f, 0.5f);
         b.PopUpMessageRect = new Rect(0.5f, 0.45f, 0.55f, 0.2f);
         b.PopUpText = new Rect(0.5f, 0.45f, 0.5f, 0.1f);

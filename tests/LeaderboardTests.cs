@@ -87,7 +87,7 @@ public class SignedInLeaderboardTests
                 + "click 640 694;frames 5;wait 1;tap LEADERBOARDS;wait 3;click 128 240;wait 1;show", "127.0.0.1:" + s.Port);
             string show = HostRun.After(output, "show");
             Assert.DoesNotContain("LogIn To Get", show);
-            Assert.Matches("gui Label \\(x:84\\d[^\\n]*\"2\"\\s+gui Label [^\\n]*\"Bob\"\\s+gui Label [^\\n]*\"500\"", show);
+            Assert.Matches("gui Label \\(x:84\\d[^\\n]*\"2\"\\s+gui Label [^\\n]*\"Bob\"\\s+gui Label \\(x:1(?:[01]\\d|2[0-7])\\d,[^\\n]*\"500\"", show);
             Assert.Matches("\"1\"\\s+gui Label [^\\n]*\"other\"[\\s\\S]*\"2\"\\s+gui Label [^\\n]*\"Bob\"", show);
         }
     }
