@@ -79,7 +79,12 @@ public class DownloadAssetBundles : MonoBehaviour {
 		yield return stream;
 
 		if (stream.error != null)
+		{
 		    Debug.LogError("ASSET BUNDLE ERROR" +  stream.error);
+		    CancelDownload();
+		    DisableView();
+		    yield break;
+		}
 	
 		if(stream.assetBundle != null )
 		{
@@ -103,6 +108,9 @@ public class DownloadAssetBundles : MonoBehaviour {
 	
 	public void CancelDownload()
 	{
+			StopCoroutine("DownloadLevel");
+			stream = null;
+			isStarted = false;
 			Caching.CleanCache();
 	}
 	
@@ -136,7 +144,7 @@ public class DownloadAssetBundles : MonoBehaviour {
 															  		downloadBarInitPos.y,
 																  	downloadBarInitPos.z);
 			
-			}else if(!m_IsDone)
+			}else if(!m_IsDone && stream.error == null)
 			{
 				DisableView();
 

@@ -333,8 +333,8 @@ public class GCContestLeaderBoard : ScriptableObject
 		foreach (Touch touch in touches)
 		{
 			// Only touches inside the converted panel rectangle scroll the list. A drag that
-			// leaves the panel stops updating diff.
-			if (panelTemplate.Contains(touch.position))
+			// leaves the panel stops it.
+			if (panelTemplate.Contains(new Vector2(touch.position.x, (float)Screen.height - touch.position.y)))
 			{
 				if (touch.phase == TouchPhase.Began)
 				{
@@ -349,21 +349,33 @@ public class GCContestLeaderBoard : ScriptableObject
 					diff = (float)Screen.height - touch.position.y - _Y;
 					_Y = (float)Screen.height - touch.position.y;
 				}
+				else if (touch.phase == TouchPhase.Stationary)
+				{
+					diff = 0f;
+				}
 				else if (touch.phase == TouchPhase.Ended)
 				{
 					// Release speed is the last frame's drag distance divided by that frame's
 					// time, so a 12 px move in a 0.02 s frame gives 600. Truncating to int means a
-					// speed below 1 starts no inertia.
+					// speed below 1 starts no inertia and stops the list.
 					_speed = Mathf.Abs(diff) / Time.deltaTime;
 					if ((int)_speed != 0)
 					{
 						_autoSlide = true;
 					}
+					else
+					{
+						diff = 0f;
+					}
 				}
 			}
+			else if (!_autoSlide)
+			{
+				diff = 0f;
+			}
 		}
-		// This runs every frame, touch or not. Once a drag ends without inertia, the last drag
-		// distance keeps moving the list until a new touch changes it.
+		// This runs every frame, touch or not; diff is nonzero only while a drag moves or the
+		// inertia runs.
 		scrollPosition.y -= diff;
 	}
 }

@@ -274,10 +274,10 @@ public class GCLeaderBoard : ScriptableObject
 				}
 				GUI.EndScrollView();
 			}
-			else
+			else if (currentTab == State.achievementList && GCManager.rewardList.Count > 0)
 			{
-				// The reward view is sized from GCManager.rewardList, so that list must be
-				// non-empty when this branch runs.
+				// The reward view is sized from GCManager.rewardList, so it is drawn only when that
+				// list is non-empty.
 				scrollPosition = GUI.BeginScrollView(GCInfo.Converter(scrollRect), scrollPosition, GCInfo.Converter(new Rect(0, 100f, 760f, posList[GCManager.rewardList.Count - 1].itemPos.y + posList[GCManager.rewardList.Count - 1].itemPos.height)));
 				leaderTabActive = leaderButton.normal.background;
 				achievTabActive = achieveButton.active.background;
@@ -512,7 +512,7 @@ public class GCLeaderBoard : ScriptableObject
 		
 		foreach (Touch touch in Input.touches)
 		{
-			if (panelTemplate.Contains(touch.position))
+			if (panelTemplate.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y)))
 			{
 				if (touch.phase == TouchPhase.Began)
 				{
@@ -526,17 +526,29 @@ public class GCLeaderBoard : ScriptableObject
 					diff = Screen.height - touch.position.y - _Y;
 					_Y = Screen.height - touch.position.y;
 				}
+				else if (touch.phase == TouchPhase.Stationary)
+				{
+					diff = 0;
+				}
 				else if (touch.phase == TouchPhase.Ended)
 				{
 					// Release speed in pixels per second comes from the last frame's drag
 					// distance. Any speed that truncates to a nonzero integer starts the inertial
-					// slide.
+					// slide; a slower release stops the list.
 					_speed = Mathf.Abs(diff) / Time.deltaTime;
 					if ((int)_speed != 0)
 					{
 						_autoSlide = true;
 					}
+					else
+					{
+						diff = 0;
+					}
 				}
+			}
+			else if (!_autoSlide)
+			{
+				diff = 0;
 			}
 		}
 		scrollPosition.y -= diff;

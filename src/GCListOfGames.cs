@@ -148,7 +148,7 @@ public class GCListOfGames : ScriptableObject
 			ObjectsPerRow = 3;
 		}
 		// Shuffling a list of indices gives a random pick without repeats. The loop below reads
-		// the first three, so GCManager.gameList needs at least three entries.
+		// at most the first three.
 		List<int> numberOfApp = new List<int>();
 		for (int i = 0; i <GCManager.gameList.Count; i++) {
 			numberOfApp.Add(i);
@@ -161,7 +161,7 @@ public class GCListOfGames : ScriptableObject
 		// land at 0.52, 0.72 and 0.92 of the width and 0.85 of the height.
 		itemPos.x = 0.32f*Screen.width;
 		itemPos.y = 0f;
-		for (int i=0; i<3; i++) {
+		for (int i=0; i<3 && i<numberOfApp.Count; i++) {
 			itemPos.x = itemPos.x+(0.2f*Screen.width);
 			itemPos.y =0.85f*Screen.height;
 
@@ -176,7 +176,7 @@ public class GCListOfGames : ScriptableObject
 
 		}
 
-		scrollEndRect = new Rect(scrollRect.x, scrollRect.y - 10f, scrollRect.width - 45f, gameList[gameList.Count - 1].itemPos.y + lableSize);
+		scrollEndRect = new Rect(scrollRect.x, scrollRect.y - 10f, scrollRect.width - 45f, itemPos.y + lableSize);
 		skipButton = new GUIStyle();
 		skipButton.normal.background = Resources.Load("GcGameList/Continue_on") as Texture2D;
 		skipButton.active.background = Resources.Load("GcGameList/Continue_off") as Texture2D;

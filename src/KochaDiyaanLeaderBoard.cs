@@ -196,10 +196,10 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 
     IEnumerator getYourRank()
     {
-        // All three rank requests share rank1 and readRank. Whichever finishes last decides the
-        // rank and score that are shown.
+        // Each rank request reads its own reply. Whichever finishes last decides the rank and
+        // score that are shown.
         string temp = "http://203.0.113.10/GSCommonBoardDev/playerRank.php?app_token=YOUR_APP_TOKEN&fid=0&uid=" + GCManager.gc_token;
-        rank1 = new WWW( temp );
+        WWW rank1 = new WWW( temp );
         yield return rank1;
         readRank( rank1.text );
     }
@@ -207,7 +207,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
     IEnumerator getYourMonthlyRank()
     {
         string temp = "http://203.0.113.10/GSCommonBoardDev/playerRank.php?app_token=YOUR_APP_TOKEN&fid=0&uid=" + GCManager.gc_token + "&monthly=true";
-        rank1 = new WWW( temp );
+        WWW rank1 = new WWW( temp );
         yield return rank1;
         readRank( rank1.text );
     }
@@ -215,7 +215,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
     IEnumerator getYourDailyRank()
     {
         string temp = "http://203.0.113.10/GSCommonBoardDev/playerRank.php?app_token=YOUR_APP_TOKEN&fid=0&uid=" + GCManager.gc_token + "&daily=true";
-        rank1 = new WWW( temp );
+        WWW rank1 = new WWW( temp );
         yield return rank1;
         readRank( rank1.text );
     }
@@ -380,7 +380,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
                 StartCoroutine( "getAllTimeData" );
                 if( GCUserDetails.GetInstance().isLoggedIn )
                 {
-                    StartCoroutine( "getYourRank" );
+                    StartCoroutine( "getYourDailyRank" );
                 }
                 else
                 {
@@ -685,7 +685,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
 
         foreach( Touch aTouch in Input.touches )
         {
-            if( panelTemplate.Contains( aTouch.position ) )
+            if( panelTemplate.Contains( new Vector2( aTouch.position.x, Screen.height - aTouch.position.y ) ) )
             {
                 if( aTouch.phase == TouchPhase.Began )
                 {
@@ -700,17 +700,29 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
                     diff = ( Screen.height - aTouch.position.y ) - _Y;
                     _Y = Screen.height - aTouch.position.y;
                 }
+                else if( aTouch.phase == TouchPhase.Stationary )
+                {
+                    diff = 0.0f;
+                }
                 else if( aTouch.phase == TouchPhase.Ended )
                 {
-                    // The release speed comes from the last move delta per second. If a touch ends
-                    // without any movement, the speed is whatever diff held last.
+                    // The release speed comes from the last move delta per second; a release too
+                    // slow to start the slide stops the list.
                     _speed = Mathf.Abs( diff ) / Time.deltaTime;
 
                     if( ( int )_speed != 0 )
                     {
                         _autoSlide = true;
                     }
+                    else
+                    {
+                        diff = 0.0f;
+                    }
                 }
+            }
+            else if( !_autoSlide )
+            {
+                diff = 0.0f;
             }
         }
 

@@ -61,13 +61,19 @@ public class inappPurchases : MonoBehaviour
 			iTween.FadeTo(status.gameObject,0.0f,1.0f);
 	}
 
+	static bool inventoryHandlerAdded = false;
+
 	void Update()
 	{
 
+		if(!inventoryHandlerAdded)
+		{
+		inventoryHandlerAdded = true;
 		GoogleIABManager.queryInventorySucceededEvent += ( List<GooglePurchase> purList, List<GoogleSkuInfo> skusList ) =>
 				{
 					_products = skusList;
 				};
+		}
 
 		if(isKeyboardIsOpened)
 		{
@@ -283,7 +289,7 @@ public class inappPurchases : MonoBehaviour
 		
 		WWW w2= new WWW("http://203.0.113.10/promo/submit.php",form);
 		yield return w2;
-		if(w2.isDone)
+		if(w2.isDone && w2.error == null)
 		{
 			PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins")+30);
 			updateCoinsText();

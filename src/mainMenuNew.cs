@@ -80,6 +80,7 @@ public class mainMenuNew : MonoBehaviour
                     }
                 case SelectedOption.CampaignBack:
                     {
+                        m_ArmouryButtonObject.SetActive(true);
                         iTween.MoveTo(m_ArmouryButtonObject ,new Vector3( 24.95434f, -7.57f , 0f), 0.1f );
                         break;
                     }

@@ -28,6 +28,9 @@ public class mapMover : MonoBehaviour {
 			movement = (Vector3)Input.GetTouch(0).deltaPosition;
 			
 		}
+		else {
+			movement = Input.mousePosition-lastMouse;
+		}
 		
 		if (Input.GetKeyDown(KeyCode.Mouse0)) {
 			canMove = true;

@@ -438,19 +438,18 @@ public class menuControl : MonoBehaviour {
 		iTween.FadeTo(rapidFireButton,1.0f,1.0f);
 		iTween.FadeTo(healthpotionButton,1.0f,1.0f);
 		iTween.FadeTo(reginoffireButton,1.0f,1.0f);
-		// These dimming thresholds differ from the prices charged in arrowPowerUpAction, except
-		// catapult at 700.
+		// These dimming thresholds are the prices charged in arrowPowerUpAction.
 		if(total<700)
 			iTween.FadeTo(catapultButton,0.5f,1.0f);
-		if(total<350)
+		if(total<150)
 			iTween.FadeTo(explosiveTipButton,0.5f,1.0f);
-		if(total<500)
+		if(total<200)
 			iTween.FadeTo(splitShotButton,0.5f,1.0f);
-		if(total<250)
+		if(total<100)
 			iTween.FadeTo(rapidFireButton,0.5f,1.0f);
-		if(total<500)
+		if(total<150)
 			iTween.FadeTo(healthpotionButton,0.5f,1.0f);
-		if(total<300)
+		if(total<500)
 			iTween.FadeTo(reginoffireButton,0.5f,1.0f);
 		
 		catapultButtonTextMesh.text = string.Empty+ PlayerPrefs.GetInt(catapultButtonTextMesh.name) ;

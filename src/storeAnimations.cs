@@ -23,10 +23,10 @@ public class storeAnimations : MonoBehaviour {
 		
 		int tempCode = PlayerPrefs.GetInt("healthUpgrade",0);
 		Debug.Log("health upgrade was "+ (tempCode));
-		// tempCode is clamped but the switch reads the raw value, so levels above 3 match no case.
+		// Levels above 3 show the level-3 armour.
 		if(tempCode > 3)
 			tempCode = 3;
-		switch (PlayerPrefs.GetInt("healthUpgrade",0)) {
+		switch (tempCode) {
 			
 		case 0:
 			for(int i=0; i<bodyArmourUpgradeObjects.Length; i++)

@@ -82,9 +82,11 @@ public class SignedInLeaderboardTests
         {
             s.Users.Add(new GameServer.User { Email = "bob@example.com", Name = "Bob", Password = "secret", Token = "tok1" });
             s.Scores.Add(System.Tuple.Create("tok1", 500, System.DateTime.Now));
+            s.Scores.Add(System.Tuple.Create("tok1", 1000, System.DateTime.Now.AddYears(-1)));
             s.Scores.Add(System.Tuple.Create("other", 900, System.DateTime.Now));
             string output = HostRun.Run("load GSlogin;frames 3;click 640 392;frames 3;click 747 415;type bob@example.com;click 747 485;type secret;click 769 635;wait 3;"
-                + "click 640 694;frames 5;wait 1;tap LEADERBOARDS;wait 3;click 128 240;wait 1;show", "127.0.0.1:" + s.Port);
+                + "click 640 694;frames 5;wait 1;tap LEADERBOARDS;wait 3;show;click 128 240;wait 1;show", "127.0.0.1:" + s.Port);
+            Assert.Matches("gui Label \\(x:84\\d[^\\n]*\"2\"\\s+gui Label [^\\n]*\"Bob\"\\s+gui Label [^\\n]*\"500\"", output.Split("> show")[1]);
             string show = HostRun.After(output, "show");
             Assert.DoesNotContain("LogIn To Get", show);
             Assert.Matches("gui Label \\(x:84\\d[^\\n]*\"2\"\\s+gui Label [^\\n]*\"Bob\"\\s+gui Label \\(x:1(?:[01]\\d|2[0-7])\\d,[^\\n]*\"500\"", show);

@@ -50,4 +50,14 @@ public class MapTests : IClassFixture<ServerFixture>
         }
         finally { silent.Stop(); }
     }
+
+    [Fact]
+    public void AFailedChapter2DownloadShowsNoTilesAndBackBringsTheArmouryBack()
+    {
+        string output = HostRun.Run("frames 5;tap CAMPAIGN;wait 2;tap level2Button;wait 3;show;tap LevelSelection_PalaceGrounds_Level1;tap backButton;wait 2;tap STORE;frames 3;show");
+        Assert.Contains("ASSET BUNDLE ERROR", output);
+        Assert.DoesNotContain("text downloading", output.Split("> show")[1]);
+        Assert.Contains("no active object named LevelSelection_PalaceGrounds_Level1", output);
+        Assert.Contains("scene: loading", HostRun.After(output, "show"));
+    }
 }
