@@ -22,9 +22,10 @@ public class AIArrow : MonoBehaviour
 		
 		if(m_StartShoot == true)
 		{
-			// Lerps with a fixed 0.25, so the position stays at the same quarter point every
-			// frame. The 2D x,z result is converted to x,y with z = 0.
-			this.transform.position = Vector2.Lerp(new Vector2(m_Source.x,m_Source.z),new Vector2(m_Destination.x,m_Destination.z),0.25f);
+			// Each frame covers a quarter of the way left, from the last position toward the
+			// destination.
+			this.transform.position = Vector3.Lerp(m_Source,m_Destination,0.25f);
+			m_Source = this.transform.position;
 		}		
 	}
 

@@ -226,7 +226,10 @@ public class AISpawnSystem : MonoBehaviour
 			m_CurrentSpawnIndex += 1;
 			if(m_CurrentSpawnIndex >= m_CurrentWave.Length)
 			{
-				
+				// A wave of one unit ends here on its first spawn, so its message is shown here.
+				if(!ShowWaveGratification) {
+					GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerGratification>().GratificationMessage("Wave "+ m_WaveCounter.ToString());
+				}
 				ShowWaveGratification = false;
 				m_WaveCounter ++;
 				// Sets this wave's delay to 0 so it restarts at once if infinite mode loops back

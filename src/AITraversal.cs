@@ -152,6 +152,10 @@ public class AITraversal : MonoBehaviour
 			if(firstTime) {
 				m_ForcedTraversalQuit = true;
 			}
+			// The unit stays at its point, so it keeps it claimed.
+			else {
+				returnValue.GetComponent<TraversalTrigger>().IsAvailable = false;
+			}
 		}
 		// If nothing is found, the current point is returned and the agent's destination does not
 		// change.

@@ -286,7 +286,7 @@ public class Archer : MonoBehaviour {
 								if(m_LookAt > 0.0f)
 								{
 									//	This covers cases where we are in the upper 2nd quadrant in unit space
-									if(m_LookAt > 180)
+									if(m_LookAt > 90)
 										LeftCover = true;
 								}
 								//	This is the middle of the unit's cone and we want to be as accurate as possible using the range of op
@@ -522,6 +522,6 @@ public class Archer : MonoBehaviour {
 		m_IsArmored = true;
 		
 		//	Activate the helmet
-		this.gameObject.GetComponentInChildren<Helmets>().gameObject.SetActive(true);
+		this.gameObject.GetComponentsInChildren<Helmets>(true)[0].gameObject.SetActive(true);
 	}
 }

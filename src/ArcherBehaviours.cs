@@ -215,8 +215,9 @@ public class ArcherBehaviours : AIBehaviours
 		}
 		else
 		{
-			//	Set the archer's state to idle after it flinches
+			//	Set the archer's state to idle after it flinches, the hit processed
 			m_CurrentState = ArcherStates.AS_Idle;
+			m_Damage = 0.0f;
 		}
 	}
 	

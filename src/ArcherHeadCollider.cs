@@ -34,9 +34,11 @@ public class ArcherHeadCollider : MonoBehaviour {
 				
 				//	Play audio
 				InGameAudioManager.Get().PlayAudioOnGameObject(m_Root.gameObject, m_HeadshotAudio, false);
-				// m_Hit is never cleared here, so OnGUI keeps calling SetUltimate until AIHealth
-				// is removed.
+				// m_Hit is never cleared here, so any later GUI pass keeps calling SetUltimate
+				// until AIHealth is removed.
 				m_Hit = true;
+				// The head is destroyed before the next GUI pass, so the ultimate is set now too.
+				OnGUI();
 				
 				//	Tell the HUD a headshot was taken as headshots can be multiple perks of an arrow
 				GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddBonus(BonusType.eBT_Headshot);

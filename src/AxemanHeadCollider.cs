@@ -31,6 +31,8 @@ public class AxemanHeadCollider : MonoBehaviour {
             m_Behaviours.Damage	+= 1000000000000.0f;
             m_Behaviours.Health	-= 1000000000000.0f;  
 			m_Hit = true;
+			// The head is destroyed before the next GUI pass, so the ultimate is set now too.
+			OnGUI();
 			
             InGameAudioManager.Get().PlayAudioOnGameObject(m_Root.gameObject, m_HeadshotAudio, false);	
             

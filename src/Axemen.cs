@@ -114,8 +114,8 @@ public class Axemen : MonoBehaviour {
             return;
         }			
 		
-		// An armored unit's helmet is hidden again every frame it is found active.
-		if (m_IsArmored && GetComponentInChildren<Helmets>() != null)
+		// An unarmored unit's helmet is hidden every frame it is found active.
+		if (!m_IsArmored && GetComponentInChildren<Helmets>() != null)
 		{
 			GetComponentInChildren<Helmets>().gameObject.SetActive(false);			
 		}
@@ -321,6 +321,6 @@ public class Axemen : MonoBehaviour {
 	{
 		transform.FindChild("AxeMan").GetComponent<SkinnedMeshRenderer>().material = m_ArmoredMaterial;
 		m_IsArmored = true;
-		GetComponentInChildren<Helmets>().gameObject.SetActive(true);			
+		GetComponentsInChildren<Helmets>(true)[0].gameObject.SetActive(true);			
 	}
 }

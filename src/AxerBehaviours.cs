@@ -84,8 +84,7 @@ public class AxerBehaviours : AIBehaviours {
 	
 	public override void Flinch() 
 	{
-		// Damage carries over across flinches until it reaches the threshold, then the unit moves
-		// to new cover and the total restarts at zero.
+		// Damage at the threshold moves the unit to new cover; either way the flinch clears it.
 		if( m_Damage >= m_DamageBeforeCoverSwitch )
 		{
 			m_Damage = 0.0f;				
@@ -95,6 +94,7 @@ public class AxerBehaviours : AIBehaviours {
 		else
 		{				
 			m_CurrentState = AxemenStates.AX_Idle;
+			m_Damage = 0.0f;
 		}		
 	}
 	

@@ -53,7 +53,7 @@ public class BomberBehaviours : AIBehaviours
 			m_CurrentState = BomberStates.BM_Flinch;
 			
 		}		
-		else if( m_NumAttacks >= 1 )
+		else if( m_NumAttacks >= m_NumAttacksBeforeCrouch )
 		{	
 			m_NumAttacks=0;
 			m_CurrentState = BomberStates.BM_Crouch;
@@ -72,8 +72,8 @@ public class BomberBehaviours : AIBehaviours
 	
 	public override void Flinch() 
 	{
-		// Damage adds up across flinches; reaching the threshold clears it and sends the unit to
-		// new cover.
+		// Damage reaching the threshold sends the unit to new cover; either way the flinch clears
+		// it.
 		if( m_Damage >= m_DamageBeforeCoverSwitch )
 		{
 			m_Damage = 0.0f;				
@@ -83,6 +83,7 @@ public class BomberBehaviours : AIBehaviours
 		else
 		{				
 			m_CurrentState = BomberStates.BM_Idle;
+			m_Damage = 0.0f;
 		}		
 	}
 	

@@ -26,6 +26,8 @@ public class BomberHeadCollider : MonoBehaviour {
             m_Behaviours.Health -= 1000000000000.0f;
             // Set on every head hit; OnGUI reads it from then on.
             m_Hit = true;
+            // The head is destroyed before the next GUI pass, so the ultimate is set now too.
+            OnGUI();
 
             InGameAudioManager.Get().PlayAudioOnGameObject(m_Root.gameObject, m_HeadshotAudio, false);
 

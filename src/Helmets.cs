@@ -17,8 +17,8 @@ public class Helmets : MonoBehaviour {
     {
         if (hit.gameObject.tag == "Weapon")
         {
-            // DetachChildren unparents every child of the parent, not just this helmet.
-            gameObject.transform.parent.DetachChildren();
+            // Only the helmet leaves its parent.
+            gameObject.transform.parent = null;
             rigidbody.isKinematic = false;
             rigidbody.useGravity = true;
             rigidbody.AddForce(new Vector3(0,3,3), ForceMode.Impulse);
@@ -29,7 +29,7 @@ public class Helmets : MonoBehaviour {
 
     public void LaunchHelmet()
     {
-        gameObject.transform.parent.DetachChildren();
+        gameObject.transform.parent = null;
         rigidbody.isKinematic = false;
         rigidbody.useGravity = true;
         // A scripted launch pushes harder upward (5) than an arrow strike (3).

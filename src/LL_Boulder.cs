@@ -32,7 +32,7 @@ public class LL_Boulder : MonoBehaviour {
 
 
         //Destroy if it has gone out of bounds
-        if (transform.position.y < -2.0f)
+        else if (transform.position.y < -2.0f)
         {
             DestroyBoulder();
         }

@@ -66,7 +66,7 @@ public class LL_Projectile : MonoBehaviour
 
         Vector3 pos = transform.position;
         Vector3 vec = player.transform.position - pos;
-        float playerDistanceFromObj = vec.sqrMagnitude;
+        float playerDistanceFromObj = vec.magnitude;
 
         if (playerDistanceFromObj < cDistance)
         {

@@ -114,7 +114,7 @@ public class SpearerBehaviours : AIBehaviours  {
             m_CurrentState = SpearmenStates.SP_Flinch;
         }
 
-        else if (m_NumAttacks >= 1)
+        else if (m_NumAttacks >= m_NumAttacksBeforeCrouch)
         {
             m_NumAttacks = 0;
             m_CurrentState = SpearmenStates.SP_Crouch;
@@ -134,8 +134,7 @@ public class SpearerBehaviours : AIBehaviours  {
 
     public override void Flinch()
     {
-        // Below the threshold damage keeps adding up, so with a threshold of 150 the third
-        // 50-point hit sends the unit to cover.
+        // Damage at the threshold sends the unit to cover; either way the flinch clears it.
         if (m_Damage >= m_DamageBeforeCoverSwitch)
         {
             m_Damage = 0.0f;
@@ -146,6 +145,7 @@ public class SpearerBehaviours : AIBehaviours  {
         else
         {
             m_CurrentState = SpearmenStates.SP_Idle;
+            m_Damage = 0.0f;
         }
 
     }

@@ -29,6 +29,8 @@ public class SpearmanHeadCollider : MonoBehaviour {
                 m_Behaviours.Damage += 1000000000000.0f;
                 m_Behaviours.Health -= 1000000000000.0f;
                 m_Hit = true;
+                // The head is destroyed before the next GUI pass, so the ultimate is set now too.
+                OnGUI();
                 InGameAudioManager.Get().PlayAudioOnGameObject(m_Root.gameObject, m_HeadshotAudio, false);
 
                 Object.Instantiate(m_BloodSplatter, collision.gameObject.transform.position, Quaternion.identity);

@@ -350,7 +350,7 @@ public class Spearmen : MonoBehaviour {
         // Requires a child named AxeMan with a SkinnedMeshRenderer.
         transform.FindChild("AxeMan").GetComponent<SkinnedMeshRenderer>().material = m_ArmoredMaterial;
         m_IsArmored = true;
-        gameObject.GetComponentInChildren<Helmets>().gameObject.SetActive(true);
+        gameObject.GetComponentsInChildren<Helmets>(true)[0].gameObject.SetActive(true);
     }
 
 
