@@ -662,6 +662,7 @@ public class HUD : MonoBehaviour
 			tempColor.a = Mathf.Clamp(m_ElapsedSinceDamage, 0.0f, 1.0f);
 			
 			m_ActiveDamageGUI.color = tempColor;
+			m_DamageGUI[4].enabled = true;
 			m_DamageGUI[4].color = tempColor;
             
 			m_ElapsedSinceDamage = m_ElapsedSinceDamage - Time.deltaTime / 1.0f;
@@ -679,7 +680,8 @@ public class HUD : MonoBehaviour
 			if (m_ActiveDamageGUI != null) {
 				m_ActiveDamageGUI.enabled = false;
 			}
-			m_DamageGUI[4].enabled = false;
+			// A second axe fade still running keeps the blood splatter it shows.
+			m_DamageGUI[4].enabled = m_SecondAxeDamageActive;
 			m_ElapsedSinceDamage = 0.0f;
 		}
 

@@ -90,7 +90,7 @@ public class InGameAudioManager  {
 	
 	public void ResumeAllSFX()
 	{
-		if(m_CurrentAudioState == AudioState.eAS_Unknown || m_CurrentAudioState == AudioState.eAS_Stopped)
+		if(m_CurrentAudioState == AudioState.eAS_Paused || m_CurrentAudioState == AudioState.eAS_Unknown || m_CurrentAudioState == AudioState.eAS_Stopped)
 		{
 			m_CurrentAudioState = AudioState.eAS_Playing;
 			
@@ -114,7 +114,7 @@ public class InGameAudioManager  {
 	
 	public void StopAllSFX()
 	{
-		if(m_CurrentAudioState == AudioState.eAS_Playing || m_CurrentAudioState == AudioState.eAS_Stopped)
+		if(m_CurrentAudioState == AudioState.eAS_Playing || m_CurrentAudioState == AudioState.eAS_Paused || m_CurrentAudioState == AudioState.eAS_Stopped)
 		{
 			m_CurrentAudioState = AudioState.eAS_Stopped;
 			for(int i = 0 ; i < m_UsedSources.Count ; ++i)

@@ -67,11 +67,11 @@ public class NORVAVOCameraController : MonoBehaviour {
 			cameraTransform = Camera.main.transform;
 		}
 		
-		// The camera is disabled here, but Awake continues and reads cameraTransform on the next
-		// line.
+		// Without a camera the script is disabled and Awake stops here.
 		if (!cameraTransform) {
 			Debug.Log("Please assign a camera to the ThirdPersonCamera script.");
 			enabled = false;	
+			return;
 		}
 		_targetDirection = cameraTransform.rotation.eulerAngles;
 		_target = transform;
@@ -463,9 +463,9 @@ public class NORVAVOCameraController : MonoBehaviour {
 		
 		if(_swipeInputNum != -1)
 		{
-			// If all touches are lifted without an Ended phase being seen, the swipe is released
-			// here so a stale index is not read.
-			if (Input.touchCount == 0) 
+			// If its touch is gone without an Ended phase being seen (all lifted, or a lower
+			// touch lifted), the swipe is released here so a stale index is not read.
+			if (Input.touchCount <= _swipeInputNum) 
 			{
 				_swipeInputNum = -1;
 			}
@@ -564,6 +564,9 @@ public class NORVAVOCameraController : MonoBehaviour {
 	{
 		Vector2 mouseDelta = Vector2.zero;
 		mouseDelta = Vector2.zero;
+		// A swipe whose touch is gone is released, as in CamAimControl.
+		if(_swipeInputNum >= Input.touchCount)
+			_swipeInputNum = -1;
 		if(_swipeInputNum == -1)
 		{
 			// In catapult mode the first touch that is moving claims the swipe; its position is

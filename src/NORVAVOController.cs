@@ -399,8 +399,8 @@ public class NORVAVOController : MonoBehaviour {
 	    
 
 		
-		// Requested every frame while dead. ChangePlayerState only acts from Aim, or from Crouch
-		// by way of GetUp, so other states keep their current action until they return to Aim.
+		// Requested every frame while dead. ChangePlayerState only acts from Aim or GetHit, or from
+		// Crouch by way of GetUp, so other states keep their current action until they return to Aim.
 		if(IsDead())
 		{
 			ChangePlayerState(CharacterState.Defeated);
@@ -1080,6 +1080,7 @@ public class NORVAVOController : MonoBehaviour {
 				foreach (GameObject unit in m_UnitsToKill)
 				{
 					unit.SendMessage("ReduceHealth", 100000.0f);
+					m_CurrentKilledUnit++;
 				}
 				
 			}
@@ -1166,7 +1167,7 @@ public class NORVAVOController : MonoBehaviour {
 					break;
 			}
 		//Pass on damage type	
-		_HUD.GetComponent<HUD>().DisplayDamageHUD(DamageType.eDT_BombDamage);
+		_HUD.GetComponent<HUD>().DisplayDamageHUD(damageType);
 		
 		}//end if
 		
@@ -1566,7 +1567,8 @@ public class NORVAVOController : MonoBehaviour {
 					} ////
 				break;
 			case CharacterState.Defeated:
-				if(_characterState == CharacterState.Aim){
+				// GetHit goes straight on, as UpdateStates no longer runs to bring it back to Aim.
+				if(_characterState == CharacterState.Aim || _characterState == CharacterState.GetHit){
 					
 					
 					//SIDE CAMERA BUG WHEN RAPIDSHOT HAS THE DIFFERENT ARROw AS A PARENT
@@ -1594,9 +1596,9 @@ public class NORVAVOController : MonoBehaviour {
 					
 					//face the player along the cover point
 
-                    float yr = _currCoverPt.transform.rotation.y;
-					Quaternion q = new Quaternion(transform.rotation.x, yr, 
-					                              transform.rotation.z, transform.rotation.w);
+                    float yr = _currCoverPt.transform.rotation.eulerAngles.y;
+					Quaternion q = Quaternion.Euler(transform.rotation.eulerAngles.x, yr, 
+					                              transform.rotation.eulerAngles.z);
 					transform.rotation = q;
 							
 					
@@ -1649,11 +1651,11 @@ public class NORVAVOController : MonoBehaviour {
 				PlayerPrefs.SetInt(
 		
 			"HeadShots"+ 
-			System.DateTime.Now.Day + 
+			System.DateTime.Now.Day + "_" + 
 			System.DateTime.Now.Month + 
 			System.DateTime.Now.Year, 
 			PlayerPrefs.GetInt(
-				"HeadShots"+ System.DateTime.Now.Day + System.DateTime.Now.Month + System.DateTime.Now.Year ) + 
+				"HeadShots"+ System.DateTime.Now.Day + "_" + System.DateTime.Now.Month + System.DateTime.Now.Year ) + 
 								_HUD.GetComponent<ScorecardScreen>().ScorecardData());
 		
 				PlayerPrefs.SetInt(

@@ -134,6 +134,7 @@ public class PlayerGratification : MonoBehaviour {
     void OnGUI()
     {
         // Skips drawing while time is slowed or paused, which also freezes the animation timers.
+        // OnGUI runs for each GUI event of a frame, so the timers move on the repaint alone.
         if (Time.timeScale != 1.0f)
         {
             return;
@@ -149,7 +150,7 @@ public class PlayerGratification : MonoBehaviour {
             }
             else
             {
-                m_Elapsed += Time.deltaTime;
+                if (Event.current.type == EventType.Repaint) m_Elapsed += Time.deltaTime;
                 // After the text appears it is held for 2 seconds, then the head entry is dequeued
                 // and the state is reset for the next message.
                 if (m_Elapsed > 2.0f)
@@ -165,8 +166,10 @@ public class PlayerGratification : MonoBehaviour {
 					
 					if(GratificationStack.Count > 0)
 					{
-	                    GratificationStack.RemoveAt(0);
-	                    IsCustomGratification.RemoveAt(0);
+	                    // A custom message may have been put ahead of the shown one meanwhile.
+	                    int shown = GratificationStack.IndexOf(m_Text);
+	                    GratificationStack.RemoveAt(shown);
+	                    IsCustomGratification.RemoveAt(shown);
 	                    gratStates = GratificationDisplayStates.InitState;
 					}
 
@@ -189,7 +192,7 @@ public class PlayerGratification : MonoBehaviour {
             }
             else
             {
-                m_Elapsed += Time.deltaTime;
+                if (Event.current.type == EventType.Repaint) m_Elapsed += Time.deltaTime;
                 if (m_Elapsed > 2.0f)
                 {
                     m_IsDone = false;
@@ -205,8 +208,9 @@ public class PlayerGratification : MonoBehaviour {
                     if(GratificationStack.Count > 0)
 					{
 						
-						GratificationStack.RemoveAt(0);
-                    	IsCustomGratification.RemoveAt(0);
+						int shown = GratificationStack.IndexOf(m_Text);
+						GratificationStack.RemoveAt(shown);
+                    	IsCustomGratification.RemoveAt(shown);
                     	gratStates = GratificationDisplayStates.InitState;
 						
 					}
@@ -240,14 +244,14 @@ public class PlayerGratification : MonoBehaviour {
         {
             // Wipe speed is in pixels per second: at 2200 px/s, a 50% banner on a 1100-pixel-wide
             // screen (550 px) takes a quarter of a second.
-            m_BloodSmearBaseUV += Time.deltaTime * 2200.0f;
+            if (Event.current.type == EventType.Repaint) m_BloodSmearBaseUV += Time.deltaTime * 2200.0f;
         }
         else
         {
             float maxScaleValue = 0.25f;
             if (m_BloodSmearGhostScale < totalWidth * maxScaleValue)
             {
-                m_BloodSmearGhostScale += Time.deltaTime * 200.0f;
+                if (Event.current.type == EventType.Repaint) m_BloodSmearGhostScale += Time.deltaTime * 200.0f;
             }
             
             m_BloodSmearGhostScale = Mathf.Clamp(m_BloodSmearGhostScale, 0, totalWidth * maxScaleValue);

@@ -9,6 +9,7 @@ public class EnemyTests
     {
         string standing = HostRun.After(HostRun.Run("load Tutorial_Level;wait 11.8;show"), "show");
         Assert.Contains("): m_ArrowDamage", standing);
+        Assert.Contains("): m_BloodSplatter", standing);
         string crouching = HostRun.After(HostRun.Run("load Tutorial_Level;wait 4;tap CrouchButton;wait 7.7;show"), "show");
         Assert.Contains("): GetUp_btnTexture", crouching);
         Assert.DoesNotContain("m_ArrowDamage", crouching);
