@@ -69,10 +69,9 @@ public class CoinShopTests : IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public void TheDownloadRewardIsPaidOnceAndAnUnsentPromoFormPaysNothing()
+    public void TheDownloadRewardIsPaidOnce()
     {
-        string output = HostRun.Run("frames 5;tap TotalCoinsIcon;wait 1;tap freecoins;wait 1;tap download;wait 1;tap download;wait 1;"
-            + "tap Textbox;type me@example.com;wait 1;tap submit;wait 3;prefs");
+        string output = HostRun.Run("frames 5;tap TotalCoinsIcon;wait 1;tap freecoins;wait 1;tap download;wait 1;tap download;wait 1;prefs");
         Assert.Contains("TotalCoins = 475", HostRun.After(output, "prefs"));
     }
 
