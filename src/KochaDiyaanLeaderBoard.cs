@@ -146,8 +146,6 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
     private List<LBItem> monthlyList = new List<LBItem>();
     private List<LBItem> facebookList = new List<LBItem>();
 
-    WWW rank1;
-
     private bool Toggle_Daily;
     private bool Toggle_Monthly;
     private bool Toggle_AllTime;
