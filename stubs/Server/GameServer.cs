@@ -37,10 +37,9 @@ public partial class GameServer : IDisposable
         for (int tries = 0; ; tries++)
         {
             s.Port = port != 0 ? port : new Random().Next(20000, 60000);
-            s.listener.Prefixes.Clear();
             s.listener.Prefixes.Add("http://127.0.0.1:" + s.Port + "/");
             try { s.listener.Start(); break; }
-            catch (HttpListenerException) when (port == 0 && tries < 20) { }
+            catch (HttpListenerException) when (port == 0 && tries < 20) { s = new GameServer(); } // a failed start disposes the listener
         }
         new Thread(s.Serve) { IsBackground = true }.Start();
         return s;
