@@ -276,9 +276,9 @@ public class PlayerGratification : MonoBehaviour {
         Color newColor = GUI.color;
 
         // The font is scaled to a thirtieth of the screen width; on a 1920-pixel screen that is
-        // 64, giving alpha 0.36 below.
+        // 64, giving alpha 0.36 below; wider screens keep that alpha, so the text never fades out.
         m_GUISkin.label.fontSize = (int)(Screen.width * 0.033333335f);
-        newColor.a = 1.0f - (m_GUISkin.label.fontSize / 100.0f);
+        newColor.a = Mathf.Max(0.36f, 1.0f - (m_GUISkin.label.fontSize / 100.0f));
         GUI.color = newColor;
 
         GUISkin previousSkin = GUI.skin;
