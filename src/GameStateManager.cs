@@ -7,7 +7,6 @@ public class GameStateManager
 	private static GameStateManager m_Instance;
 
 	private bool m_Paused;
-	private int m_PausedBy;
 
 	private GameStateManager()
 	{
@@ -29,17 +28,15 @@ public class GameStateManager
 	}
 
 	/// <summary>
-	/// Pauses for the given holder; pausing again while paused changes nothing.
+	/// Pauses; the holder's number is not kept, and pausing again while paused changes nothing.
 	/// </summary>
 	public void PauseGame(int pausedBy)
 	{
 		m_Paused = true;
-		m_PausedBy = pausedBy;
 	}
 
 	public void ResumeGame()
 	{
 		m_Paused = false;
-		m_PausedBy = 0;
 	}
 }
