@@ -17,7 +17,7 @@ public class ArcherHeadCollider : MonoBehaviour {
 	void OnTriggerEnter(Collider collision) 
 	{		
 		//	First, let's check if this unit has a helmet still. If he does, the helmet absorbs the blow	
-		if(gameObject.transform.root.gameObject.gameObject.GetComponentInChildren<Helmets>() == null)
+		if(gameObject.transform.root.gameObject.GetComponentInChildren<Helmets>() == null)
 		{
 			// A Helmets child anywhere under the root sends the hit to the helmet branch below
 			// instead.
@@ -102,7 +102,7 @@ public class ArcherHeadCollider : MonoBehaviour {
 			if(collision.gameObject.tag == "Weapon")
 			{
                 //	Launch the helmet
-				gameObject.transform.root.gameObject.gameObject.GetComponentInChildren<Helmets>().LaunchHelmet();
+				gameObject.transform.root.gameObject.GetComponentInChildren<Helmets>().LaunchHelmet();
 				
 				//	Only destroy the arrow's collider after all statistics; explosive and split arrows keep theirs
                 if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
@@ -117,9 +117,9 @@ public class ArcherHeadCollider : MonoBehaviour {
     {
         // The AIHealth check stops the calls once Archer.Update removes the component after the
         // death animation.
-        if (m_Hit && gameObject.transform.root.gameObject.gameObject.GetComponent<AIHealth>() != null)
+        if (m_Hit && gameObject.transform.root.gameObject.GetComponent<AIHealth>() != null)
         {
-            gameObject.transform.root.gameObject.gameObject.GetComponent<AIHealth>().SetUltimate();
+            gameObject.transform.root.gameObject.GetComponent<AIHealth>().SetUltimate();
         }
     }
 }

@@ -40,7 +40,7 @@ public class Boulder : MonoBehaviour {
 		float physicsTimeStep = Time.fixedDeltaTime; 
 		// How many timesteps does the lob burn take place 
 		float lobTimesteps = Mathf.Ceil(1.0f/physicsTimeStep); 
-		float flob = (float)lob*lobTimesteps; 
+		float flob = lob*lobTimesteps; 
 		 
 		// Given s = s0 + ut + 1/2 (t+1)gt (where s0 is start, s is target, u is initial velocity, g is gravity and t is time in steps ignoring burn, and t+1 the number of steps including gravity - see GetTrajectoryPoint) 
 		// Solve for u, where t is the length of the burn time 

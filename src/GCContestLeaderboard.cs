@@ -334,20 +334,20 @@ public class GCContestLeaderBoard : ScriptableObject
 		{
 			// Only touches inside the converted panel rectangle scroll the list. A drag that
 			// leaves the panel stops it.
-			if (panelTemplate.Contains(new Vector2(touch.position.x, (float)Screen.height - touch.position.y)))
+			if (panelTemplate.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y)))
 			{
 				if (touch.phase == TouchPhase.Began)
 				{
 					// A new touch on the panel cancels any running inertia.
 					_autoSlide = false;
-					_Y = (float)Screen.height - touch.position.y;
+					_Y = Screen.height - touch.position.y;
 				}
 				if (touch.phase == TouchPhase.Moved)
 				{
 					// The touch position is flipped into GUI coordinates, where y grows downward,
 					// so dragging down gives a positive diff and lowers scrollPosition.y.
-					diff = (float)Screen.height - touch.position.y - _Y;
-					_Y = (float)Screen.height - touch.position.y;
+					diff = Screen.height - touch.position.y - _Y;
+					_Y = Screen.height - touch.position.y;
 				}
 				else if (touch.phase == TouchPhase.Stationary)
 				{

@@ -260,8 +260,8 @@ public class GCLeaderBoard : ScriptableObject
 				achievTabActive = achieveButton.normal.background;
 				for (int i = 0; i < cList.Count; i++)
 				{
-					LBItem currentItem = (LBItem)cList[i];
-					buttonStyle.padding.left = (int)GCInfo.ConverterWidth(100);
+					LBItem currentItem = cList[i];
+					buttonStyle.padding.left = GCInfo.ConverterWidth(100);
 					buttonStyle.normal.background = textFrame;
 
 					GCGUIExt.Button(currentItem.itemPos, currentItem.itemName, buttonStyle);
@@ -283,12 +283,12 @@ public class GCLeaderBoard : ScriptableObject
 				achievTabActive = achieveButton.active.background;
 				for (int i = 0; i < itemList.Count; i++)
 				{
-					LBItem currentItem = (LBItem)itemList[i];
+					LBItem currentItem = itemList[i];
 					// Rows whose name is the literal text "null" are skipped.
 					if (currentItem.itemName != "null")
 					{
 						buttonStyle.normal.background = textFrame;
-						buttonStyle.padding.left = (int)GCInfo.ConverterWidth(100);
+						buttonStyle.padding.left = GCInfo.ConverterWidth(100);
 						if (GCGUIExt.Button(currentItem.itemPos, currentItem.itemName, buttonStyle))
 						{
 							Application.OpenURL(currentItem.link);

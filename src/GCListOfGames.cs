@@ -92,7 +92,7 @@ public class GCListOfGames : ScriptableObject
 			GCGUIExt.DrawTexture (new Rect (0, 0, GCInfo.MAX_WIDTH, GCInfo.MAX_HEIGHT), bgImage);
 			for (int i = 0; i < gameList.Count; i++)
 			{
-				GameItem currentItem = (GameItem)gameList[i];
+				GameItem currentItem = gameList[i];
 
 				// buttonStyle is shared by every item. Its background is reset to the frame
 				// texture after each item, so an item without an image shows the frame.

@@ -45,7 +45,7 @@ public class InGameAudioManager  {
 		AudioSource currentSource;
 		if(gameObject.GetComponent<AudioSource>() == null)
 		{
-			currentSource = gameObject.AddComponent<AudioSource>() as AudioSource;
+			currentSource = gameObject.AddComponent<AudioSource>();
 			Debug.Log("new source added for GO by audio manager");
 		}
 		else

@@ -134,7 +134,7 @@ public class NORVAVOController : MonoBehaviour {
 	
 	void OnEnable () {
 // Don't sleep during level
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 	
 	/// <summary>
@@ -144,7 +144,7 @@ public class NORVAVOController : MonoBehaviour {
 	void OnDisable ()
 	{
 // Restore Sleep Timeout
-		Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 	}
 	
 	
@@ -160,7 +160,7 @@ public class NORVAVOController : MonoBehaviour {
         m_ROA_Audio = Resources.Load("Bow_SupportCall") as AudioClip;
 
 		m_DamageType = DamageType.eDT_Min;
-		_camController = GetComponent<NORVAVOCameraController>() as NORVAVOCameraController;
+		_camController = GetComponent<NORVAVOCameraController>();
 		// Seeds a forward direction so the first Move call has a valid vector before any traversal
 		// sets one.
 		moveDirection = transform.TransformDirection(Vector3.forward);
@@ -376,17 +376,17 @@ public class NORVAVOController : MonoBehaviour {
 		
 		if(GameStateManager.GetInstance().IsGamePaused() == true)
 		{
-			if(Screen.sleepTimeout != (int)SleepTimeout.SystemSetting)
+			if(Screen.sleepTimeout != SleepTimeout.SystemSetting)
 			{
-				Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
+				Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			}
 			return;
 		}
 		else
 		{
-			if(Screen.sleepTimeout != (int)SleepTimeout.NeverSleep)
+			if(Screen.sleepTimeout != SleepTimeout.NeverSleep)
 			{
-				Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+				Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			}
 		}
 		// Guards against frames that run while time is stopped outside the pause flag. Without it

@@ -42,8 +42,8 @@ public class cataPultTutorialScreen : MonoBehaviour {
 	
 	void Update () {
 
-		float textSizeTitle = (float)Screen.width / 40f;
-		float textSizeContent = (float)Screen.width * 0.02f;
+		float textSizeTitle = Screen.width / 40f;
+		float textSizeContent = Screen.width * 0.02f;
 
 		TitleStyle.fontSize = (int)textSizeTitle;
 		ContentStyle.fontSize = (int)textSizeContent;

@@ -995,7 +995,7 @@ public class mainMenuNew : MonoBehaviour
 					
 					if(DownloadAssetBundles.Get() == null)
 					{
-						GameObject item = Instantiate(Resources.Load("downloadBarContainer") as GameObject) as GameObject;
+						GameObject item = Instantiate(Resources.Load("downloadBarContainer")) as GameObject;
 					}
 					else if(DownloadAssetBundles.m_IsDone && !level2Buttons.activeSelf)
 					{

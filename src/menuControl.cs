@@ -347,7 +347,7 @@ public class menuControl : MonoBehaviour {
 		Transform[] buttons=obj.GetComponentsInChildren<Transform>();
 		foreach(Transform but in buttons){
 			if(!but.name.Contains("Button"))return;
-			iTween.FadeTo(but.gameObject,(float)state,3.0f);
+			iTween.FadeTo(but.gameObject,state,3.0f);
 			Debug.Log(string.Empty+ but.name);
 		}
 	}

@@ -108,7 +108,7 @@ namespace UnityEngine
         public static Touch GetTouch(int i) { return current[i]; }
     }
 
-    public enum SleepTimeout { NeverSleep = -1, SystemSetting = -2 }
+    public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
     public static class Screen
     {
         public static int width { get; set; } = 1280;
