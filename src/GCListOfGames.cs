@@ -142,7 +142,6 @@ public class GCListOfGames : ScriptableObject
 
 	private void SetList()
 	{
-		Rect itemRect = startPos;
 		if (!GCInfo.portraitMode)
 		{
 			ObjectsPerRow = 3;
@@ -154,9 +153,7 @@ public class GCListOfGames : ScriptableObject
 			numberOfApp.Add(i);
 		}
 		GSUtil.Shuffle<int>(numberOfApp);
-		Rect itemPos;
-		itemPos = new Rect();
-		itemPos = startPos;
+		Rect itemPos = startPos;
 		// Positions are fractions of the real screen size, not reference units. The three items
 		// land at 0.52, 0.72 and 0.92 of the width and 0.85 of the height.
 		itemPos.x = 0.32f*Screen.width;

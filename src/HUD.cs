@@ -90,7 +90,7 @@ public class HUD : MonoBehaviour
 
     void Start()
     {
-        GameObject gamemusic = Instantiate(BgmusicHandler) as GameObject;
+        Instantiate(BgmusicHandler);
         _guiTexture.enabled = false;
     }
 

@@ -323,7 +323,6 @@ public class NORVAVOCameraController : MonoBehaviour {
 			{	
 				if(!followArrowROA)
 				{
-					bool isStanding = true;
 					float distToKill = 2.5f;
 					float yOffset = 0.6f;
 
@@ -331,7 +330,6 @@ public class NORVAVOCameraController : MonoBehaviour {
 					// and a smaller downward look offset.
 					if(controller.GetCurrCoverPt().GetComponent<CoverTrigger1>()._coverAnimation.ToString() != "RajiniCrouch"){
 
-						isStanding = false;
 						distToKill = AimDist;
 						yOffset = 0.3f; 
 
@@ -520,8 +518,6 @@ public class NORVAVOCameraController : MonoBehaviour {
 		
 		float cameraTargetY = centerPos.y + InputHeight;
 		
-		float dampingSpeed = 5 * Time.deltaTime;
-		
 		Vector3 newPos = centerPos;
 		if (controller.GetState () == NORVAVOController.CharacterState.Crouch || controller.GetState () == NORVAVOController.CharacterState.SupportRainofArrows) 
 		{		
@@ -563,7 +559,6 @@ public class NORVAVOCameraController : MonoBehaviour {
 	void CatapultMarkerControl()
 	{
 		Vector2 mouseDelta = Vector2.zero;
-		mouseDelta = Vector2.zero;
 		// A swipe whose touch is gone is released, as in CamAimControl.
 		if(_swipeInputNum >= Input.touchCount)
 			_swipeInputNum = -1;

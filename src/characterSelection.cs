@@ -73,7 +73,6 @@ public class characterSelection : MonoBehaviour {
 			if(playerTrans.position.z==-33f) {
 				if(Physics.Raycast(ray.origin, ray.direction, out hit)) {
 					name2=hit.collider.name;
-					string tag = hit.collider.gameObject.tag;
 					// Names are matched by Contains, so a collider whose name includes a button's
 					// name counts as that button.
 					if(name2.Contains(characterButton.name)) {

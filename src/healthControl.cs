@@ -31,7 +31,6 @@ public class healthControl : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		int a = PlayerPrefs.GetInt("healthUpgrade",0);
 		maincam=Camera.main.gameObject;
 		// Upgrade levels 0-3 give 100/125/150/200. Any other value leaves health unchanged.
 		switch(PlayerPrefs.GetInt("healthUpgrade",0))

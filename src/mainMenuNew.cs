@@ -154,7 +154,6 @@ public class mainMenuNew : MonoBehaviour
 				DownloadAssetBundles.Get().EnableView();
 			}
             iTween.MoveTo(GameObject.Find("mapMover"), new Vector3(8.39f, 18.4f, 0f), 0.6f);
-            mapMover mM = this.gameObject.GetComponent<mapMover>();
         }
        
         coinText.text = string.Empty + PlayerPrefs.GetInt("TotalCoins");
@@ -447,8 +446,6 @@ public class mainMenuNew : MonoBehaviour
             if (Physics.Raycast(ray.origin, ray.direction, out hit))
             {
                 string name = hit.collider.name;
-                string tagName = hit.collider.gameObject.tag;
-                Transform hitTransform = hit.collider.transform;
 
                 Debug.Log("down on buton name" + name);
 
@@ -616,7 +613,6 @@ public class mainMenuNew : MonoBehaviour
         if (Physics.Raycast(ray.origin, ray.direction, out hit))
         {
             string name = hit.collider.name;
-            string tagName = hit.collider.gameObject.tag;
 
             if (name.Contains("Fshare") || name.Contains("Finvite"))
             {
