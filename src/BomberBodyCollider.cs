@@ -30,9 +30,9 @@ public class BomberBodyCollider : MonoBehaviour {
             Object.Instantiate(m_BloodSplatter, collision.gameObject.transform.position, Quaternion.identity);
           
 
-            // Only basic arrows count toward the hit statistic; other arrow types land without
+            // Only regular arrows count toward the hit statistic; other arrow types land without
             // being counted.
-            if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.BasicArrow)
+            if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow)
             {
                 GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddArrowHit();
             }
@@ -60,7 +60,7 @@ public class BomberBodyCollider : MonoBehaviour {
       }
 		    m_Root.m_EconomyVisual = Instantiate(Resources.Load("EconomyVisual"), transform.position, Quaternion.identity)as GameObject;
 		    m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = econAmt.ToString();
-                // Kill statistics go only to explosive, split and rapid arrows; a basic-arrow kill
+                // Kill statistics go only to explosive, split and rapid arrows; a regular-arrow kill
                 // adds to none of these counters.
                 if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.ExplosiveArrow)
                 {
@@ -83,9 +83,9 @@ public class BomberBodyCollider : MonoBehaviour {
                 Destroy(m_OtherCollider);
             }
 
-            // Basic and rapid arrows lose their BoxCollider after the hit so the same arrow cannot
+            // Regular and rapid arrows lose their BoxCollider after the hit so the same arrow cannot
             // trigger again; other arrow types keep theirs.
-            if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.BasicArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
+            if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
                 Destroy(collision.gameObject.GetComponent<BoxCollider>());
         }
     }

@@ -36,7 +36,7 @@ public class BomberHeadCollider : MonoBehaviour {
             // payout visual already exists.
             GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddBonus(BonusType.eBT_Headshot);
 
-            if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.BasicArrow)
+            if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow)
             {
                 GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddArrowHit();
             }
@@ -56,7 +56,7 @@ public class BomberHeadCollider : MonoBehaviour {
       }
 		    m_Root.m_EconomyVisual = Instantiate(Resources.Load("EconomyVisual"), transform.position, Quaternion.identity)as GameObject;
 		    m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = econAmt.ToString();
-                // As on the body collider, a basic-arrow kill adds to none of the per-type kill
+                // As on the body collider, a regular-arrow kill adds to none of the per-type kill
                 // counters.
                 if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.ExplosiveArrow)
                 {
@@ -78,7 +78,7 @@ public class BomberHeadCollider : MonoBehaviour {
             // first hit whether or not the unit died.
             Destroy(gameObject);
             Destroy(m_OtherCollider);
-            if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.BasicArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType()  == HL_Arrow.ArrowType.RapidArrow)
+            if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType()  == HL_Arrow.ArrowType.RapidArrow)
                 Destroy(collision.gameObject.GetComponent<BoxCollider>());
         }
     }

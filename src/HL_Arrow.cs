@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class HL_Arrow : MonoBehaviour
 {
-	public enum ArrowType { RegularArrow, ExplosiveArrow, SplitArrow, RapidArrow, BasicArrow = RegularArrow }
+	public enum ArrowType { RegularArrow, ExplosiveArrow, SplitArrow, RapidArrow }
 
 	public enum ArrowState { Held, FlyFromPlayer, FlyFromAI }
 

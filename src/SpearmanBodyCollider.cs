@@ -29,7 +29,7 @@ public class SpearmanBodyCollider : MonoBehaviour {
             Object.Instantiate(m_BloodSplatter, collision.gameObject.transform.position, Quaternion.identity);
 
         
-            if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.BasicArrow)
+            if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow)
             {
                 GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddArrowHit();
             }
@@ -78,9 +78,9 @@ public class SpearmanBodyCollider : MonoBehaviour {
                 Destroy(m_OtherCollider);
             }
 
-            // Clearing the arrow's BoxCollider for basic and rapid arrows keeps one arrow from
+            // Clearing the arrow's BoxCollider for regular and rapid arrows keeps one arrow from
             // registering more than one hit.
-            if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.BasicArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
+            if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
                 Destroy(collision.gameObject.GetComponent<BoxCollider>());
         }
     }

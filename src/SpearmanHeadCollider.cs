@@ -37,7 +37,7 @@ public class SpearmanHeadCollider : MonoBehaviour {
                 // The headshot bonus is counted on every head hit, before the kill payout check.
                 GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddBonus(BonusType.eBT_Headshot);
 
-                if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.BasicArrow)
+                if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow)
                 {
                     GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddArrowHit();
                 }
@@ -77,7 +77,7 @@ public class SpearmanHeadCollider : MonoBehaviour {
                 // at most one headshot.
                 Destroy(gameObject);
                 Destroy(m_OtherCollider);
-                if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.BasicArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
+                if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RegularArrow || collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.RapidArrow)
                     Destroy(collision.gameObject.GetComponent<BoxCollider>());
             }
         }
