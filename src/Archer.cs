@@ -68,7 +68,7 @@ public class Archer : MonoBehaviour {
 		m_Behaviours.m_DamageBeforeCoverSwitch = m_Attributes.m_DamageBeforeCoverSwitch;
 		// StandUp compares this against the seconds accumulated since the last shot, so it works
 		// as a wait in seconds between shots.
-		m_Behaviours.m_ArrowsPerTenSeconds = m_Attributes.m_TimeBetweenArrows;
+		m_Behaviours.m_TimeBetweenArrows = m_Attributes.m_TimeBetweenArrows;
 		m_Behaviours.m_TimeToSpendInCrouch = m_Attributes.m_TimeToSpendInCrouch;
 		m_Behaviours.m_NumAttacksBeforeCrouch = m_Attributes.m_NumAttacksBeforeCrouch;
 		//	If the unit's on the tower, set the time in crouch to 0

@@ -5,10 +5,7 @@ public class ArcherBehaviours : AIBehaviours
 {	
 	//	Variables
 	public float m_DamageBeforeCoverSwitch;			//	Damage Until archer switches cover
-	/// <summary>
-	/// StandUp uses this as seconds between shots, not as a rate.
-	/// </summary>
-	public float m_ArrowsPerTenSeconds;				//	Number of arrows this archer can shoot per 10 seconds
+	public float m_TimeBetweenArrows;				//	Seconds this archer waits between shots
 	public float m_TimeToSpendInCrouch;				//	Time this archer can spend in crouch state
 	public float m_NumAttacksBeforeCrouch;			//	Number of attacks before the unit has to go into crouch
 	private float m_Health;							//	Health for this unit
@@ -81,7 +78,7 @@ public class ArcherBehaviours : AIBehaviours
 		else
 		{
 			//	Check if we we should shoot or not
-			if(m_TimeSinceAttack > m_ArrowsPerTenSeconds)
+			if(m_TimeSinceAttack > m_TimeBetweenArrows)
 			{
 				m_CurrentState = ArcherStates.AS_Shoot;
 				m_TimeSinceAttack = 0;

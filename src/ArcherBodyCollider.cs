@@ -46,18 +46,18 @@ public class ArcherBodyCollider : MonoBehaviour {
                 // kill-by-arrow stats are produced once per archer.
                 if (m_Root.EconomyVisualObject == null)
                 {
-                    int multiplier = 0;
+                    int reward = 0;
                     if (m_Root.IsArmored == false)
                     {
                         // A body kill shows 50 coins unarmored and 75 armored.
-                        multiplier = 50;
+                        reward = 50;
                     }
                     else
                     {
-                        multiplier = 75;
+                        reward = 75;
                     }
                     m_Root.EconomyVisualObject = Instantiate(Resources.Load("EconomyVisual"), transform.position, Quaternion.identity) as GameObject;
-                    m_Root.EconomyVisualObject.GetComponent<EconomyVisual>().text = multiplier.ToString();
+                    m_Root.EconomyVisualObject.GetComponent<EconomyVisual>().text = reward.ToString();
 
                     InGameAudioManager.Get().PlayAudioOnGameObject(m_Root.gameObject, m_DeathAudio, false);
 

@@ -54,19 +54,19 @@ public class ArcherHeadCollider : MonoBehaviour {
 				//	We were killed
                 if (m_Root.EconomyVisualObject == null)
                 {
-                    int multiplier = 0;
+                    int reward = 0;
                     if (m_Root.IsArmored == false)
                     {
                         // A headshot shows 75 coins unarmored and 100 armored, more than a body
                         // kill.
-                        multiplier = 75;
+                        reward = 75;
                     }
                     else
                     {
-                        multiplier = 100;
+                        reward = 100;
                     }
                     m_Root.EconomyVisualObject = Instantiate(Resources.Load("EconomyVisual"), transform.position, Quaternion.identity) as GameObject;
-                    m_Root.EconomyVisualObject.GetComponent<EconomyVisual>().text = multiplier.ToString();
+                    m_Root.EconomyVisualObject.GetComponent<EconomyVisual>().text = reward.ToString();
 
                     //	Tell the HUD we got the perk, too for archers
                     if(collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.ExplosiveArrow)

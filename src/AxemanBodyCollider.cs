@@ -45,19 +45,19 @@ public class AxemanBodyCollider : MonoBehaviour {
 				//	Spawn Economy Visual if it hasn't been done already
 				if(m_Root.m_EconomyVisual == null)
 				{
-					int multiplier = 0;
-					//	Check if this unit's armored to determine what multiplier we give player
+					int reward = 0;
+					//	Check if this unit's armored to determine what reward we give player
 					if(m_Root.IsArmored == false)
 					{
 						// A kill shows 125 coins unarmored and 175 armored.
-						multiplier = 125;
+						reward = 125;
 					}
 					else
 					{
-						multiplier = 175;
+						reward = 175;
 					}
 					m_Root.m_EconomyVisual = Instantiate(Resources.Load("EconomyVisual"), transform.position, Quaternion.identity) as GameObject;
-					m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = multiplier.ToString();
+					m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = reward.ToString();
 				
 					//	Let the game know how this unit was killed
 	                if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.ExplosiveArrow)

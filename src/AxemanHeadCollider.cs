@@ -52,18 +52,18 @@ public class AxemanHeadCollider : MonoBehaviour {
 			{
                 // Reward text is fixed per type: 150 for a plain axe thrower, 200 for an armored
                 // one.
-                int elapsedHealth = 0;
+                int reward = 0;
                 if (m_Root.IsArmored == false)
                 {
-                    elapsedHealth = 150;
+                    reward = 150;
                 }
                 else
                 {
-                    elapsedHealth = 200;
+                    reward = 200;
                 }
 
                 m_Root.m_EconomyVisual = Instantiate(Resources.Load("EconomyVisual"), transform.position, Quaternion.identity) as GameObject;
-                m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = elapsedHealth.ToString();
+                m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = reward.ToString();
 	
 
                 if( collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.ExplosiveArrow )

@@ -63,9 +63,8 @@ public class Axemen : MonoBehaviour {
 		m_Behaviours.Health      = m_Attributes.m_MaxHealth;
 		m_Behaviours.MoveSpeed   = m_Attributes.m_MoveSpeed;
 		m_Behaviours.m_DamageBeforeCoverSwitch = m_Attributes.m_DamageBeforeCoverSwitch;	
-		// Despite the name, this holds the time between arrows; StandUp compares seconds spent
-		// idle against it.
-		m_Behaviours.m_ArrowsPerTenSeconds 	   = m_Attributes.m_TimeBetweenArrows;	
+		// StandUp compares seconds spent idle against it.
+		m_Behaviours.m_TimeBetweenArrows 	   = m_Attributes.m_TimeBetweenArrows;	
 		m_Behaviours.m_TimeToSpendInCrouch	   = m_Attributes.m_TimeToSpendInCrouch;
 		m_Behaviours.m_NumAttacksBeforeCrouch  = m_Attributes.m_NumAttacksBeforeCrouch;
 		

@@ -7,7 +7,7 @@ using UnityEngine;
 public class AxerBehaviours : AIBehaviours {
 	
 	public	float		m_DamageBeforeCoverSwitch;	
-	public	float		m_ArrowsPerTenSeconds;
+	public	float		m_TimeBetweenArrows;
 	public 	float 		m_TimeToSpendInCrouch;
 	public 	float 		m_NumAttacksBeforeCrouch;
 	
@@ -58,9 +58,9 @@ public class AxerBehaviours : AIBehaviours {
 		
 		else if( m_NumAttacks > 1 ) // Two attacks before time delay
 		{
-			// After two attacks the unit waits idle until more than m_ArrowsPerTenSeconds seconds
+			// After two attacks the unit waits idle until more than m_TimeBetweenArrows seconds
 			// accumulate, then the count and timer reset.
-			if( m_TimeInAttackIdle > m_ArrowsPerTenSeconds )
+			if( m_TimeInAttackIdle > m_TimeBetweenArrows )
 			{
 				m_NumAttacks = 0;
 				m_TimeInAttackIdle = 0.0f;				

@@ -61,7 +61,7 @@ public class Bomber : MonoBehaviour {
 		m_Behaviours.Health      = m_Attributes.m_MaxHealth;
 		m_Behaviours.MoveSpeed   = m_Attributes.m_MoveSpeed;
 		m_Behaviours.m_DamageBeforeCoverSwitch = m_Attributes.m_DamageBeforeCoverSwitch;	
-		m_Behaviours.m_ArrowsPerTenSeconds 	   = m_Attributes.m_TimeBetweenArrows;	
+		m_Behaviours.m_TimeBetweenArrows 	   = m_Attributes.m_TimeBetweenArrows;	
 		m_Behaviours.m_TimeToSpendInCrouch	   = m_Attributes.m_TimeToSpendInCrouch;
 		m_Behaviours.m_NumAttacksBeforeCrouch  = m_Attributes.m_NumAttacksBeforeCrouch;
 		

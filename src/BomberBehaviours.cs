@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class BomberBehaviours : AIBehaviours
 {    
-	public	float		m_ArrowsPerTenSeconds;
+	public	float		m_TimeBetweenArrows;
 	public	float		m_DamageBeforeCoverSwitch;	
 	public 	float 		m_TimeToSpendInCrouch;
 	public 	float 		m_NumAttacksBeforeCrouch;

@@ -47,19 +47,19 @@ public class BomberBodyCollider : MonoBehaviour {
 		// hit from paying out twice.
 		if (m_Root.m_EconomyVisual == null)
 		{
-		    int econAmt = 0;
+		    int reward = 0;
 		    // Both branches give 100, so armour makes no difference to a bomber's body-kill
 		    // payout.
 		    if (!m_Root.IsArmored)
 		    {
-        econAmt = 100;
+        reward = 100;
       }
       else
       {
-        econAmt = 100;
+        reward = 100;
       }
 		    m_Root.m_EconomyVisual = Instantiate(Resources.Load("EconomyVisual"), transform.position, Quaternion.identity)as GameObject;
-		    m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = econAmt.ToString();
+		    m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = reward.ToString();
                 // Kill statistics go only to explosive, split and rapid arrows; a regular-arrow kill
                 // adds to none of these counters.
                 if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.ExplosiveArrow)

@@ -44,18 +44,18 @@ public class BomberHeadCollider : MonoBehaviour {
             {
 		if (m_Root.m_EconomyVisual == null)
 		{
-		    int econAmt = 0;
+		    int reward = 0;
 		    // Both branches give 125, the headshot payout, which is 25 more than a body kill.
 		    if (!m_Root.IsArmored)
 		    {
-        econAmt = 125;
+        reward = 125;
       }
       else
       {
-        econAmt = 125;
+        reward = 125;
       }
 		    m_Root.m_EconomyVisual = Instantiate(Resources.Load("EconomyVisual"), transform.position, Quaternion.identity)as GameObject;
-		    m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = econAmt.ToString();
+		    m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = reward.ToString();
                 // As on the body collider, a regular-arrow kill adds to none of the per-type kill
                 // counters.
                 if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.ExplosiveArrow)

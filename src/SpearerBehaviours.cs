@@ -6,7 +6,7 @@ using UnityEngine;
 public class SpearerBehaviours : AIBehaviours  {
 
     public float m_DamageBeforeCoverSwitch;
-    public float m_ArrowsPerTenSeconds;
+    public float m_TimeBetweenArrows;
     public float m_TimeToSpendInCrouch;
     public float m_NumAttacksBeforeCrouch;
 

@@ -45,18 +45,18 @@ public class SpearmanBodyCollider : MonoBehaviour {
 		// fire in the same frame.
 		if (m_Root.m_EconomyVisual == null)
 		{
-		    int econAmt = 0;
+		    int reward = 0;
 		    if (!m_Root.IsArmored)
 		    {
         // Both branches give 75; armour does not change the amount.
-        econAmt = 75;
+        reward = 75;
       }
       else
       {
-        econAmt = 75;
+        reward = 75;
       }
 		    m_Root.m_EconomyVisual = Instantiate(Resources.Load("EconomyVisual"), transform.position, Quaternion.identity)as GameObject;
-		    m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = econAmt.ToString();
+		    m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = reward.ToString();
                 if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.ExplosiveArrow)
                 {
                     GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddKillWithExplosive();

@@ -46,17 +46,17 @@ public class SpearmanHeadCollider : MonoBehaviour {
 
 			if (m_Root.m_EconomyVisual == null)
 			{
-			    int econAmt = 0;
+			    int reward = 0;
 			    if (!m_Root.IsArmored)
 			    {
-				econAmt = 100;
+				reward = 100;
 			    }
 			    else
 			    {
-				econAmt = 100;
+				reward = 100;
 			    }
 			    m_Root.m_EconomyVisual = Instantiate(Resources.Load("EconomyVisual"), transform.position, Quaternion.identity) as GameObject;
-			    m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = econAmt.ToString();
+			    m_Root.m_EconomyVisual.GetComponent<EconomyVisual>().text = reward.ToString();
                     if (collision.gameObject.GetComponent<HL_Arrow>().GetArrowType() == HL_Arrow.ArrowType.ExplosiveArrow)
                     {
                         GameObject.FindGameObjectWithTag("HUD").GetComponent<StatTracker>().AddKillWithExplosive();
