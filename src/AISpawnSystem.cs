@@ -41,16 +41,16 @@ public class AISpawnSystem : MonoBehaviour
 		
 		
 		// armored unit types reuse the first four prefabs
-		GameObject[] clone = m_AIPrefabs;
+		GameObject[] assignedPrefabs = m_AIPrefabs;
 		// Widens to 8 slots so armored AITypes 4 to 7 map to the same prefabs as 0 to 3. This
 		// needs at least four prefabs assigned.
-		m_AIPrefabs = new GameObject[8]; // 8
+		m_AIPrefabs = new GameObject[8];
 
 		for (int i =0; i < m_AIPrefabs.Length; i++) {
 			if( i < 4){
-				m_AIPrefabs[i] = clone[i];		
+				m_AIPrefabs[i] = assignedPrefabs[i];		
 			} else {
-				m_AIPrefabs[i] = clone[i-4];		
+				m_AIPrefabs[i] = assignedPrefabs[i-4];		
 			}
 		}
 

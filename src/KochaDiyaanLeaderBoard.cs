@@ -72,7 +72,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
     public GameObject coinsObj;
 
     private static string jSonTxt;
-    WWW Weekly_www;
+    WWW Daily_www;
     WWW Monthly_www;
     WWW AllTime_www;
 
@@ -166,11 +166,11 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
     /// </summary>
     IEnumerator getWeekelyData()
     {
-        Weekly_www = new WWW( linkFordaily );
-        yield return Weekly_www;
+        Daily_www = new WWW( linkFordaily );
+        yield return Daily_www;
         // readMessage appends to the list and never clears it, so a second call on the same list
         // would duplicate the entries.
-        readMessage( Weekly_www.text, dailyList );
+        readMessage( Daily_www.text, dailyList );
     }
 
     IEnumerator getMonthlyData()
@@ -402,18 +402,18 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
     }
 
     /// <summary>
-    /// The parameters are misnamed. x and y are the centre as screen fractions, and width and
-    /// height are the size as fractions. Example: (0.5, 0.5, 0.2, 0.1) on a 1000×500 screen gives
+    /// x and y are the centre as screen fractions, and width and height are the size as
+    /// fractions. Example: (0.5, 0.5, 0.2, 0.1) on a 1000×500 screen gives
     /// Rect(400, 225, 200, 50).
     /// </summary>
     public Rect ConvertRectToScreenSpace( float x, float y, float width, float height )
     {
-        float newWidth = x * Screen.width;
-        float newHeight = y * Screen.height;
-        float newX = width * Screen.width;
-        float newY = height * Screen.height;
+        float centreX = x * Screen.width;
+        float centreY = y * Screen.height;
+        float newWidth = width * Screen.width;
+        float newHeight = height * Screen.height;
 
-        return new Rect( newWidth - ( newX / 2f ), newHeight - ( newY / 2f ), newX, newY );
+        return new Rect( centreX - ( newWidth / 2f ), centreY - ( newHeight / 2f ), newWidth, newHeight );
     }
 
     /// <summary>
@@ -734,7 +734,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
     /// Looks only at the top-level keys of an object, with no recursion. It returns null for
     /// non-objects or when the key is missing.
     /// </summary>
-    GCJSONObjects RequestJasonObject( GCJSONObjects obj, string refKey )
+    GCJSONObjects RequestJsonObject( GCJSONObjects obj, string refKey )
     {
         switch( obj.type )
         {
@@ -881,7 +881,7 @@ public class KochaDiyaanLeaderBoard : MonoBehaviour
     void readMessage( string msg, List<LBItem> list )
     {
         GCJSONObjects root = new GCJSONObjects( msg );
-        root = RequestJasonObject( root, "high_scores" );
+        root = RequestJsonObject( root, "high_scores" );
         if( root != null && root.type == GCJSONObjects.Type.ARRAY )
         {
             if( root.list.Count > _hCount )

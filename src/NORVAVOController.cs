@@ -178,9 +178,9 @@ public class NORVAVOController : MonoBehaviour {
 		// (0.2, 0, -1) × 7 = (1.4, 0, -7) from the cover point.
 		if(Cover3 != null){
 			//initial position of player when first run sequence starts
-			Vector3 temp = Cover3.position;
-			temp += new Vector3(0.2f, 0.0f, -1.0f) * 7.0f;
-			transform.position = temp;
+			Vector3 startPosition = Cover3.position;
+			startPosition += new Vector3(0.2f, 0.0f, -1.0f) * 7.0f;
+			transform.position = startPosition;
 		}
 		
 		//need to have something to target at all times
@@ -188,10 +188,10 @@ public class NORVAVOController : MonoBehaviour {
 		                                             transform.position, transform.rotation) as Transform;
 		
 		// Position of catapult
-		Vector3 temp2 = new Vector3(transform.position.x, transform.position.y + 5.0f, transform.position.z - 5.0f);
+		Vector3 catapultPosition = new Vector3(transform.position.x, transform.position.y + 5.0f, transform.position.z - 5.0f);
 		// The catapult is created once here and reused for every catapult call; only the area
 		// marker is destroyed after each throw.
-		_catapult = Instantiate(_catapultPrefab, temp2, transform.rotation) as Transform;
+		_catapult = Instantiate(_catapultPrefab, catapultPosition, transform.rotation) as Transform;
 		
 		_HUD = GameObject.FindGameObjectWithTag("HUD");
 		

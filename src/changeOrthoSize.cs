@@ -18,7 +18,7 @@ public class changeOrthoSize:MonoBehaviour
 	{
 		// Size is reduced to a ratio, e.g. 1920x1080 with gcd 120 gives "16:9". Only exact ratios
 		// match a case.
-		switch(GetAspectRation(Screen.width,Screen.height))
+		switch(GetAspectRatio(Screen.width,Screen.height))
 		{
 		case "3:2":
 			gameObject.camera.orthographicSize=11*multiplier;
@@ -67,7 +67,7 @@ public class changeOrthoSize:MonoBehaviour
 			return false;
 		}
 	}
-	string GetAspectRation(int a,int b)
+	string GetAspectRatio(int a,int b)
 	{
 		int gcd=GetGreatestDivider(a,b);
 		return a/gcd+":"+b/gcd;

@@ -1030,7 +1030,7 @@ public class mainMenuNew : MonoBehaviour
         /// <summary>
         /// Shows the medal and time text of every level again (alpha 1).
         /// </summary>
-        private void RestAlpha()
+        private void ResetAlpha()
         {
             for (int i = 0; i < LevelStatDetails.Count; i++)
             {
@@ -1045,7 +1045,7 @@ public class mainMenuNew : MonoBehaviour
         /// </summary>
         public void resetLevelTexturesTonormal()
         {
-                RestAlpha();
+                ResetAlpha();
                 int i = 0;
                 foreach (Renderer render in level1Render)
                 {
