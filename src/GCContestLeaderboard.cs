@@ -59,7 +59,7 @@ public class GCContestLeaderBoard : ScriptableObject
 
 	private float timeTouchPhaseEnded;
 
-	private Vector2 scrollPosition = default(Vector2);
+	private Vector2 scrollPosition;
 
 	private Rect scrollRect;
 
@@ -150,7 +150,7 @@ public class GCContestLeaderBoard : ScriptableObject
 		scoreStyle = new GUIStyle();
 		scoreStyle.normal.textColor = Color.white;
 		scoreStyle.alignment = TextAnchor.MiddleRight;
-		scrollPosition = default(Vector2);
+		scrollPosition = Vector2.zero;
 		diff = 0f;
 		_speed = 0f;
 		acc = 0f;
@@ -208,18 +208,17 @@ public class GCContestLeaderBoard : ScriptableObject
 			scrollPosition = GUI.BeginScrollView(GCInfo.Converter(scrollRect), scrollPosition, GCInfo.Converter(new Rect(0f, 240f, 760f, cList.Count * 60)));
 			for (int i = 0; i < cList.Count; i++)
 			{
-				LBItem lBItem = cList[i];
+				LBItem currentItem = cList[i];
 				buttonStyle.padding.left = GCInfo.ConverterWidth(300f);
 				buttonStyle.normal.background = textFrame;
-				GCGUIExt.Button(lBItem.itemPos, lBItem.itemName, buttonStyle);
-				Rect position = new Rect(lBItem.itemPos.x, lBItem.itemPos.y - 25f, lBItem.itemPos.width - 50f, lBItem.itemPos.height);
-				GCGUIExt.Label(position, lBItem.itemScore, scoreStyle);
+				GCGUIExt.Button(currentItem.itemPos, currentItem.itemName, buttonStyle);
+				Rect scorePos = new Rect(currentItem.itemPos.x, currentItem.itemPos.y - 25f, currentItem.itemPos.width - 50f, currentItem.itemPos.height);
+				GCGUIExt.Label(scorePos, currentItem.itemScore, scoreStyle);
 				// The rank number is drawn 570 units left of the row's button, with the same 25
 				// unit upward offset as the score.
-				Rect position2 = new Rect(lBItem.itemPos.x - 570f, lBItem.itemPos.y - 25f, lBItem.itemPos.width - 50f, lBItem.itemPos.height);
+				Rect rankPos = new Rect(currentItem.itemPos.x - 570f, currentItem.itemPos.y - 25f, currentItem.itemPos.width - 50f, currentItem.itemPos.height);
 				// Ranks are 1-based and follow list order, so the list must arrive already sorted.
-				int num = i + 1;
-				GCGUIExt.Label(position2, num.ToString(), scoreStyle);
+				GCGUIExt.Label(rankPos, (i + 1).ToString(), scoreStyle);
 			}
 			GUI.EndScrollView();
 			// Back returns to the game when opened in-game, otherwise it resets the leaderboard
@@ -247,7 +246,7 @@ public class GCContestLeaderBoard : ScriptableObject
 		{
 			if (i < refList.Count)
 			{
-				LBItem item = default(LBItem);
+				LBItem item = new LBItem();
 				item.itemName = refList[i].itemName;
 				item.itemImage = refList[i].itemImage;
 				item.itemPos = rect;
@@ -265,7 +264,7 @@ public class GCContestLeaderBoard : ScriptableObject
 		Rect rect = startPos;
 		for (int i = 0; i < 25; i++)
 		{
-			LBItem item = default(LBItem);
+			LBItem item = new LBItem();
 			item.itemName = "null";
 			item.itemImage = loginBG;
 			item.itemPos = rect;
@@ -298,7 +297,7 @@ public class GCContestLeaderBoard : ScriptableObject
 			_speed *= 0.8f;
 			if (diff < 0f)
 			{
-				diff = 0f - acc;
+				diff = -acc;
 			}
 			else
 			{
@@ -314,7 +313,7 @@ public class GCContestLeaderBoard : ScriptableObject
 				_speed *= 0.8f;
 				if (diff < 0f)
 				{
-					diff = 0f - acc;
+					diff = -acc;
 				}
 				else
 				{
@@ -329,8 +328,7 @@ public class GCContestLeaderBoard : ScriptableObject
 			}
 		}
 		panelTemplate = GCInfo.Converter(panelRect);
-		Touch[] touches = Input.touches;
-		foreach (Touch touch in touches)
+		foreach (Touch touch in Input.touches)
 		{
 			// Only touches inside the converted panel rectangle scroll the list. A drag that
 			// leaves the panel stops it.
