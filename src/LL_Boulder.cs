@@ -45,8 +45,8 @@ public class LL_Boulder : MonoBehaviour {
         GameObject prb = Instantiate(m_boulderDebris, this.transform.position, Quaternion.identity) as GameObject;
 		Destroy(prb, 4);
         
-        // This local shadows the field, so ownership always comes from the Boulder component.
-        bool m_FromPlayer = transform.GetComponent<Boulder>().GetPlayerOwned();
+        // Ownership comes from the Boulder component, not from the m_FromPlayer field.
+        bool fromPlayer = transform.GetComponent<Boulder>().GetPlayerOwned();
         
         gameObject.GetComponent<Boulder>().ResetState();
         // Destroy is deferred to the end of the frame, so the transform below still holds the
@@ -54,7 +54,7 @@ public class LL_Boulder : MonoBehaviour {
         Destroy(gameObject);
 
         GameObject player = GameObject.FindWithTag("Player");
-        if (m_FromPlayer)
+        if (fromPlayer)
         {
             player.SendMessage("ChangePlayerState", NORVAVOController.CharacterState.Aim);
             KillCloseEnemies();
@@ -191,8 +191,8 @@ public class LL_Boulder : MonoBehaviour {
         else
         {
             // Any other trigger ends a player-owned boulder through the normal impact path.
-            bool m_FromPlayer = transform.GetComponent<Boulder>().GetPlayerOwned();
-            if (m_FromPlayer)
+            bool fromPlayer = transform.GetComponent<Boulder>().GetPlayerOwned();
+            if (fromPlayer)
             {
                 DestroyBoulder();
             }

@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class MenuBGMusicHandler : MonoBehaviour
 {
-    private GameObject KochaaDIyaaaanCharacter;
+    private GameObject KochaDiyaanCharacter;
     private bool isTutorialMessageShown;
     private bool displayCatapultGratification = true;
 
     void Start()
     {
-        KochaaDIyaaaanCharacter = GameObject.FindGameObjectWithTag( "Player" );
+        KochaDiyaanCharacter = GameObject.FindGameObjectWithTag( "Player" );
 
         if( !( PlayerPrefs.HasKey( "music" ) ) )
         {
@@ -29,9 +29,9 @@ public class MenuBGMusicHandler : MonoBehaviour
                 // Once the player has a cover point, the gratification message is shown once and
                 // the tutorial check stops. Until then, the tutorial prefab is spawned a single
                 // time.
-                if( KochaaDIyaaaanCharacter.GetComponent<NORVAVOController>().GetCurrCoverPt() != null )
+                if( KochaDiyaanCharacter.GetComponent<NORVAVOController>().GetCurrCoverPt() != null )
                 {
-                    KochaaDIyaaaanCharacter.GetComponent<PlayerGratification>().GratificationMessage( "Destroy Catapults", 80, 25 );
+                    KochaDiyaanCharacter.GetComponent<PlayerGratification>().GratificationMessage( "Destroy Catapults", 80, 25 );
                     displayCatapultGratification = false;
                 }
 

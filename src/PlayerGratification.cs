@@ -93,7 +93,7 @@ public class PlayerGratification : MonoBehaviour {
         }
 	}
 
-    public GratificationDisplayStates GetDIsplayState()
+    public GratificationDisplayStates GetDisplayState()
     {
         return gratStates;
     }

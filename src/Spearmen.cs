@@ -82,7 +82,6 @@ public class Spearmen : MonoBehaviour {
         m_Behaviours.Health = m_Attributes.m_MaxHealth;
         m_Behaviours.MoveSpeed = m_Attributes.m_MoveSpeed;
         m_Behaviours.m_DamageBeforeCoverSwitch = m_Attributes.m_DamageBeforeCoverSwitch;
-        // The time-between-arrows attribute is copied into the arrows-per-ten-seconds field.
         m_Behaviours.m_TimeBetweenArrows = m_Attributes.m_TimeBetweenArrows;
         m_Behaviours.m_TimeToSpendInCrouch = m_Attributes.m_TimeToSpendInCrouch;
         m_Behaviours.m_NumAttacksBeforeCrouch = m_Attributes.m_NumAttacksBeforeCrouch;
