@@ -6,7 +6,7 @@ public class achivementBlockCreator : MonoBehaviour {
 	
 	public GameObject achivementBlockObj;
 	
-	achivementBlock blockSprit;
+	achivementBlock blockScript;
 	
 	int i=0;
 	
@@ -36,12 +36,12 @@ public class achivementBlockCreator : MonoBehaviour {
 				
 		foreach(string value in strings) {
 			GameObject instantBlock = Instantiate(achivementBlockObj) as GameObject;
-			blockSprit = instantBlock.GetComponent<achivementBlock>();
+			blockScript = instantBlock.GetComponent<achivementBlock>();
 			string[] splitVal = value.Split(',');
 			instantBlock.name = splitVal[0];
-			blockSprit.combinedString = value;
-			blockSprit.icon = achiveIcons[i];
-			blockSprit.initAchivementBlock();
+			blockScript.combinedString = value;
+			blockScript.icon = achiveIcons[i];
+			blockScript.initAchivementBlock();
 			// Block i is moved by -5.48 - 3.3*i on y, e.g. i=2 gives -12.08, stacking blocks
 			// downward.
 			instantBlock.transform.Translate(new Vector3(0,(-5.48f + (-3.3f*i)),0));

@@ -30,14 +30,14 @@ public class cataPultTutorialScreen : MonoBehaviour {
 	public GUIStyle ContentStyle;
 	public GUIStyle ButtonStyle;
 
-	List<GameObject> LisOfObjectsToDisable;
+	List<GameObject> ListOfObjectsToDisable;
 
 	void Start () {
 
 		// Only "ingameUI" is listed; later code reads element 0, so the list must never be empty.
-		LisOfObjectsToDisable = new List<GameObject> ();
+		ListOfObjectsToDisable = new List<GameObject> ();
 		GameObject obj_to_disable = GameObject.Find ("ingameUI");
-		LisOfObjectsToDisable.Add (obj_to_disable);
+		ListOfObjectsToDisable.Add (obj_to_disable);
 	}
 	
 	void Update () {
@@ -55,8 +55,8 @@ public class cataPultTutorialScreen : MonoBehaviour {
 		// Teardown waits until every faded layer reaches exactly zero, so FadeOut must clamp alpha
 		// to zero rather than overshoot.
 		if (canFadeOutCompletely && (alphaForBg == 0 && alphaForTextContent == 0 && alphaForButton == 0)) {
-			if (LisOfObjectsToDisable[0] != null) {
-				foreach (GameObject obj_to_enable in LisOfObjectsToDisable) {
+			if (ListOfObjectsToDisable[0] != null) {
+				foreach (GameObject obj_to_enable in ListOfObjectsToDisable) {
 					if (!obj_to_enable.activeSelf) {
 						obj_to_enable.SetActive(true);
 					}
@@ -72,8 +72,8 @@ public class cataPultTutorialScreen : MonoBehaviour {
 
 	void OnGUI() {
 		// if bg can show!
-		if (!canFadeOutCompletely && (LisOfObjectsToDisable[0])) {
-			foreach (GameObject obj_to_disable in LisOfObjectsToDisable) {
+		if (!canFadeOutCompletely && (ListOfObjectsToDisable[0])) {
+			foreach (GameObject obj_to_disable in ListOfObjectsToDisable) {
 				if (obj_to_disable.activeSelf) {
 					obj_to_disable.SetActive(false);
 				}

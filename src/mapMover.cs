@@ -25,7 +25,7 @@ public class mapMover : MonoBehaviour {
 		}
 				
 		if (Input.touchCount>0) {
-			movement = (Vector3)Input.GetTouch(0).deltaPosition;
+			movement = Input.GetTouch(0).deltaPosition;
 			
 		}
 		else {
