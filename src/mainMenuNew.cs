@@ -287,24 +287,24 @@ public class mainMenuNew : MonoBehaviour
 
 
     /// <summary>
-    /// Sets the alpha of the given value, not only zero. It touches only direct children whose
-    /// names contain "Medal" (through the renderer material) or "Time" (through a TextMesh). A
-    /// "Time" child must have a TextMesh. A name containing both words is treated as a Medal.
+    /// Sets the given alpha on the direct children whose names contain "Medal" (through the
+    /// renderer material) or "Time" (through a TextMesh). A "Time" child must have a TextMesh. A
+    /// name containing both words is treated as a Medal.
     /// </summary>
-    private void SetAlphaToZero(GameObject obj, float alphaVAlue)
+    private void SetStatAlpha(GameObject obj, float alphaValue)
     {
         foreach (Transform item in obj.transform)
         {
             if (item.gameObject.name.Contains("Medal"))
             {
                 Color color = item.renderer.material.color;
-                color.a = alphaVAlue;
+                color.a = alphaValue;
                item.renderer.material.color = color;
             }
             else if (item.gameObject.name.Contains("Time"))
             {
                 Color color = item.GetComponent<TextMesh>().color;
-                color.a = alphaVAlue;
+                color.a = alphaValue;
                 item.GetComponent<TextMesh>().color = color;
             }
         }
@@ -328,12 +328,12 @@ public class mainMenuNew : MonoBehaviour
             if (level1Render[id].material.mainTexture == level1active[id] && hitObj.transform.localScale.x != -10f)
             {
                 level1Render[id].material.mainTexture = level1normal[id];
-                SetAlphaToZero(LevelStatDetails[id], 1f);
+                SetStatAlpha(LevelStatDetails[id], 1f);
             }
             else if (hitObj.transform.localScale.x == -10f)
             {
                 level1Render[id].material.mainTexture = level1active[id];
-                SetAlphaToZero(LevelStatDetails[id], 0f);
+                SetStatAlpha(LevelStatDetails[id], 0f);
             }
 
         }
@@ -349,12 +349,12 @@ public class mainMenuNew : MonoBehaviour
             if (level2Render[id].material.mainTexture == level2active[id] && hitObj.transform.localScale.x != -10f)
             {
                 level2Render[id].material.mainTexture = level2normal[id];
-                SetAlphaToZero(LevelStatDetails[id+6], 1f);
+                SetStatAlpha(LevelStatDetails[id+6], 1f);
             }
             else if (hitObj.transform.localScale.x == -10f)
             {
                 level2Render[id].material.mainTexture = level2active[id];
-                SetAlphaToZero(LevelStatDetails[id+6], 0f);
+                SetStatAlpha(LevelStatDetails[id+6], 0f);
             }
         }
         /// <summary>
@@ -367,13 +367,13 @@ public class mainMenuNew : MonoBehaviour
             if (level1Render[id].material.mainTexture != level1active[id])
             {
                 level1Render[id].material.mainTexture = level1active[id];
-                SetAlphaToZero(LevelStatDetails[id], 0f);
+                SetStatAlpha(LevelStatDetails[id], 0f);
             }
             else if(level1Render[id].material.mainTexture == level1active[id])
             {
                 if (hitTransform.localScale.x == -10f)
                 {
-                    SetAlphaToZero(LevelStatDetails[id], 0f);
+                    SetStatAlpha(LevelStatDetails[id], 0f);
                     level1Render[id].material.mainTexture = level1active[id];
                     // levelId must be set before the Invoke, because lateLoad reads it. It also
                     // stops Update from taking further input from this point.
@@ -390,14 +390,14 @@ public class mainMenuNew : MonoBehaviour
         {
             if (level2Render[id].material.mainTexture != level2active[id])
             {
-                SetAlphaToZero(LevelStatDetails[id + 6], 0f);
+                SetStatAlpha(LevelStatDetails[id + 6], 0f);
                 level2Render[id].material.mainTexture = level2active[id];
             }
             else if (level2Render[id].material.mainTexture == level2active[id])
             {
                 if (hitTransform.localScale.x == -10f)
                 {
-                    SetAlphaToZero(LevelStatDetails[id + 6], 0f);
+                    SetStatAlpha(LevelStatDetails[id + 6], 0f);
                     level2Render[id].material.mainTexture = level2active[id];
                     levelId = levelid;
                     this.Invoke("lateLoad", 0f);
@@ -1034,7 +1034,7 @@ public class mainMenuNew : MonoBehaviour
         {
             for (int i = 0; i < LevelStatDetails.Count; i++)
             {
-                SetAlphaToZero(LevelStatDetails[i], 1f);
+                SetStatAlpha(LevelStatDetails[i], 1f);
             }
         }
         /// <summary>

@@ -372,7 +372,7 @@ public class menuControl : MonoBehaviour {
 			PlayerPrefs.SetInt(countText.name,PlayerPrefs.GetInt(countText.name)+1);
 			externalIntergrations.flurryLogEvent(countText.name+"_purchased_Count");
 			// Example: 800 coins buying catapult at 700 leaves 100.
-			PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins")-(price*1));
+			PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins")-price);
 			
 			coinsText.text = string.Empty+PlayerPrefs.GetInt("TotalCoins");
 			if(PlayerPrefs.GetInt("TotalCoins")<0)
