@@ -853,7 +853,7 @@ public class NORVAVOController : MonoBehaviour {
 					if(_btnTweenVal > 1.0f) _btnTweenIncrementer = -0.1f;
 					if(_btnTweenVal < 0.0f) _btnTweenIncrementer = 0.1f;
 					
-					three3dHud.staticCatapultButon.transform.localScale = new Vector3(5.3f + _btnTweenVal, 5.3f + _btnTweenVal, 5.3f + _btnTweenVal);
+					three3dHud.staticCatapultButton.transform.localScale = new Vector3(5.3f + _btnTweenVal, 5.3f + _btnTweenVal, 5.3f + _btnTweenVal);
 				}
 				break;
 			}//end intercase
@@ -1209,7 +1209,7 @@ public class NORVAVOController : MonoBehaviour {
 					if(_nextStateOnQ == CharacterState.NoState){
 						three3dHud.staticInGameUI.SetActive(true);
 						GameObject.FindGameObjectWithTag("HUD").SendMessage("CrosshairEnable", true);
-						three3dHud.staticCatapultButon.SetActive(false);
+						three3dHud.staticCatapultButton.SetActive(false);
 						_characterState = state;
 						animation.CrossFade("AimIdle");
 						//Change bow state
@@ -1217,7 +1217,7 @@ public class NORVAVOController : MonoBehaviour {
 					}
 					else {
 						three3dHud.staticInGameUI.SetActive(true);
-						three3dHud.staticCatapultButon.SetActive(false);
+						three3dHud.staticCatapultButton.SetActive(false);
 						// State is set to Aim before the queued state is replayed, because every
 						// case only acts from Aim or Crouch. The queue is cleared after the call,
 						// so the replay cannot run the same queued state again.
@@ -1376,8 +1376,8 @@ public class NORVAVOController : MonoBehaviour {
 						
 						three3dHud.staticInGameUI.SetActive(false);
 						//Let the player see the catapult button now
-						three3dHud.staticCatapultButon.SetActive(true);
-						three3dHud.staticCatapultButon.transform.localScale = new Vector3(5.3f, 5.3f, 5.3f);
+						three3dHud.staticCatapultButton.SetActive(true);
+						three3dHud.staticCatapultButton.transform.localScale = new Vector3(5.3f, 5.3f, 5.3f);
 						_zoomIn = false;
 						_characterState = state;
 						//if there isnt a prev area marker, then instantiate it, else reuse it

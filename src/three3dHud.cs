@@ -8,7 +8,7 @@ using UnityEngine;
 public class three3dHud : MonoBehaviour
 {
 	public static GameObject staticInGameUI;
-	public static GameObject staticCatapultButon;
+	public static GameObject staticCatapultButton;
 	public static GameObject staticLeftButton;
 	public static GameObject staticRightButton;
 
@@ -21,7 +21,7 @@ public class three3dHud : MonoBehaviour
 	void Awake()
 	{
 		staticInGameUI = inGameUI;
-		staticCatapultButon = catapultButton;
+		staticCatapultButton = catapultButton;
 		staticLeftButton = leftButton;
 		staticRightButton = rightButton;
 		DeafeatedScreen.SetActive(false);
@@ -53,6 +53,6 @@ public class three3dHud : MonoBehaviour
 	public void ResetCoverBtnAfterROA()
 	{
 		staticInGameUI.SetActive(true);
-		staticCatapultButon.SetActive(false);
+		staticCatapultButton.SetActive(false);
 	}
 }
