@@ -325,7 +325,7 @@ public class HUD : MonoBehaviour
         
         // A touch can land on several buttons, so each test runs independently and more than one
         // action may fire per touch.
-        if(_arrowBntGUI.HitTest(new Vector3(touchPosition.x, touchPosition.y, touchPosition.z)))
+        if(_arrowBntGUI.HitTest(touchPosition))
         {
             _player.SendMessage("FireShootLaunch");
             // Stock is reduced here whether or not the player actually fired. Regular arrows are
@@ -334,19 +334,19 @@ public class HUD : MonoBehaviour
             consumeInput = true;
         }
 
-        if(_LBntGUI.HitTest(new Vector3(touchPosition.x, touchPosition.y, touchPosition.z)))
+        if(_LBntGUI.HitTest(touchPosition))
         {
             _player.SendMessage("ChangePlayerState", NORVAVOController.CharacterState.RunLeft);
             consumeInput = true;
         }
 
-        if(_RBntGUI.HitTest(new Vector3(touchPosition.x, touchPosition.y, touchPosition.z)))
+        if(_RBntGUI.HitTest(touchPosition))
         {
             _player.SendMessage("ChangePlayerState", NORVAVOController.CharacterState.RunRight);
             consumeInput = true;
         }
 
-        if(_CBntGUI.HitTest(new Vector3(touchPosition.x, touchPosition.y, touchPosition.z)))
+        if(_CBntGUI.HitTest(touchPosition))
         {
             // The button's current texture, which Update keeps in line with the hero's state, decides
             // between crouch and get-up.
@@ -361,7 +361,7 @@ public class HUD : MonoBehaviour
             consumeInput = true;
         }
 
-		if(_ZBntGUI.HitTest(new Vector3(touchPosition.x, touchPosition.y, touchPosition.z)))
+		if(_ZBntGUI.HitTest(touchPosition))
         {
 			// Zoom toggles only in the Aim, Crouch or GetUp states. Touches in other states are
 			// still consumed.
@@ -382,7 +382,7 @@ public class HUD : MonoBehaviour
         }
 
 
-        if(_CatapultBntGUI.HitTest(new Vector3(touchPosition.x, touchPosition.y, touchPosition.z)))
+        if(_CatapultBntGUI.HitTest(touchPosition))
         {
             // A support strike needs saved stock above zero. The touch is consumed even when the
             // stock is empty.
@@ -395,7 +395,7 @@ public class HUD : MonoBehaviour
         }
 
 
-        if(_ROABntGUI.HitTest(new Vector3(touchPosition.x, touchPosition.y, touchPosition.z)))
+        if(_ROABntGUI.HitTest(touchPosition))
         {
             // The key string must match the one the stock is saved under.
             if( PlayerPrefs.GetInt("reginofFireCount") > 0 )
